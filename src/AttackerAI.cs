@@ -1,0 +1,123 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on a child of a Swimmer; when the player enters its trigger the swimmer chases it, then
+/// attacks every 3 seconds once within 6 units.
+/// </summary>
+public class AttackerAI : MonoBehaviour
+{
+
+    Swimmer s;
+    SurfaceMove sm;
+
+    public bool isAttack;
+    bool isClose;
+    float attackTimeDealy = 0;
+
+    public GameObject target;
+
+    int maxHit;
+    int hit = 0;
+    // Use this for initialization
+    void Start()
+    {
+        maxHit = 3;
+
+        if (gameObject.GetComponentInParent<Swimmer>())
+        {
+            s = gameObject.GetComponentInParent<Swimmer>();
+        }
+
+        // Starting at the full 3 seconds lets the first attack fire as soon as the swimmer is
+        // close, with no wait.
+        attackTimeDealy = 3;
+    }
+
+
+
+    void OnTriggerEnter(Collider c)
+    {
+        if (s && c.gameObject.CompareTag("Player") && !s.isPlayer)
+        {
+            s.target = c.gameObject.transform.position;
+            transform.Rotate(Vector3.up * 180f);
+            // Tripled here and divided by 3 in SReset; an exit without a matching enter would
+            // leave the speed a third of its value.
+            s.movementSpeed = s.movementSpeed * 3;
+            s.setAnimation(_ani.fastswim);
+            s.isPlayer = true;
+            target = c.gameObject;
+            isAttack = true;
+        }
+    }
+
+    void OnTriggerExit(Collider c)
+    {
+        if (c.gameObject.CompareTag("Player"))
+        {
+            isAttack = false;
+            // Runs on any player exit, even when s was never found, so a missing Swimmer parent
+            // throws here.
+            SReset();
+            target = null;
+            isClose = false;
+        }
+    }
+
+
+    void SReset()
+    {
+        s.isPlayer = false;
+        s.setAnimation(_ani.swim);
+        s.movementSpeed = s.movementSpeed / 3f;
+        s.target = s.SetRandomTarget();
+    }
+
+
+    void Update()
+    {
+        if (isAttack)
+        {
+            if (isClose)
+            {
+                if (attackTimeDealy < 3)
+                {
+                    attackTimeDealy += Time.deltaTime;
+                }
+                else
+                {
+                    if (target)
+                    {
+                        // Turns the player to face the attacker as well, so both look at each
+                        // other during the attack animation.
+                        GameObject.FindGameObjectWithTag("Player").transform.LookAt(gameObject.transform);
+                        s.gameObject.transform.LookAt(target.transform);
+                        attackTimeDealy = 0;
+                        s.setAnimation(_ani.Attack);
+                    }
+                }
+            }
+            else
+            {
+                MoveToPlayer();
+            }
+        }
+
+    }
+
+
+    void MoveToPlayer()
+    {
+        transform.parent.transform.LookAt(target.transform);
+        // Lerp with factor deltaTime closes about that fraction of the gap each frame, e.g. 1/60
+        // of the distance at 60 fps, so approach slows as it nears.
+        transform.parent.position = Vector3.Lerp(transform.parent.position, target.transform.position, 1f * Time.deltaTime);
+
+        // Once true, isClose stays set until the player leaves the trigger, so the swimmer stops
+        // following even if the player moves away inside it.
+        if (Vector3.Distance(s.gameObject.transform.position, target.transform.position) < 6)
+        {
+            isClose = true;
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class CameraCollision : MonoBehaviour {
+    bool moveCamera;
+    float SetPosition;
+    
+    // Use this for initialization
+    void Start () {
+        SetPosition = SingletonForScripts<References>.Instance.smooth_follow.distance;
+        moveCamera = false;
+    }
+
+    /// <summary>
+    /// A Building trigger eases the follow distance toward 3. Easing stops after 10 s even if the
+    /// camera is still inside.
+    /// </summary>
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag == "Building") {
+            SetPosition = 3f;
+            moveCamera = true;
+            Invoke("resetMoveCamera", 10f);
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if(other.gameObject.tag == "Building")
+        {
+            // Leaving records 8 as the target but also stops easing, so the distance stays where
+            // it was.
+            SetPosition = 8f;
+            moveCamera = false;
+        }
+    }
+
+    void resetMoveCamera()
+    {
+        moveCamera = false;
+    }
+    
+    // Update is called once per frame
+    void Update () {
+        if (moveCamera)
+        {
+            // The factor is deltaTime, so at 60 fps each frame closes about 1/60 of the remaining
+            // gap.
+            SingletonForScripts<References>.Instance.smooth_follow.distance = Mathf.Lerp(SingletonForScripts<References>.Instance.smooth_follow.distance, SetPosition, Time.deltaTime*1f);
+        }
+    }
+}

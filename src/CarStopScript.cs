@@ -1,0 +1,44 @@
+using UnityEngine;
+
+
+public class CarStopScript : MonoBehaviour {
+
+    /// <summary>
+    /// This stops a CarMove on the parent, not CarControllerTraffic.
+    /// </summary>
+    CarMove obj;
+	// Use this for initialization
+	void Start () {
+        obj = GetComponentInParent<CarMove>();
+	}
+
+    void OnTriggerEnter(Collider collide)
+    {
+        // A player or enemy entering stops the car, and the player also takes CarHit.
+        if (collide.CompareTag("Player"))
+        {
+            obj.StopCar = true;
+            collide.gameObject.GetComponent<PlayerController>().CarHit();
+        }
+
+        if (collide.CompareTag("Enemy"))
+        {
+            
+            obj.StopCar = true;
+        }
+    }
+
+    void OnTriggerExit(Collider collide)
+    {
+        // Either tag leaving releases the car, even if another body is still inside.
+        if (collide.CompareTag("Player"))
+        {
+            obj.StopCar = false;
+        }
+
+        if (collide.CompareTag("Enemy"))
+        {
+            obj.StopCar = false;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class InvokeBehaviorTree : MonoBehaviour {
+
+
+
+
+	
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime.Tactical;
+using BehaviorDesigner.Runtime.Tasks;
+
+public class RewardManager : SingletonForScripts<RewardManager>
+{
+
+    public RewardManager()
+    {
+    }
+
+    public void AdBasedUnlockLevel()
+    {
+        // currentEpisode is 1-based, so episode 1 bumps index 0 and one more level in that episode
+        // is unlocked.
+        UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode-1]++;
+        UserPrefs.Save();
+        if (GameObject.FindWithTag("LevelSelectionMenu"))
+        {
+            MonoBehaviour.Destroy(GameObject.FindWithTag("LevelSelectionMenu"));
+        }
+        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+
+      
+        MonoBehaviour.Destroy(GameObject.FindGameObjectWithTag("LockedLevelScriptCoinVideo"));
+        SingeltonBase<MenuManager>.Instance.StartMenu();
+    }
+    public void CurrencyBasedUnlockLevel()
+    {
+        UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode-1]++;
+        // The 200-coin price is deducted before saving, so the unlock and the payment are stored
+        // together.
+        SingeltonBase<GameManager>.Instance.SubtractCoins(200);
+        UserPrefs.Save(); 
+        if (GameObject.FindWithTag("LevelSelectionMenu"))
+        {
+            MonoBehaviour.Destroy(GameObject.FindWithTag("LevelSelectionMenu"));
+        }
+        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+        SingeltonBase<MenuManager>.Instance.StartMenu();
+
+    }
+	
+    /// <summary>
+    /// Grants 200 coins for a watched ad, logs it as a resource event, and saves before the menu is
+    /// reopened.
+    /// </summary>
+    public void CoinsRewardOnAd()
+    {
+        SingeltonBase<GAManager>.Instance.LogResourceEvent(false,"Coin", 200, "Coin","Coin");
+        SingeltonBase<GameManager>.Instance.AddCoins(200);
+        UserPrefs.Save();
+
+        // The game state is pointed back at player selection only when that menu was open.
+        if (GameObject.FindWithTag("PlayerSelectionMenu"))
+        {
+            MonoBehaviour.Destroy(GameObject.FindWithTag("PlayerSelectionMenu"));
+            SingeltonBase<GameManager>.Instance.currentGameState = GameManager.GameState.PLAYERSELECTIONMENU;
+        }
+        SingeltonBase<MenuManager>.Instance.StartMenu();
+
+        Debug.Log("Command for Coin is rewarding");
+    }
+	
+    public void PlayerUnlockAd()
+    {
+        // Does nothing if the player selection menu is not open.
+        if(GameObject.FindWithTag("PlayerSelectionMenu"))
+            GameObject.FindWithTag("PlayerSelectionMenu").GetComponent<PlayerBuyController>().unlockPlayerOnAdSuccess();
+    }
+}

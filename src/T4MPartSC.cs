@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; attaching it only lets objects be found with GetComponent.
+/// </summary>
+public class T4MPartSC : MonoBehaviour {
+}
