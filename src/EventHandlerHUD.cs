@@ -494,7 +494,7 @@ public class EventHandlerHUD : MonoBehaviour {
 			SingeltonBase<SoundManager>.Instance.MuteSound ();
 		}
 		if (UserPrefs.isMusic) {
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
 		} else {
 			SingeltonBase<SoundManager>.Instance.MuteMusic ();
 		}

@@ -139,7 +139,7 @@ public class HealthControllerCar : MonoBehaviour {
 			amount = 3;
 		}
        
-			if (UserPrefs.currentLevel < 9) {
+			else if (UserPrefs.currentLevel < 9) {
 				amount = 6;
 			} else if (UserPrefs.currentLevel < 19) {
 				amount = 3;

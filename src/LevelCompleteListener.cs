@@ -96,9 +96,10 @@ public class LevelCompleteListener : MonoBehaviour {
 	}
 	public void onCloseBtnClick(){
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
 		manager.GetComponent<PauseResume>().UnFreeze();
 		manager.GetComponent<PauseResume>().resumeGame();
+		if (UserPrefs.isMusic)
 		SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
 		Time.timeScale = 1;
 	}

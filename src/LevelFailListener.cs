@@ -70,8 +70,7 @@ public class LevelFailListener : MonoBehaviour {
 		if (UserPrefs.isMusic)
 			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
 		Time.timeScale = 1;
-		// This destroys the object tagged LevelComplete, not LevelFail.
-		Destroy (GameObject.FindWithTag ("LevelComplete"));
+		Destroy (GameObject.FindWithTag ("LevelFail"));
 	}
 	/// <summary>
 	/// Skip has three outcomes. Past index 23, the game opens LEVELSKIP only while a next episode

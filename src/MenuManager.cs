@@ -121,9 +121,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 
 	public void ReloadCurrentMenu()
 	{
-		// This destroys the menu one index below the current one, not the current one. At index 0
-		// it reads MenusArray[-1].
-		Destroy (GameObject.FindWithTag (MenusArray [currentMenu -1 ].name));
+		Destroy (GameObject.FindWithTag (MenusArray [currentMenu].name));
 		Instantiate (MenusArray [currentMenu]);
 	}
 
@@ -178,7 +176,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 	public void OpenStore()
 	{
 		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.STORE);
-		Instantiate (Resources.Load ("Menus/StoreMenu"));
+		Instantiate (Resources.Load ("uGUIMenus/StoreMenu"));
 		SingeltonBase<GAManager>.Instance.LogDesignEvent ("Store:Open");
 
 	}

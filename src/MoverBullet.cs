@@ -395,4 +395,9 @@ public class MoverBullet : MonoBehaviour
                 break;
         }
     }
+
+    void Scream()
+    {
+        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.ROARSOUND);
+    }
 }

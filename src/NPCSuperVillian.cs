@@ -132,9 +132,7 @@ public class NPCSuperVillian : MonoBehaviour {
 		if(References.Instance.player.GetComponent<HealthController>())
 		{
 			if(!player_health_controller){
-				// If the player has its own HealthController, the lookup uses the parent's
-				// HealthController.
-				player_health_controller = References.Instance.player.parent.GetComponent<HealthController>();
+				player_health_controller = References.Instance.player.GetComponent<HealthController>();
 			}
 			player_health_controller.ReducePlayerHealth();
 		}

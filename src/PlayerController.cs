@@ -249,6 +249,11 @@ public class PlayerController : Player
         Invoke("ResetIdle", 0.3f);
     }
 
+    void ResetIdle()
+    {
+        isBusy = false;
+    }
+
     void ResetAllStates()
     {
         SingletonForScripts<References>.Instance.RoboAnimator.SetBool("getHit", false);
@@ -258,7 +263,7 @@ public class PlayerController : Player
         SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isAttack", false);
         SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isIdle", false);
         SingletonForScripts<References>.Instance.RoboAnimator.ResetTrigger("isJumpAndLand");
-        SingletonForScripts<References>.Instance.RoboAnimator.ResetTrigger("onGround)");
+        SingletonForScripts<References>.Instance.RoboAnimator.ResetTrigger("onGround");
     }
 
     void ResetHit()

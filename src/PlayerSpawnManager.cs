@@ -27,6 +27,7 @@ public class PlayerSpawnManager : MonoBehaviour
 		References.Instance.SharkAnimator = g.transform.FindChild("Shark").GetComponent<Animator>();
 		References.Instance._playerController = g.GetComponent<PlayerController> ();
 		References.Instance._npcDetectionManager = g.transform.GetComponent<NPCDetectionManager>();
+		References.Instance._playerAttackController = g.GetComponentInChildren<PlayerAttackController>();
 		References.Instance._RoboAttackController = g.transform.FindChild("Robo").transform.GetComponent<RoboAttackController>();
 		References.Instance._SharkAttackController = g.transform.FindChild("Shark").transform.GetComponent<SharkAttackController>();
 		References.Instance._playerHealthController = g.GetComponent<HealthController> ();

@@ -37,7 +37,8 @@ public class ScreenShot : MonoBehaviour {
 
         byte[] bytes = texture.EncodeToPNG();
         // save our test image (could also upload to WWW)  
-        File.WriteAllBytes(Application.dataPath + "Desktop/testscreen-" + count + ".png", bytes);
+        Directory.CreateDirectory(Application.dataPath + "/Desktop");
+        File.WriteAllBytes(Application.dataPath + "/Desktop/testscreen-" + count + ".png", bytes);
 
         //create new file with different name  
         count++;

@@ -14,6 +14,9 @@ public class ShadowsPerDevice : MonoBehaviour
 
     void Awake()
     {
+        CastShadowsLength = ObjectsCastingShadows.Length;
+        ReciveShadowsLength = ObjectsReciveingShadows.Length;
+        LightsLength = Lights.Length;
         // Shadows stay off unless the device supports them and reports a memory size of at least
         // 1000. When this test fails, the second branch's condition always holds.
         if (!StaticVariables.supportShadows || StaticVariables.SystemMemorySize < 1000)

@@ -1,0 +1,74 @@
+// Stand-in for the Unity engine's Animator: it keeps its parameters and the state it was told to
+// play. There are no clips: animation events and state-machine callbacks are fired by the host.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
+
+	public class RuntimeAnimatorController : Object { }
+	public class Avatar : Object { }
+
+	/// <summary>The legacy animation component: only switched on and off.</summary>
+	public class Animation : Behaviour { }
+
+	public struct AnimatorStateInfo
+	{
+		internal string stateName;
+		public bool IsName (string name) { return stateName == name; }
+		public float normalizedTime { get; internal set; }
+		public float length { get { return 1; } }
+	}
+
+	public class Animator : Behaviour
+	{
+		Dictionary<int, object> parameters = new Dictionary<int, object> ();
+		string state = "Idle";
+		public float speed { get; set; } = 1;
+		public bool applyRootMotion { get; set; }
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		public Avatar avatar { get; set; } = new Avatar ();
+
+		public static int StringToHash (string name)
+		{
+			unchecked {
+				int h = (int)2166136261;
+				foreach (char c in name) h = (h ^ c) * 16777619;
+				return h;
+			}
+		}
+		void Set (string name, object value)
+		{
+			parameters [StringToHash (name)] = value;
+		}
+		T Get<T> (int id) { return parameters.TryGetValue (id, out var v) && v is T t ? t : default (T); }
+
+		public void SetBool (string name, bool value) { Set (name, value); }
+		public void SetBool (int id, bool value) { parameters [id] = value; }
+		public bool GetBool (string name) { return Get<bool> (StringToHash (name)); }
+		public bool GetBool (int id) { return Get<bool> (id); }
+		public void SetFloat (string name, float value) { Set (name, value); }
+		public void SetFloat (string name, float value, float dampTime, float deltaTime) { Set (name, value); }
+		public float GetFloat (string name) { return Get<float> (StringToHash (name)); }
+		public void SetInteger (string name, int value) { Set (name, value); }
+		public int GetInteger (string name) { return Get<int> (StringToHash (name)); }
+		public void SetTrigger (string name) { Set (name, true); }
+		public void SetTrigger (int id) { parameters [id] = true; }
+		public void ResetTrigger (string name) { Set (name, false); }
+		public void ResetTrigger (int id) { parameters [id] = false; }
+		/// <summary>Whether a trigger is set and not yet reset.</summary>
+		public bool IsTriggerSet (string name) { return Get<bool> (StringToHash (name)); }
+
+		public void Play (string stateName) { state = stateName; }
+		public void Play (string stateName, int layer) { state = stateName; }
+		public void CrossFade (string stateName, float duration) { state = stateName; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex) { return new AnimatorStateInfo { stateName = state }; }
+		public bool HasState (int layerIndex, int stateID) { return false; }
+		public int GetLayerIndex (string layerName) { return -1; }
+
+		public void SetIKPositionWeight (AvatarIKGoal goal, float value) { }
+		public void SetIKRotationWeight (AvatarIKGoal goal, float value) { }
+		public void SetIKPosition (AvatarIKGoal goal, Vector3 position) { }
+		public void SetIKRotation (AvatarIKGoal goal, Quaternion rotation) { }
+	}
+}
