@@ -12,7 +12,7 @@ public class MonsterController : MonoBehaviour
     protected Rigidbody playerRigidbody;
     protected PlayerAnimation playerAnimation;
     protected PlayerHealth playerHealth;
-    NPCDetector Dectect;
+    NpcDetection Dectect;
 
     GameObject manager;
 
@@ -24,7 +24,7 @@ public class MonsterController : MonoBehaviour
 
     void Awake()
     {
-        Dectect = FindObjectOfType<NPCDetector>();
+        Dectect = FindObjectOfType<NpcDetection>();
         playerObject = gameObject;
         playerTransform = transform;
         playerRigidbody = GetComponent<Rigidbody>();
