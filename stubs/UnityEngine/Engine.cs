@@ -243,7 +243,7 @@ namespace UnityEngine
 		// ---- messages ----
 
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo> ();
-		internal static MethodInfo Find (Type type, string name, int args)
+		public static MethodInfo Find (Type type, string name, int args)
 		{
 			if (methods.TryGetValue ((type, name, args), out var m)) return m;
 			for (var t = type; t != null && m == null; t = t.BaseType)

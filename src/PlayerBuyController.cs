@@ -1,0 +1,59 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Buying side of the player selection menu: the lock on each player's button, the unlock popup
+/// (BuyPopUpController) of the player shown, and the coin total.
+/// </summary>
+public class PlayerBuyController : MonoBehaviour
+{
+	/// <summary>
+	/// One lock image per player, shown while that player is locked.
+	/// </summary>
+	public GameObject[] lockImages;
+	/// <summary>
+	/// The unlock popup (BuyPopUpController) of the player shown; it is hidden once that player is open.
+	/// </summary>
+	public GameObject buyPanel;
+	public Text totalCoinsText;
+
+	void Start ()
+	{
+		setButtonsStatus ();
+		setBuyPanel ();
+		setTotalCoins ();
+	}
+
+	public void setButtonsStatus ()
+	{
+		for (int i = 0; i < lockImages.Length; i++)
+			lockImages [i].SetActive (!UserPrefs.playerUnlockArray [i]);
+	}
+
+	public void setBuyPanel ()
+	{
+		buyPanel.SetActive (!UserPrefs.playerUnlockArray [UserPrefs.currentPlayer]);
+	}
+
+	public void setTotalCoins ()
+	{
+		totalCoinsText.text = UserPrefs.totalCoins.ToString ();
+	}
+
+	/// <summary>
+	/// A rewarded video was watched for the player shown: it is unlocked and saved, the menu is
+	/// refreshed and the unlock popup closed.
+	/// </summary>
+	public void unlockPlayerOnAdSuccess ()
+	{
+		UserPrefs.playerUnlockArray [UserPrefs.currentPlayer] = true;
+		UserPrefs.Save ();
+		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PlayerSelection:" + UserPrefs.currentPlayer);
+
+		GetComponent<PlayerChoiceHandler> ().setPlayBtn ();
+		setButtonsStatus ();
+		setBuyPanel ();
+		setTotalCoins ();
+		Destroy (GameObject.FindWithTag ("BuyPopup"));
+	}
+}
