@@ -258,10 +258,15 @@ namespace Play
 			return menu;
 		}
 
-		/// <summary>The level-complete screen (tag LevelComplete) with its Next, Home and Retry buttons.</summary>
+		/// <summary>
+		/// The level-complete screen (tag LevelComplete) with its Next, Home and Retry buttons. It
+		/// fades in once play runs again, which Close does, and then removes itself.
+		/// </summary>
 		static GameObject BuildLevelComplete ()
 		{
 			var screen = Ui ("LevelComplete", null, "LevelComplete");
+			screen.AddComponent<CanvasGroup> ();
+			screen.AddComponent<LevelCompleteFade> ();
 			var listener = screen.AddComponent<LevelCompleteListener> ();
 			listener.btnNext = ImageButton ("btn_Next", screen.transform);
 			listener.btn_Home = ImageButton ("btn_Home", screen.transform);
