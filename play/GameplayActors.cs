@@ -1,0 +1,7 @@
+namespace Play
+{
+	public static partial class Scenes
+	{
+		static void BuildActors () { }
+	}
+}
