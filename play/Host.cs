@@ -14,6 +14,7 @@ namespace Play
 	{
 		static readonly Assembly game = typeof (MenuManager).Assembly;
 		readonly Dictionary<(Animator, string), StateMachineBehaviour> states = new Dictionary<(Animator, string), StateMachineBehaviour> ();
+		bool callsWaiting;
 
 		public Host ()
 		{
@@ -28,6 +29,7 @@ namespace Play
 			if (hash >= 0) line = line.Substring (0, hash);
 			var words = line.Split ((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) return;
+			if (words [0] != "call" && words [0] != "state") Flush ();
 			Console.WriteLine ("> " + string.Join (" ", words));
 			try {
 				Run (words [0], words.Skip (1).ToArray ());
@@ -36,13 +38,21 @@ namespace Play
 			}
 		}
 
+		/// <summary>Runs the frame in which the calls given since the last frame happen; consecutive calls share one frame.</summary>
+		public void Flush ()
+		{
+			if (!callsWaiting) return;
+			callsWaiting = false;
+			Engine.Frame ();
+		}
+
 		void Run (string command, string[] args)
 		{
 			switch (command) {
 			case "scene": Engine.LoadSceneNow (string.Join (" ", args)); break;
 			case "frames": Engine.Frames (int.Parse (args [0], CultureInfo.InvariantCulture)); break;
 			case "seconds": Engine.Seconds (float.Parse (args [0], CultureInfo.InvariantCulture)); break;
-			case "call": Engine.CallNextFrame (() => Call (args [0], args [1], args.Skip (2).ToArray ())); Engine.Frame (); break;
+			case "call": Engine.CallNextFrame (() => Call (args [0], args [1], args.Skip (2).ToArray ())); callsWaiting = true; break;
 			case "state": State (args [0], args [1], args [2]); break;
 			case "axis": Input.SetAxis (args [0], float.Parse (args [1], CultureInfo.InvariantCulture)); break;
 			case "button": Input.PressButton (args [0]); Engine.Frame (); break;
@@ -105,7 +115,7 @@ namespace Play
 				if (phase == "exit") behaviour.OnStateExit (animator, new AnimatorStateInfo (), 0);
 				else behaviour.OnStateEnter (animator, new AnimatorStateInfo (), 0);
 			});
-			Engine.Frame ();
+			callsWaiting = true;
 		}
 
 		void Move (string objectName, Vector3 position)

@@ -13,6 +13,7 @@ namespace Play
 			var host = new Host ();
 			string line;
 			while ((line = input.ReadLine ()) != null) host.Execute (line);
+			host.Flush ();
 			return 0;
 		}
 	}

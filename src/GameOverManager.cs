@@ -214,6 +214,7 @@ public class GameOverManager : MonoBehaviour
 				SingletonForScripts<References>.Instance._playerController.enabled = false;
 			}
 	
+			reviveFailed = true;
 			state = LevelState.LEVELFAIL;
 			StartCoroutine (cameraFail ());
 

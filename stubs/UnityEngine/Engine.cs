@@ -149,9 +149,16 @@ namespace UnityEngine
 		static bool Runs (MonoBehaviour b) { return !b.destroyed && b.enabled && b.started && b.gameObject.activeInHierarchy; }
 		static void RunStart (MonoBehaviour b)
 		{
-			if (b.started || !b.enabled || b.destroyed || !b.gameObject.activeInHierarchy) return;
+			if (b.started || !b.enabled || b.destroyed || !b.gameObject.activeInHierarchy || Doomed (b)) return;
 			b.started = true;
 			Call (b, "Start");
+		}
+		/// <summary>Whether the script or an object above it is to be destroyed at the end of this frame: it then gets no Start.</summary>
+		static bool Doomed (MonoBehaviour b)
+		{
+			if (b.doomed) return true;
+			for (var t = b.transform; t != null; t = t.parent) if (t.gameObject.doomed) return true;
+			return false;
 		}
 		static bool Live (GameObject go) { return !go.isAsset && !go.destroyed && suspended == 0 && go.activeInHierarchy; }
 
@@ -205,6 +212,7 @@ namespace UnityEngine
 
 		internal static void ScheduleDestroy (Object obj, float delay)
 		{
+			if (delay <= 0) obj.doomed = true;
 			destroys.Add (new KeyValuePair<Object, float> (obj, Time.time + delay));
 		}
 		internal static void DestroyNow (Object obj)

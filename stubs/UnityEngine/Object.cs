@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		static int nextId;
 		int id = ++nextId;
-		internal bool destroyed;
+		internal bool destroyed, doomed;
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
@@ -23,7 +23,7 @@ namespace UnityEngine
 		{
 			var o = (Object)MemberwiseClone ();
 			o.id = ++nextId;
-			o.destroyed = false;
+			o.destroyed = o.doomed = false;
 			return o;
 		}
 

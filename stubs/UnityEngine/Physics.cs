@@ -87,7 +87,7 @@ namespace UnityEngine
 		public Vector3 velocity { get; private set; }
 		internal override Bounds LocalBox () { return new Bounds (center, new Vector3 (radius * 2, Math.Max (height, radius * 2), radius * 2)); }
 
-		/// <summary>Moves by motion and reports each solid collider it then touches, as OnControllerColliderHit.</summary>
+		/// <summary>Moves by motion, standing on what it moved down onto, and reports each solid collider it then touches, as OnControllerColliderHit.</summary>
 		public CollisionFlags Move (Vector3 motion)
 		{
 			transform.position += motion;
@@ -96,6 +96,10 @@ namespace UnityEngine
 			Bounds me = bounds;
 			foreach (var other in Physics.Touching (this).Where (c => !c.isTrigger).ToList ()) {
 				Bounds b = other.bounds;
+				if (motion.y < 0 && b.max.y > me.min.y && b.max.y <= me.min.y - motion.y + 1e-4f) {
+					transform.position += Vector3.up * (b.max.y - me.min.y);
+					me = bounds;
+				}
 				var hit = new ControllerColliderHit { controller = this, collider = other, moveDirection = motion.normalized, moveLength = motion.magnitude, point = b.ClosestPoint (me.center) };
 				hit.normal = (me.center - hit.point).normalized;
 				flags |= b.max.y <= me.min.y + 0.1f ? CollisionFlags.Below : b.min.y >= me.max.y - 0.1f ? CollisionFlags.Above : CollisionFlags.Sides;

@@ -27,6 +27,7 @@ namespace Game.Tests
 			Console.SetOut (writer);
 			try {
 				foreach (var line in lines) host.Execute (line);
+				host.Flush ();
 			} finally {
 				Console.SetOut (console);
 			}
