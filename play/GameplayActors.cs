@@ -47,12 +47,14 @@ namespace Play
 
 		// ---- helpers ----
 
+		/// <summary>The prefab under path, registered with its builder and loaded as an asset.</summary>
 		static GameObject Asset (string path, Func<GameObject> build)
 		{
 			Engine.RegisterPrefab (path, build);
 			return (GameObject)Resources.Load (path);
 		}
 
+		/// <summary>A prefab instance placed in the scene under its prefab's name.</summary>
 		static GameObject PlaceInstance (GameObject prefab, Transform parent, Vector3 position)
 		{
 			var go = UnityEngine.Object.Instantiate (prefab, parent);
@@ -60,14 +62,28 @@ namespace Play
 			go.transform.position = position;
 			return go;
 		}
-		static T AddCollider<T> (GameObject go, Vector3 size, Vector3 center, bool trigger = false) where T : Collider
+		static BoxCollider AddBox (GameObject go, Vector3 size, Vector3 center, bool trigger = false)
 		{
-			var c = go.AddComponent<T> ();
-			c.isTrigger = trigger;
-			if (c is BoxCollider b) { b.size = size; b.center = center; }
-			if (c is SphereCollider s) { s.radius = size.x; s.center = center; }
-			if (c is CapsuleCollider k) { k.radius = size.x; k.height = size.y; k.center = center; }
-			return c;
+			var box = go.AddComponent<BoxCollider> ();
+			box.size = size;
+			box.center = center;
+			box.isTrigger = trigger;
+			return box;
+		}
+		static SphereCollider AddSphere (GameObject go, float radius, bool trigger)
+		{
+			var sphere = go.AddComponent<SphereCollider> ();
+			sphere.radius = radius;
+			sphere.isTrigger = trigger;
+			return sphere;
+		}
+		/// <summary>A standing capsule with its feet at the object's origin.</summary>
+		static void AddCapsule (GameObject go, float radius, float height)
+		{
+			var capsule = go.AddComponent<CapsuleCollider> ();
+			capsule.radius = radius;
+			capsule.height = height;
+			capsule.center = new Vector3 (0, height / 2, 0);
 		}
 		static Rigidbody AddBody (GameObject go, bool kinematic, float mass = 1, float drag = 0)
 		{
@@ -82,7 +98,7 @@ namespace Play
 		{
 			var go = Object (name, parent, tag, position);
 			go.AddComponent<Animator> ();
-			AddCollider<CapsuleCollider> (go, new Vector3 (0.5f, 2, 0), new Vector3 (0, 1, 0));
+			AddCapsule (go, 0.5f, 2);
 			return go;
 		}
 		static Transform PointRow (string name, Transform parent, params Vector3[] points)
@@ -127,7 +143,7 @@ namespace Play
 		{
 			var ragdoll = Object ("Ragdoll", owner.transform);
 			AddBody (ragdoll, false, 5, 1);
-			AddCollider<CapsuleCollider> (ragdoll, new Vector3 (0.5f, 2, 0), new Vector3 (0, 1, 0));
+			AddCapsule (ragdoll, 0.5f, 2);
 			ragdoll.SetActive (false);
 			owner.AddComponent<RagdollObjectRefrence> ().ragdollRefrence = ragdoll;
 		}
@@ -137,10 +153,10 @@ namespace Play
 			var muzzle = Object ("BulletPosition", go.transform, null, new Vector3 (0, 1.5f, 0.8f));
 			var flash = Object ("GunShotEffect", muzzle.transform).AddComponent<ParticleSystem> ();
 			var gun = Object ("Gun", go.transform, null, new Vector3 (0.3f, 1.3f, 0.4f));
-			AddCollider<BoxCollider> (gun, new Vector3 (0.1f, 0.2f, 0.8f), Vector3.zero).enabled = false;
+			AddBox (gun, new Vector3 (0.1f, 0.2f, 0.8f), Vector3.zero).enabled = false;
 			AddBody (gun, true);
 			var zone = Object ("Range", go.transform);
-			AddCollider<SphereCollider> (zone, new Vector3 (range, 0, 0), Vector3.zero, true);
+			AddSphere (zone, range, true);
 			zone.AddComponent<TriggerEnter> ();
 			var shooter = go.AddComponent<ShooterController> ();
 			shooter.bullet = EnemyBullet ();
@@ -149,7 +165,7 @@ namespace Play
 			Set (shooter, "gunShotEffect", flash);
 		}
 
-		// ---- J14, J15: enemies and their projectiles ----
+		// ---- enemies and their projectiles ----
 
 		static GameObject EnemyBullet () { return Asset (EnemyBulletPath, BuildEnemyBullet); }
 		static GameObject Rocket () { return Asset (RocketPath, BuildRocket); }
@@ -164,7 +180,7 @@ namespace Play
 		static GameObject BuildEnemyBullet ()
 		{
 			var go = Object ("EnemyBullet", null, "Bullet");
-			AddCollider<SphereCollider> (go, new Vector3 (0.1f, 0, 0), Vector3.zero, true);
+			AddSphere (go, 0.1f, true);
 			AddBody (go, true);
 			go.AddComponent<Bullet> ();
 			go.AddComponent<destroyAfter> ().secondsToDestroy = 3;
@@ -175,7 +191,7 @@ namespace Play
 		static GameObject BuildRocket ()
 		{
 			var go = Object ("Rocket", null, "Bullet");
-			AddCollider<SphereCollider> (go, new Vector3 (0.3f, 0, 0), Vector3.zero, true);
+			AddSphere (go, 0.3f, true);
 			AddBody (go, true);
 			Set (go.AddComponent<RocketController> (), "rocketExplosionEffect", Effect ("RocketExplosion"));
 			return go;
@@ -209,7 +225,7 @@ namespace Play
 		{
 			var go = Object (name, null, "SuperVillian");
 			go.AddComponent<Animator> ();
-			AddCollider<CapsuleCollider> (go, new Vector3 (1, 4, 0), new Vector3 (0, 2, 0));
+			AddCapsule (go, 1, 4);
 			go.AddComponent<NavMeshAgent> ();
 			Ragdoll (go);
 			Object ("hit_effect_transform", go.transform, null, new Vector3 (0, 2, 1));
@@ -221,7 +237,7 @@ namespace Play
 		static GameObject BuildPoliceCar ()
 		{
 			var go = Object ("PoliceCar", null, "TrafficCar");
-			AddCollider<BoxCollider> (go, new Vector3 (2, 1.5f, 4.5f), new Vector3 (0, 0.75f, 0));
+			AddBox (go, new Vector3 (2, 1.5f, 4.5f), new Vector3 (0, 0.75f, 0));
 			AddBody (go, true);
 			go.AddComponent<NavMeshAgent> ().speed = 6;
 			var policeMan = PlaceInstance (Soldier (), go.transform, new Vector3 (2.5f, 0, 0));
@@ -241,7 +257,7 @@ namespace Play
 		static GameObject BuildTank ()
 		{
 			var go = Object ("Tank", null, "Tanks");
-			AddCollider<BoxCollider> (go, new Vector3 (3, 2, 5), new Vector3 (0, 1, 0));
+			AddBox (go, new Vector3 (3, 2, 5), new Vector3 (0, 1, 0));
 			AddBody (go, false, 5000);
 			go.AddComponent<NavMeshAgent> ().speed = 3;
 			var turret = Object ("Turret", go.transform, null, new Vector3 (0, 2, 0)).transform;
@@ -258,10 +274,10 @@ namespace Play
 		{
 			var go = Object ("BazookaMan", parent, "Enemy", position);
 			go.AddComponent<Animator> ();
-			AddCollider<BoxCollider> (go, new Vector3 (1, 2, 1), new Vector3 (0, 1, 0));
+			AddBox (go, new Vector3 (1, 2, 1), new Vector3 (0, 1, 0));
 			AddBody (go, true);
 			var launcher = Object ("RocketLauncher", go.transform, null, new Vector3 (0.3f, 1.5f, 0));
-			AddCollider<BoxCollider> (launcher, new Vector3 (0.2f, 0.2f, 1.2f), Vector3.zero).enabled = false;
+			AddBox (launcher, new Vector3 (0.2f, 0.2f, 1.2f), Vector3.zero).enabled = false;
 			AddBody (launcher, true);
 			var launch = Object ("LaunchPosition", launcher.transform, null, new Vector3 (0, 0.1f, 1));
 			var bazooka = go.AddComponent<BazookaManController> ();
@@ -277,13 +293,13 @@ namespace Play
 		static GameObject BuildAlien (Transform parent, Vector3 position)
 		{
 			var go = Person ("Alien", parent, "Enemy", position);
-			AddCollider<SphereCollider> (go, new Vector3 (10, 0, 0), new Vector3 (0, 1, 0), true);
+			AddSphere (go, 10, true);
 			AddBody (go, true);
 			go.AddComponent<NPCAttackController> ();
 			var mesh = Object ("AlienMesh", go.transform);
 			var ragdoll = Object ("AlienRagdoll", go.transform);
 			var pelvis = AddBody (ragdoll, true, 5, 1);
-			AddCollider<BoxCollider> (ragdoll, new Vector3 (0.6f, 0.6f, 0.4f), new Vector3 (0, 1, 0));
+			AddBox (ragdoll, new Vector3 (0.6f, 0.6f, 0.4f), new Vector3 (0, 1, 0));
 			ragdoll.SetActive (false);
 			var setter = go.AddComponent<RagdollSetter> ();
 			Set (setter, "nonRagdollObjects", new[] { mesh });
@@ -300,11 +316,12 @@ namespace Play
 			PlaceInstance (Soldier (), enemies, new Vector3 (150, 0, -300));
 			BuildBazookaMan (enemies, new Vector3 (400, 0, -300));
 			var bench = Object ("Bench", enemies, "Bench", new Vector3 (240, 0, 10));
-			AddCollider<BoxCollider> (bench, new Vector3 (2, 1, 0.6f), new Vector3 (0, 0.5f, 0));
+			AddBox (bench, new Vector3 (2, 1, 0.6f), new Vector3 (0, 0.5f, 0));
 		}
 
-		// ---- J16: creatures and people ----
+		// ---- creatures and people ----
 
+		/// <summary>The sea's fish and bather, the shore's crab, a pigeon, and the city's people in the group that the tutorial shows.</summary>
 		static void BuildCreatures (GameObject seaArea, GameObject landArea)
 		{
 			var creatures = Object ("Creatures").transform;
@@ -313,7 +330,7 @@ namespace Play
 			// A fish that flees the player; its body renderer pauses it off screen.
 			var fish = Object ("Fish", creatures, "fish", new Vector3 (0, 35, 800));
 			fish.AddComponent<Animator> ();
-			AddCollider<BoxCollider> (fish, new Vector3 (0.6f, 0.6f, 1.5f), Vector3.zero);
+			AddBox (fish, new Vector3 (0.6f, 0.6f, 1.5f), Vector3.zero);
 			var swimmer = fish.AddComponent<Swimmer> ();
 			swimmer.DoRun = true;
 			swimmer.NavAreaParent = seaArea;
@@ -324,7 +341,7 @@ namespace Play
 			// A barracuda that chases and bites the player in its reach; tapping its selector aims the shark at it.
 			var barracuda = Object ("Barracuda", creatures, "fish", new Vector3 (60, 35, 800));
 			barracuda.AddComponent<Animator> ();
-			AddCollider<BoxCollider> (barracuda, new Vector3 (0.6f, 0.6f, 2), Vector3.zero);
+			AddBox (barracuda, new Vector3 (0.6f, 0.6f, 2), Vector3.zero);
 			var attacker = barracuda.AddComponent<Swimmer> ();
 			attacker.DoAttack = true;
 			attacker.NavAreaParent = seaArea;
@@ -340,7 +357,7 @@ namespace Play
 			var crabPoints = PointRow ("CrabPoints", creatures, new Vector3 (100, 0, 560), new Vector3 (120, 0, 560), new Vector3 (110, 0, 580));
 			var crab = Object ("Crab", creatures, null, new Vector3 (100, 0, 550));
 			crab.AddComponent<Animator> ();
-			AddCollider<SphereCollider> (crab, new Vector3 (6, 0, 0), Vector3.zero, true);
+			AddSphere (crab, 6, true);
 			crab.AddComponent<NavMeshAgent> ();
 			crab.AddComponent<AnimalBehaviour> ().PointsArray = crabPoints;
 
@@ -353,7 +370,7 @@ namespace Play
 			var pigeon = Object ("Pigeon", creatures, null, new Vector3 (50, 0, -50));
 			pigeon.AddComponent<Animator> ().enabled = false;
 			AddBody (pigeon, false);
-			AddCollider<SphereCollider> (pigeon, new Vector3 (10, 0, 0), Vector3.zero, true);
+			AddSphere (pigeon, 10, true);
 			pigeon.AddComponent<BirdsController> ();
 
 			// A waving man, and a stroller who ragdolls when eaten.
@@ -373,8 +390,9 @@ namespace Play
 			pedestrian.AddComponent<RendrerPerformanceOptimization> ();
 		}
 
-		// ---- J17: traffic ----
+		// ---- traffic ----
 
+		/// <summary>The city's cars, in the group that the tutorial shows: a sedan on its path, a taxi on its route, a van on wheel colliders.</summary>
 		static void BuildTraffic ()
 		{
 			var traffic = gameplayTraffic.transform;
@@ -382,9 +400,9 @@ namespace Play
 			// A sedan looping its path, halting while anyone stands in front of it.
 			var path = PointRow ("SedanPath", traffic, new Vector3 (-270, 0, 60), new Vector3 (-230, 0, 60), new Vector3 (-230, 0, -60), new Vector3 (-270, 0, -60));
 			var sedan = Object ("Sedan", traffic, "TrafficCar", new Vector3 (-270, 0, -50));
-			AddCollider<BoxCollider> (sedan, new Vector3 (2, 1.5f, 4.5f), new Vector3 (0, 0.75f, 0));
+			AddBox (sedan, new Vector3 (2, 1.5f, 4.5f), new Vector3 (0, 0.75f, 0));
 			AddBody (sedan, true);
-			AddCollider<BoxCollider> (Object ("Sensor", sedan.transform, null, new Vector3 (0, 0, 4)), new Vector3 (2, 1.5f, 3), new Vector3 (0, 0.75f, 0), true);
+			AddBox (Object ("Sensor", sedan.transform, null, new Vector3 (0, 0, 4)), new Vector3 (2, 1.5f, 3), new Vector3 (0, 0.75f, 0), true);
 			foreach (var z in new[] { 1.4f, -1.4f })
 				Object ("SedanWheel", sedan.transform, null, new Vector3 (0.9f, 0.4f, z)).AddComponent<RotateBehaviour> ().RotationAmount = new Vector3 (360, 0, 0);
 			var ai = sedan.AddComponent<TrafficAI> ();
@@ -394,12 +412,12 @@ namespace Play
 			// A taxi driving its route once, stopping for the player or a person in front; the player's horn alert hears its Car tag.
 			var route = Object ("TaxiRoute", traffic).transform;
 			foreach (var p in new[] { new Vector3 (-200, 0.4f, -110), new Vector3 (-200, 0.4f, -50), new Vector3 (-200, 0.4f, 30) })
-				AddCollider<BoxCollider> (Object ("Waypoint", route, "Waypoint", p), new Vector3 (2, 0.8f, 2), Vector3.zero, true);
+				AddBox (Object ("Waypoint", route, "Waypoint", p), new Vector3 (2, 0.8f, 2), Vector3.zero, true);
 			var taxi = Object ("Taxi", traffic, "Car", new Vector3 (-200, 0, -150));
-			AddCollider<BoxCollider> (taxi, new Vector3 (2, 1.5f, 4.5f), new Vector3 (0, 0.75f, 0));
+			AddBox (taxi, new Vector3 (2, 1.5f, 4.5f), new Vector3 (0, 0.75f, 0));
 			AddBody (taxi, false, 1000);
 			var stop = Object ("StopTrigger", taxi.transform, "Car", new Vector3 (0, 2.6f, 3.5f));
-			AddCollider<BoxCollider> (stop, new Vector3 (2.5f, 2.8f, 3), Vector3.zero, true);
+			AddBox (stop, new Vector3 (2.5f, 2.8f, 3), Vector3.zero, true);
 			stop.AddComponent<CarStopScript> ();
 			foreach (var z in new[] { 1.4f, -1.4f })
 				Object ("TaxiWheel", taxi.transform, null, new Vector3 (0.9f, 0.4f, z)).AddComponent<WheelRotate> ();
@@ -408,7 +426,7 @@ namespace Play
 			// A van driven by its wheel colliders round its path.
 			var vanPath = PointRow ("VanPath", traffic, new Vector3 (-270, 0, -270), new Vector3 (-230, 0, -270), new Vector3 (-230, 0, -230), new Vector3 (-270, 0, -230));
 			var van = Object ("Van", traffic, "TrafficCar", new Vector3 (-270, 0, -290));
-			AddCollider<BoxCollider> (van, new Vector3 (2, 2, 5), new Vector3 (0, 1.2f, 0));
+			AddBox (van, new Vector3 (2, 2, 5), new Vector3 (0, 1.2f, 0));
 			AddBody (van, false, 150);
 			var car = van.AddComponent<CarControllerTraffic> ();
 			car.centerOfMass = new Vector3 (0, -0.5f, 0);
@@ -424,22 +442,23 @@ namespace Play
 			car.wheelFL = wheels [0]; car.wheelFR = wheels [1]; car.wheelRL = wheels [2]; car.wheelRR = wheels [3];
 		}
 
-		// ---- J18: breakables ----
+		// ---- breakables ----
 
+		/// <summary>What breaks: the cage and the boats at sea, the tube and the bridge in the park, a tree and a building in the city.</summary>
 		static void BuildBreakables (GameObject seaArea, GameObject landArea)
 		{
 			var breakables = Object ("Breakables").transform;
 
 			// An underwater cage that breaks after three hard hits and frees the fish inside.
 			var cage = Object ("Cage", breakables, "Breakable", new Vector3 (-50, 35, 800));
-			AddCollider<BoxCollider> (cage, new Vector3 (4, 4, 4), Vector3.zero);
+			AddBox (cage, new Vector3 (4, 4, 4), Vector3.zero);
 			AddBody (cage, true);
 			var bars = Object ("CageBars", cage.transform);
-			AddCollider<BoxCollider> (bars, new Vector3 (4, 0.2f, 0.2f), new Vector3 (0, 2, 0));
+			AddBox (bars, new Vector3 (4, 0.2f, 0.2f), new Vector3 (0, 2, 0));
 			AddBody (bars, true);
 			var caged = Object ("CagedFish", cage.transform, "fish");
 			caged.AddComponent<Animator> ();
-			AddCollider<BoxCollider> (caged, new Vector3 (0.6f, 0.6f, 1.5f), Vector3.zero);
+			AddBox (caged, new Vector3 (0.6f, 0.6f, 1.5f), Vector3.zero);
 			var cagedSwimmer = caged.AddComponent<Swimmer> ();
 			cagedSwimmer.isActive = false;
 			cagedSwimmer.NavAreaParent = seaArea;
@@ -451,7 +470,7 @@ namespace Play
 			heldMove.isActive = false;
 			heldMove.NavAreaParent = landArea;
 			var tube = Object ("Glass_Tube", breakables, "Breakable", new Vector3 (-300, 0, 300));
-			AddCollider<BoxCollider> (tube, new Vector3 (3, 5, 3), new Vector3 (0, 2.5f, 0));
+			AddBox (tube, new Vector3 (3, 5, 3), new Vector3 (0, 2.5f, 0));
 			AddMesh (tube, GridMesh (1, 3));
 			tube.AddComponent<SplitMeshIntoTriangles> ();
 			tube.AddComponent<BreakingTube> ().Enemies = new[] { heldMove };
@@ -462,7 +481,7 @@ namespace Play
 			landingMove.isActive = false;
 			landingMove.NavAreaParent = landArea;
 			var bridge = Object ("Bridge", breakables, null, new Vector3 (-300, 5, 450));
-			AddCollider<BoxCollider> (bridge, new Vector3 (10, 1, 30), Vector3.zero);
+			AddBox (bridge, new Vector3 (10, 1, 30), Vector3.zero);
 			AddMesh (bridge, GridMesh (2, 10));
 			bridge.AddComponent<SplitMeshIntoTriangles> ();
 			var walker = Person ("BridgeWalker", bridge.transform, "Enemy", new Vector3 (0, 0.5f, 0));
@@ -476,16 +495,16 @@ namespace Play
 
 			// A tree that tips when the player runs into it, and a building worn down by pushing against it.
 			var tree = Object ("Tree", breakables, "Tree", new Vector3 (20, 0, 20));
-			AddCollider<BoxCollider> (tree, new Vector3 (1, 6, 1), new Vector3 (0, 3, 0));
+			AddBox (tree, new Vector3 (1, 6, 1), new Vector3 (0, 3, 0));
 			AddBody (tree, false, 50, 2);
 			Set (tree.AddComponent<treescript> (), "leavesEffect", Effect ("Leaves"));
 			var building = Object ("Building", breakables, "Building", new Vector3 (-40, 0, -40));
-			AddCollider<BoxCollider> (building, new Vector3 (10, 20, 10), new Vector3 (0, 10, 0));
+			AddBox (building, new Vector3 (10, 20, 10), new Vector3 (0, 10, 0));
 			building.AddComponent<ObjectShake> ();
 
 			// A motor boat with its passenger, a jet ski with its driver, and a rowing boat that splinters on contact.
 			var boat = Object ("Boat", breakables, "boat", new Vector3 (60, 47, 760));
-			AddCollider<BoxCollider> (boat, new Vector3 (3, 2, 6), new Vector3 (0, 1, 0));
+			AddBox (boat, new Vector3 (3, 2, 6), new Vector3 (0, 1, 0));
 			var boatMove = boat.AddComponent<SurfaceMove> ();
 			boatMove.movementSpeed = 3;
 			boatMove.NavAreaParent = seaArea;
@@ -495,7 +514,7 @@ namespace Play
 			sitting.NormalAnimator = new RuntimeAnimatorController { name = "NormalHuman" };
 
 			var jetSki = Object ("Jetski", breakables, "JetSki", new Vector3 (100, 47.6f, 760));
-			AddCollider<BoxCollider> (jetSki, new Vector3 (1.5f, 1.5f, 3), new Vector3 (0, 0.75f, 0));
+			AddBox (jetSki, new Vector3 (1.5f, 1.5f, 3), new Vector3 (0, 0.75f, 0));
 			var jetMove = jetSki.AddComponent<SurfaceMove> ();
 			jetMove.movementSpeed = 6;
 			jetMove.NavAreaParent = seaArea;
@@ -511,13 +530,14 @@ namespace Play
 			jetSki.AddComponent<JetSki> ().Driver = driver;
 
 			var rowingBoat = Object ("RowingBoat", breakables, "woodenboat", new Vector3 (-60, 47, 760));
-			AddCollider<BoxCollider> (rowingBoat, new Vector3 (2, 1, 4), new Vector3 (0, 0.5f, 0));
+			AddBox (rowingBoat, new Vector3 (2, 1, 4), new Vector3 (0, 0.5f, 0));
 			Object ("Oars", rowingBoat.transform, null, new Vector3 (0, 0.8f, 0));
 			rowingBoat.AddComponent<PlayerTriggersWithBoat> ();
 		}
 
-		// ---- J23, J24: camera and scenery effects, tools ----
+		// ---- scenery effects and tools ----
 
+		/// <summary>The camera and scenery effects, an overlay canvas and the tools.</summary>
 		static void BuildScenery ()
 		{
 			var scenery = Object ("Scenery").transform;
@@ -545,7 +565,9 @@ namespace Play
 			var label = Object ("FloatingText", scenery, null, new Vector3 (0, 5, 10));
 			label.AddComponent<MeshRenderer> ();
 			label.AddComponent<fadeOutText> ();
-			Object ("ReflectionProbe", scenery).AddComponent<ReflectionProbe> ().gameObject.AddComponent<RealtimeReflection> ();
+			var probe = Object ("ReflectionProbe", scenery);
+			probe.AddComponent<ReflectionProbe> ();
+			probe.AddComponent<RealtimeReflection> ();
 
 			// Weather and sea: rain over the player, lightning flashing from its mark, waves on the sea mesh.
 			var rain = Object ("Rain", scenery, null, new Vector3 (0, 30, 0));
@@ -561,7 +583,7 @@ namespace Play
 
 			// The zone round the stroller that wakes people inside it, a looping explosion, wreckage that clears itself.
 			var range = Object ("NPCRange", scenery, null, new Vector3 (0, 0, -100));
-			AddCollider<SphereCollider> (range, new Vector3 (10, 0, 0), Vector3.zero, true);
+			AddSphere (range, 10, true);
 			AddBody (range, true);
 			range.AddComponent<NPCDisableEnableInSpecificRange> ();
 			var demo = Object ("ExplosionDemo", scenery, null, new Vector3 (0, 0, -400));

@@ -253,10 +253,13 @@ namespace Play
 			root.AddComponent<Animator> ();
 			var player = root.AddComponent<PlayerController> ();
 			root.AddComponent<HealthController> ().health = 20;
+			root.AddComponent<HealthControllerCar> ().health = 20;
 			root.AddComponent<NPCDetectionManager> ();
 			root.AddComponent<SharkController> ();
 			root.AddComponent<PropsUpdateScore> ();
 			root.AddComponent<HornAlert> ();
+			root.AddComponent<BoxCollider> ().center = Vector3.up;
+			root.AddComponent<PlayerCollisionController> ();
 			var emptyBody = Object ("EmptyBody", t, null, new Vector3 (0, 2, 0)).transform;
 			player.camTarget = player.camTransformeTarget = emptyBody;
 			player.roboCamPos = Object ("RoboCamPos", t, null, new Vector3 (0, 2, 0)).transform;

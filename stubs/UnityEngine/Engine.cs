@@ -54,7 +54,7 @@ namespace UnityEngine
 		{
 			foreach (var go in scene.ToList ()) if (go.transform.parent == null) DestroyNow (go);
 			scene.Clear (); sceneBuilders.Clear (); sceneOrder.Clear (); prefabBuilders.Clear (); prefabs.Clear ();
-			invokes.Clear (); coroutines.Clear (); destroys.Clear (); hostCalls.Clear (); reported.Clear (); loads.Clear ();
+			invokes.Clear (); coroutines.Clear (); seen.Clear (); destroys.Clear (); hostCalls.Clear (); reported.Clear (); loads.Clear ();
 			pendingScene = null; fixedAccumulator = 0; activeScene = ""; activeSceneIndex = -1;
 			Time.Reset ();
 			Input.EndFrame ();
@@ -114,6 +114,7 @@ namespace UnityEngine
 			hostCalls.Clear ();
 			foreach (var call in calls) Guard ("call", call);
 			foreach (var b in Behaviours ().ToList ()) if (Runs (b)) Call (b, "LateUpdate");
+			Cull ();
 			foreach (var b in Behaviours ().ToList ()) if (Runs (b)) Call (b, "OnGUI");
 			Resume (c => c.waitingFor is WaitForEndOfFrame);
 			foreach (var d in destroys.Where (d => d.Value <= Time.time + 1e-5f).ToList ()) {
@@ -128,6 +129,20 @@ namespace UnityEngine
 				LoadSceneNow (name);
 				foreach (var op in loads.ToList ()) op.Finish ();
 				loads.Clear ();
+			}
+		}
+
+		static readonly HashSet<Renderer> seen = new HashSet<Renderer> ();
+		/// <summary>Sends OnBecameVisible / OnBecameInvisible to the scripts of each renderer whose visibility changed.</summary>
+		static void Cull ()
+		{
+			seen.RemoveWhere (r => r.destroyed || r.gameObject.destroyed);
+			foreach (var r in scene.Where (g => !g.destroyed).SelectMany (g => g.components.OfType<Renderer> ()).ToList ()) {
+				bool visible = r.isVisible;
+				if (visible == seen.Contains (r)) continue;
+				if (visible) seen.Add (r); else seen.Remove (r);
+				foreach (var c in r.gameObject.components.ToList ())
+					if (c is MonoBehaviour b && !b.destroyed && b.awoken) Call (b, visible ? "OnBecameVisible" : "OnBecameInvisible");
 			}
 		}
 

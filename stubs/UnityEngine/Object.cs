@@ -72,7 +72,9 @@ namespace UnityEngine
 				foreach (var c in go.components)
 					if (type.IsInstanceOfType (c) && !c.destroyed && (!(c is Behaviour b) || b.enabled)) found.Add (c);
 			}
-			return found.ToArray ();
+			var typed = (Object[])Array.CreateInstance (type, found.Count);
+			found.CopyTo (typed);
+			return typed;
 		}
 	}
 }

@@ -341,6 +341,8 @@ namespace UnityEngine
 			var hits = new List<RaycastHit> ();
 			foreach (var c in Colliders ().Where (c => Mask (c, layerMask))) {
 				Bounds b = c.bounds;
+				// A ray does not hit a collider that it starts inside.
+				if (radius == 0 && b.Contains (origin)) continue;
 				b.extents += Vector3.one * radius;
 				float d = b.RayDistance (origin, dir);
 				if (d < 0 || d > maxDistance) continue;
