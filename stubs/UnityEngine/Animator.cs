@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		internal string stateName;
 		public bool IsName (string name) { return stateName == name; }
-		public float normalizedTime { get; internal set; }
 		public float length { get { return 1; } }
 	}
 
@@ -56,12 +55,9 @@ namespace UnityEngine
 		public void SetTrigger (int id) { parameters [id] = true; }
 		public void ResetTrigger (string name) { Set (name, false); }
 		public void ResetTrigger (int id) { parameters [id] = false; }
-		/// <summary>Whether a trigger is set and not yet reset.</summary>
-		public bool IsTriggerSet (string name) { return Get<bool> (StringToHash (name)); }
 
 		public void Play (string stateName) { state = stateName; }
 		public void Play (string stateName, int layer) { state = stateName; }
-		public void CrossFade (string stateName, float duration) { state = stateName; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex) { return new AnimatorStateInfo { stateName = state }; }
 		public bool HasState (int layerIndex, int stateID) { return false; }
 		public int GetLayerIndex (string layerName) { return -1; }

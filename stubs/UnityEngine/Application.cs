@@ -23,21 +23,16 @@ namespace UnityEngine
 			return op;
 		}
 		public static int loadedLevel { get { return Engine.activeSceneIndex; } }
-		public static string loadedLevelName { get { return Engine.activeScene; } }
 		public static void Quit () { Console.WriteLine ("[app] Quit"); }
 		public static void OpenURL (string url) { Console.WriteLine ("[app] OpenURL " + url); }
 		public static string dataPath { get { return Directory.GetCurrentDirectory (); } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory (); } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static int targetFrameRate { get; set; } = -1;
 	}
 
 	public static class Screen
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static int sleepTimeout { get; set; }
 	}
 
 	/// <summary>The device's figures; the host may set them to play another device.</summary>
@@ -46,7 +41,6 @@ namespace UnityEngine
 		public static int systemMemorySize { get; set; } = 2048;
 		public static int graphicsMemorySize { get; set; } = 512;
 		public static bool supportsShadows { get; set; } = true;
-		public static string deviceModel { get; set; } = "Stand-in device";
 	}
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
@@ -64,9 +58,7 @@ namespace UnityEngine
 	{
 		public static void Log (object message) { Console.WriteLine (message); }
 		public static void Log (object message, Object context) { Console.WriteLine (message); }
-		public static void LogWarning (object message) { Console.WriteLine ("Warning: " + message); }
 		public static void LogError (object message) { Console.WriteLine ("Error: " + message); }
-		public static void LogException (Exception e) { Console.WriteLine (e.GetType ().Name + ": " + e.Message); }
 		public static void DrawRay (Vector3 start, Vector3 dir) { }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color, float duration) { }
@@ -92,11 +84,8 @@ namespace UnityEngine
 				}
 			return values;
 		}
-		/// <summary>Forgets what was read so that the file is read again, as a new run would.</summary>
-		public static void Reload () { values = null; }
 		public static IEnumerable<KeyValuePair<string, string>> All () { return Values ().OrderBy (p => p.Key); }
 
-		public static bool HasKey (string key) { return Values ().ContainsKey (key); }
 		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int defaultValue) { return Values ().TryGetValue (key, out var v) && int.TryParse (v, out int i) ? i : defaultValue; }
 		public static float GetFloat (string key) { return GetFloat (key, 0); }
@@ -105,9 +94,6 @@ namespace UnityEngine
 		public static string GetString (string key, string defaultValue) { return Values ().TryGetValue (key, out var v) ? v : defaultValue; }
 		public static void SetInt (string key, int value) { Values () [key] = value.ToString (CultureInfo.InvariantCulture); }
 		public static void SetFloat (string key, float value) { Values () [key] = value.ToString (CultureInfo.InvariantCulture); }
-		public static void SetString (string key, string value) { Values () [key] = value; }
-		public static void DeleteKey (string key) { Values ().Remove (key); }
-		public static void DeleteAll () { Values ().Clear (); }
 		public static void Save ()
 		{
 			File.WriteAllLines (path, Values ().OrderBy (p => p.Key).Select (p => p.Key + "\t" + p.Value.Replace ("\n", " ")));
@@ -132,9 +118,7 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -172,12 +156,9 @@ namespace UnityEngine
 		internal static void ClearAxes () { axes.Clear (); lastTouch = null; frameTouches.Clear (); }
 
 		public static float GetAxis (string name) { return axes.TryGetValue (name, out float v) ? v : 0; }
-		public static float GetAxisRaw (string name) { return GetAxis (name); }
-		public static bool GetButton (string name) { return buttons.Contains (name); }
 		public static bool GetButtonDown (string name) { return buttons.Contains (name); }
 		public static bool GetKeyDown (KeyCode key) { return keys.Contains (key.ToString ().ToLowerInvariant ()); }
 		public static bool GetKeyDown (string name) { return keys.Contains (name.ToLowerInvariant ()); }
-		public static bool GetKey (KeyCode key) { return GetKeyDown (key); }
 		public static int touchCount { get { return frameTouches.Count; } }
 		public static Touch GetTouch (int index) { return frameTouches [index]; }
 	}
@@ -224,17 +205,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-	}
-
 	public static class SceneManager
 	{
 		public static void LoadScene (string name) { Application.LoadLevel (name); }
-		public static void LoadScene (int index) { Application.LoadLevel (index); }
-		public static AsyncOperation LoadSceneAsync (string name) { return Application.LoadLevelAsync (name); }
-		public static Scene GetActiveScene () { return new Scene { name = Engine.activeScene, buildIndex = Engine.activeSceneIndex }; }
 	}
 }

@@ -74,7 +74,6 @@ namespace UnityEngine
 	public class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateUpdate (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool isStatic { get; set; }
 
 		public void SetActive (bool value)
 		{

@@ -50,7 +50,6 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize () { this = normalized; }
 		public void Set (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
@@ -73,8 +72,6 @@ namespace UnityEngine
 			return d < 1e-10f ? 0 : (float)Math.Acos (Mathf.Clamp (Dot (a, b) / d, -1, 1)) * Mathf.Rad2Deg;
 		}
 		public static Vector3 Project (Vector3 v, Vector3 n) { float s = Dot (n, n); return s < 1e-10f ? zero : n * (Dot (v, n) / s); }
-		public static Vector3 ProjectOnPlane (Vector3 v, Vector3 n) { return v - Project (v, n); }
-		public static Vector3 ClampMagnitude (Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
 		public static Vector3 Slerp (Vector3 a, Vector3 b, float t) { return Lerp (a, b, t); }
 		public static Vector3 RotateTowards (Vector3 current, Vector3 target, float maxRadians, float maxMagnitude)
 		{
@@ -237,7 +234,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public const float Epsilon = float.Epsilon;
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int i) { return Math.Abs (i); }
@@ -249,7 +245,6 @@ namespace UnityEngine
 		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f, MidpointRounding.ToEven); }
-		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
@@ -271,8 +266,6 @@ namespace UnityEngine
 			return d > 180 ? d - 360 : d;
 		}
 		public static float LerpAngle (float a, float b, float t) { return a + DeltaAngle (a, b) * Clamp01 (t); }
-		public static float PingPong (float t, float length) { t = Repeat (t, length * 2); return length - Math.Abs (t - length); }
-		public static bool Approximately (float a, float b) { return Math.Abs (a - b) < Math.Max (1e-6f * Math.Max (Math.Abs (a), Math.Abs (b)), 1e-6f); }
 	}
 
 	public struct Color
@@ -283,9 +276,6 @@ namespace UnityEngine
 		public static Color black { get { return new Color (0, 0, 0, 1); } }
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
 		public static Color blue { get { return new Color (0, 0, 1, 1); } }
-		public static Color red { get { return new Color (1, 0, 0, 1); } }
-		public static Color green { get { return new Color (0, 1, 0, 1); } }
-		public static Color yellow { get { return new Color (1, 0.92f, 0.016f, 1); } }
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static Color Lerp (Color x, Color y, float t)
 		{
@@ -349,7 +339,6 @@ namespace UnityEngine
 	{
 		public Vector3 origin, direction;
 		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint (float d) { return origin + direction * d; }
 	}
 
 	public struct LayerMask
@@ -363,13 +352,6 @@ namespace UnityEngine
 			int i = names.IndexOf (name);
 			if (i < 0 && !string.IsNullOrEmpty (name)) { names.Add (name); i = names.Count - 1; }
 			return i;
-		}
-		public static string LayerToName (int layer) { return layer >= 0 && layer < names.Count ? names [layer] : ""; }
-		public static int GetMask (params string[] layerNames)
-		{
-			int m = 0;
-			foreach (var n in layerNames) m |= 1 << NameToLayer (n);
-			return m;
 		}
 	}
 

@@ -64,7 +64,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
 		internal override Bounds LocalBox () { return sharedMesh != null ? sharedMesh.bounds : base.LocalBox (); }
 	}
 
@@ -108,7 +107,6 @@ namespace UnityEngine
 			isGrounded = (flags & CollisionFlags.Below) != 0;
 			return flags;
 		}
-		public bool SimpleMove (Vector3 speed) { Move (speed * Time.deltaTime); return isGrounded; }
 	}
 
 	public class ControllerColliderHit
@@ -147,7 +145,6 @@ namespace UnityEngine
 			velocity += Change (force, mode);
 		}
 		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z)); }
-		public void AddRelativeForce (Vector3 force, ForceMode mode) { AddForce (transform.TransformDirection (force), mode); }
 		public void AddTorque (Vector3 torque) { AddTorque (torque, ForceMode.Force); }
 		public void AddTorque (Vector3 torque, ForceMode mode) { if (!isKinematic) angularVelocity += Change (torque, mode); }
 		public void AddRelativeTorque (Vector3 torque) { AddTorque (transform.TransformDirection (torque)); }
@@ -169,10 +166,8 @@ namespace UnityEngine
 			}
 		}
 		public void MovePosition (Vector3 p) { transform.position = p; }
-		public void MoveRotation (Quaternion r) { transform.rotation = r; }
 		public void ResetInertiaTensor () { }
 		public void Sleep () { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp () { }
 
 		internal void Integrate (float dt)
 		{
@@ -235,7 +230,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return collider?.attachedRigidbody; } }
 	}
 
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
 	public static class Physics
 	{
@@ -331,7 +325,6 @@ namespace UnityEngine
 			hit = hits.OrderBy (h => h.distance).FirstOrDefault ();
 			return hits.Length > 0;
 		}
-		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float maxDistance) { return Cast (origin, direction, 0, maxDistance, DefaultRaycastLayers); }
 		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction) { return Cast (origin, direction, radius, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction, float maxDistance) { return Cast (origin, direction, radius, maxDistance, DefaultRaycastLayers); }
 		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) { return Cast (origin, direction, radius, maxDistance, layerMask); }
@@ -374,9 +367,7 @@ namespace UnityEngine
 		Vector3 target;
 		public float speed { get; set; } = 3.5f;
 		public float angularSpeed { get; set; } = 120;
-		public float acceleration { get; set; } = 8;
 		public float stoppingDistance { get; set; }
-		public float baseOffset { get; set; }
 		public bool updateRotation { get; set; } = true;
 		public bool updatePosition { get; set; } = true;
 		public bool isStopped { get; set; }
@@ -384,7 +375,6 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public bool isOnNavMesh { get { return isActiveAndEnabled; } }
 		public Vector3 destination { get { return target; } set { SetDestination (value); } }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance (transform.position, target) : 0; } }
 
 		public bool SetDestination (Vector3 d)
 		{
@@ -395,8 +385,6 @@ namespace UnityEngine
 		}
 		public void Stop () { isStopped = true; }
 		public void Resume () { isStopped = false; }
-		public void ResetPath () { hasPath = false; velocity = Vector3.zero; }
-		public bool Warp (Vector3 p) { transform.position = p; return true; }
 		public void Move (Vector3 offset) { transform.position += offset; }
 
 		internal static void StepAll (float dt)

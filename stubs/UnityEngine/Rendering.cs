@@ -56,11 +56,7 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public Vector3[] normals { get; set; } = new Vector3[0];
-		public Vector2[] uv { get; set; } = new Vector2[0];
 		public int[] triangles { get; set; } = new int[0];
-		public int subMeshCount { get { return 1; } }
-		public int[] GetTriangles (int submesh) { return triangles; }
 		public Bounds bounds {
 			get {
 				if (vertices.Length == 0) return new Bounds (Vector3.zero, Vector3.zero);
@@ -70,7 +66,6 @@ namespace UnityEngine
 			}
 		}
 		public void RecalculateNormals () { }
-		public void RecalculateBounds () { }
 	}
 
 	public class MeshFilter : Component
@@ -163,10 +158,7 @@ namespace UnityEngine
 	{
 		public static Camera main { get { var go = GameObject.FindWithTag ("MainCamera"); return go != null ? go.GetComponent<Camera> () : null; } }
 		public float fieldOfView { get; set; } = 60;
-		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000;
-		public float[] layerCullDistances { get; set; } = new float[32];
-		public int cullingMask { get; set; } = -1;
 		/// <summary>A pinhole camera over a Screen-sized picture.</summary>
 		public Vector3 WorldToScreenPoint (Vector3 p)
 		{
@@ -185,7 +177,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public LightShadows shadows { get; set; }
-		public float intensity { get; set; } = 1;
 		public Color color { get; set; } = Color.white;
 	}
 

@@ -59,9 +59,6 @@ namespace UnityEngine
 		}
 		static float NonZero (float f) { return Mathf.Abs (f) < 1e-6f ? 1 : f; }
 		public void DetachChildren () { foreach (var c in children.ToList ()) c.SetParent (null); }
-		public bool IsChildOf (Transform p) { for (var t = this; t != null; t = t.parentTransform) if (t == p) return true; return false; }
-		public int GetSiblingIndex () { return parentTransform == null ? 0 : parentTransform.children.IndexOf (this); }
-		public void SetAsLastSibling () { if (parentTransform != null) { parentTransform.children.Remove (this); parentTransform.children.Add (this); } }
 
 		public Transform Find (string n)
 		{
@@ -102,8 +99,6 @@ namespace UnityEngine
 			return new Vector3 (v.x / NonZero (localScale.x), v.y / NonZero (localScale.y), v.z / NonZero (localScale.z));
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
-		public Vector3 TransformVector (Vector3 v) { return TransformPoint (v) - TransformPoint (Vector3.zero); }
 
 		public void Translate (Vector3 t) { Translate (t, Space.Self); }
 		public void Translate (Vector3 t, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection (t) : t; }
@@ -125,12 +120,6 @@ namespace UnityEngine
 		{
 			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis (angle, axis);
 			else rotation = Quaternion.AngleAxis (angle, axis) * rotation;
-		}
-		public void RotateAround (Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 		public void LookAt (Transform target) { LookAt (target.position, Vector3.up); }
 		public void LookAt (Transform target, Vector3 worldUp) { LookAt (target.position, worldUp); }

@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		public float alpha { get; set; } = 1;
 		public bool interactable { get; set; } = true;
-		public bool blocksRaycasts { get; set; } = true;
 	}
 
 	public class Canvas : Behaviour { }
@@ -27,8 +26,6 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] readonly List<Action> listeners = new List<Action> ();
 		public void AddListener (Action call) { listeners.Add (call); }
-		public void RemoveListener (Action call) { listeners.Remove (call); }
-		public void RemoveAllListeners () { listeners.Clear (); }
 		public void Invoke () { foreach (var l in listeners.ToArray ()) l (); }
 	}
 }
