@@ -258,7 +258,10 @@ namespace Play
 			root.AddComponent<SharkController> ();
 			root.AddComponent<PropsUpdateScore> ();
 			root.AddComponent<HornAlert> ();
-			root.AddComponent<BoxCollider> ().center = Vector3.up;
+			// The body box lies inside the controller, so a bullet meets the controller first and is gone before it reaches the box.
+			var box = root.AddComponent<BoxCollider> ();
+			box.center = Vector3.up;
+			box.size = new Vector3 (0.4f, 1.2f, 0.4f);
 			root.AddComponent<PlayerCollisionController> ();
 			var emptyBody = Object ("EmptyBody", t, null, new Vector3 (0, 2, 0)).transform;
 			player.camTarget = player.camTransformeTarget = emptyBody;

@@ -33,7 +33,7 @@ namespace Play
 			Console.WriteLine ("> " + string.Join (" ", words));
 			try {
 				Run (words [0], words.Skip (1).ToArray ());
-			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is OverflowException) {
+			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is OverflowException || e is InvalidCastException) {
 				Console.WriteLine ("Bad arguments for " + words [0] + ": " + e.Message);
 			}
 		}
@@ -54,7 +54,7 @@ namespace Play
 			case "seconds": Engine.Seconds (float.Parse (args [0], CultureInfo.InvariantCulture)); break;
 			case "call": Engine.CallNextFrame (() => Call (args [0], args [1], args.Skip (2).ToArray ())); callsWaiting = true; break;
 			case "state": State (args [0], args [1], args [2]); break;
-			case "axis": Input.SetAxis (args [0], float.Parse (args [1], CultureInfo.InvariantCulture)); break;
+			case "axis": Input.SetAxis (string.Join (" ", args.Take (args.Length - 1)), Number (args [args.Length - 1])); break;
 			case "button": Input.PressButton (args [0]); Engine.Frame (); break;
 			case "key": Input.PressKey (args [0]); Engine.Frame (); break;
 			case "touch": Input.AddTouch (float.Parse (args [0], CultureInfo.InvariantCulture), float.Parse (args [1], CultureInfo.InvariantCulture)); Engine.Frame (); break;

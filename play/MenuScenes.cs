@@ -116,7 +116,7 @@ namespace Play
 		}
 
 		/// <summary>
-		/// MenuScene: the menu manager (persistent) stepping through the menu prefabs, the sprite
+		/// MenuScene: the menu manager (persistent) stepping through the menu prefabs, the main menu, the sprite
 		/// holder it finds by the "Referrer" tag, the fade used between menus, the camera and the
 		/// main-menu show.
 		/// </summary>
@@ -124,6 +124,9 @@ namespace Play
 		{
 			var menu = Object ("MenuManager").AddComponent<MenuManager> ();
 			menu.MenusArray = new[] { Menu ("MainMenu"), Menu ("PlayerSelectionMenu"), Menu ("LevelSelectionMenu"), Menu ("Loading") };
+			// The scene holds its main menu (MenuManager's StartMenu guards against a second one), so
+			// it shows again when the kept MenuManager is back from a level.
+			UnityEngine.Object.Instantiate (Menu ("MainMenu"));
 			Object ("Referrer", tag: "Referrer").AddComponent<ReferenceScript> ().sprites = new Sprite[0];
 			var fade = Ui ("FaddingMenu").AddComponent<FaddingMenu> ();
 			fade.FadingImage = Ui<Image> ("FadingImage", fade.transform).gameObject;

@@ -129,7 +129,7 @@ public class HealthControllerCar : MonoBehaviour {
 		}
     }
     /// <summary>
-    /// The value 3 below level 4 is replaced by the next chain, so levels 0 to 8 take 6.
+    /// Damage grows with level: 3 below level 4, then 6, 3, 5, 6 and 8 by bands of ten levels.
     /// </summary>
     public void ReducePlayerHealth()
     {

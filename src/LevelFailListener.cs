@@ -73,13 +73,13 @@ public class LevelFailListener : MonoBehaviour {
 		Destroy (GameObject.FindWithTag ("LevelFail"));
 	}
 	/// <summary>
-	/// Skip has three outcomes. Past index 23, the game opens LEVELSKIP only while a next episode
-	/// exists and is still locked, and otherwise returns to the menu. A level already unlocked in
-	/// this episode moves straight on. In any other case it needs at least 200 coins for LEVELSKIP
+	/// Skip has three outcomes. On index 23, the last level, the game opens LEVELSKIP only while a
+	/// next episode exists and is still locked, and otherwise returns to the menu. A next level
+	/// already unlocked in this episode moves straight on. In any other case it needs at least 200 coins for LEVELSKIP
 	/// and falls back to OUTOFCOINS.
 	/// </summary>
 	private void ShowSkipMenu(){
-		if(UserPrefs.currentLevel+1>24)
+		if(UserPrefs.currentLevel+1>23)
 		{
             if (UserPrefs.currentEpisode < UserPrefs.unlockLevelsArrays.Length && !UserPrefs.episodeUnlockArray[UserPrefs.currentEpisode])
 			{
@@ -91,7 +91,7 @@ public class LevelFailListener : MonoBehaviour {
                 Application.LoadLevel("MenuScene");
 			}
 		}
-		else if(UserPrefs.currentLevel+1<=UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode-1])
+		else if(UserPrefs.currentLevel+1<UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode-1])
 		{
 			NextLevel();
 		}
@@ -109,7 +109,7 @@ public class LevelFailListener : MonoBehaviour {
 
 		// For an episode change, currentEpisode rises and currentLevel is reset to 0 and saved.
 		// LevelOfNextEp then raises currentLevel to 1 before loading.
-		if (UserPrefs.currentLevel+1 > 24) 
+		if (UserPrefs.currentLevel+1 > 23) 
 		{
             if (UserPrefs.currentEpisode < UserPrefs.unlockLevelsArrays.Length)
 			{

@@ -52,11 +52,14 @@ namespace UnityEngine
 		/// <summary>Drops every object, registration and saved time so that a new run starts clean.</summary>
 		public static void Reset ()
 		{
+			// The scene's objects go before the kept managers, which their OnDisable and OnDestroy may still reach.
+			foreach (var go in scene.ToList ()) if (go.transform.parent == null && !go.keptOnLoad) DestroyNow (go);
 			foreach (var go in scene.ToList ()) if (go.transform.parent == null) DestroyNow (go);
 			scene.Clear (); sceneBuilders.Clear (); sceneOrder.Clear (); prefabBuilders.Clear (); prefabs.Clear ();
 			invokes.Clear (); coroutines.Clear (); seen.Clear (); destroys.Clear (); hostCalls.Clear (); reported.Clear (); loads.Clear ();
 			pendingScene = null; fixedAccumulator = 0; activeScene = ""; activeSceneIndex = -1;
 			Time.Reset ();
+			Random.InitState (1);
 			Input.EndFrame ();
 			Input.ClearAxes ();
 			Physics.Reset ();

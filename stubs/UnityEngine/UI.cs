@@ -60,7 +60,8 @@ namespace UnityEngine.UI
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1;
+		float fill = 1;
+		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01 (value); } }
 		public Type type { get; set; }
 	}
 
