@@ -247,7 +247,7 @@ namespace Play
 			ai.AIType = NPCAIType.Enemy;
 			ai.StopDistance = 8;
 			ai.PoliceMan = policeMan;
-			ai.FirePosition = new[] { Object ("FirePosition", go.transform, null, new Vector3 (0.8f, 1.2f, 2.4f)).transform };
+			ai.FirePosition = new[] { Object ("FirePosition", go.transform, null, new Vector3 (0, 1.2f, 2.4f)).transform };
 			ai.SelfFire = true;
 			ai.bullet = EnemyBullet ();
 			return go;

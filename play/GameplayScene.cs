@@ -75,7 +75,9 @@ namespace Play
 
 			var camera = Object ("Main Camera", null, "MainCamera", LevelPoint (UserPrefs.currentLevel) + new Vector3 (0, 6, -8));
 			camera.AddComponent<Camera> ();
-			camera.AddComponent<AudioSource> ().playOnAwake = false;
+			var horn = camera.AddComponent<AudioSource> ();
+			horn.playOnAwake = false;
+			horn.clip = new AudioClip { name = "Horn" };
 			camera.AddComponent<GameOverManager> ();
 			var follow = camera.AddComponent<SmoothFollowNew> ();
 			follow.distance = 8;
@@ -262,7 +264,11 @@ namespace Play
 			var box = root.AddComponent<BoxCollider> ();
 			box.center = Vector3.up;
 			box.size = new Vector3 (0.4f, 1.2f, 0.4f);
-			root.AddComponent<PlayerCollisionController> ();
+			// The body's own trigger, so that only its contacts with buildings and trees reach the collision script.
+			var bodyTrigger = Object ("BodyTrigger", t);
+			TriggerBox (bodyTrigger, new Vector3 (1.2f, 2, 1.2f)).center = Vector3.up;
+			bodyTrigger.AddComponent<Rigidbody> ().isKinematic = true;
+			bodyTrigger.AddComponent<PlayerCollisionController> ();
 			var emptyBody = Object ("EmptyBody", t, null, new Vector3 (0, 2, 0)).transform;
 			player.camTarget = player.camTransformeTarget = emptyBody;
 			player.roboCamPos = Object ("RoboCamPos", t, null, new Vector3 (0, 2, 0)).transform;
