@@ -75,8 +75,8 @@ public class LevelFailListener : MonoBehaviour {
 	/// <summary>
 	/// Skip has three outcomes. On index 23, the last level, the game opens LEVELSKIP only while a
 	/// next episode exists and is still locked, and otherwise returns to the menu. A next level
-	/// already unlocked in this episode moves straight on. In any other case it needs at least 200 coins for LEVELSKIP
-	/// and falls back to OUTOFCOINS.
+	/// already unlocked in this episode moves straight on. In any other case it needs at least 200
+	/// coins for LEVELSKIP and falls back to OUTOFCOINS.
 	/// </summary>
 	private void ShowSkipMenu(){
 		if(UserPrefs.currentLevel+1>23)
