@@ -10,7 +10,7 @@ namespace Play
 	public static partial class Scenes
 	{
 		/// <summary>The scene that MenuManager.LoadScene loads.</summary>
-		internal const string GameplayScene = "Ultimate Shark Attack 2017";
+		public const string GameplayScene = "Ultimate Shark Attack 2017";
 		/// <summary>UserPrefs.currentLevel runs 0 to 23: one spawn point and one jump base each.</summary>
 		internal const int LevelCount = 24;
 		// Prefabs that the scene's inspector fields point at; the code does not load them by path.

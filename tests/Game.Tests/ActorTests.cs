@@ -20,7 +20,7 @@ namespace Game.Tests
 		{
 			var run = new GameRun ();
 			run.Run ("scene Plugins", "frames 2", "set UserPrefs.currentLevel " + level, "set UserPrefs.isTutorialFinished true", "set UserPrefs.isRobo true", "set UserPrefs.isSound true",
-				"set Variables.isInWater false", "set HornAlert.gamePaused false", "scene Ultimate Shark Attack 2017", "frames 2", "set Player.PlayerController.Gravity 0");
+				"set Variables.isInWater false", "set HornAlert.gamePaused false", "scene " + Play.Scenes.GameplayScene, "frames 2", "set Player.PlayerController.Gravity 0");
 			return run;
 		}
 		static T Get<T> (string name) where T : Component { return GameRun.Find (name).GetComponent<T> (); }

@@ -13,7 +13,7 @@ namespace Game.Tests
 	/// </summary>
 	public class GameplayTests
 	{
-		internal const string Gameplay = "Ultimate Shark Attack 2017";
+		internal const string Gameplay = Play.Scenes.GameplayScene;
 		static readonly string[] ThroughTheMenus = { "call MenuManager SwitchNextMenu", "call MenuManager SwitchNextMenu", "call MenuManager SwitchNextMenu" };
 
 
