@@ -91,7 +91,7 @@ namespace Play
 			camera.AddComponent<Rigidbody> ().isKinematic = true;
 
 			var chase = Object ("ChaseTrigger", null, null, LevelPoint (1) + new Vector3 (0, 1, 12));
-			TriggerBox (chase, new Vector3 (20, 2, 12));
+			AddBox (chase, new Vector3 (20, 2, 12), Vector3.zero, true);
 			chase.AddComponent<Rigidbody> ().isKinematic = true;
 			chase.AddComponent<TutorialTrigger> ();
 
@@ -111,7 +111,7 @@ namespace Play
 			tutorial.Level2Data = LevelData (1, 9, 0);
 			tutorial.Level3Data = LevelData (2, 12, 0);
 			tutorial.Level4Data = LevelData (3, 14, 0);
-			TriggerBox (Object ("TutorialPoint", tutorial.Level1Data.transform, "Tutorial", LevelPoint (0) + new Vector3 (0, 1, 8)), new Vector3 (12, 2, 4));
+			AddBox (Object ("TutorialPoint", tutorial.Level1Data.transform, "Tutorial", LevelPoint (0) + new Vector3 (0, 1, 8)), new Vector3 (12, 2, 4), Vector3.zero, true);
 
 			levelEnemies = Object ("LevelConfigurationManager").AddComponent<LevelConfigurationManager> ();
 			var regions = new Transform[4][];
@@ -266,14 +266,14 @@ namespace Play
 			box.size = new Vector3 (0.4f, 1.2f, 0.4f);
 			// The body's own trigger, so that only its contacts with buildings and trees reach the collision script.
 			var bodyTrigger = Object ("BodyTrigger", t);
-			TriggerBox (bodyTrigger, new Vector3 (1.2f, 2, 1.2f)).center = Vector3.up;
+			AddBox (bodyTrigger, new Vector3 (1.2f, 2, 1.2f), Vector3.up, true);
 			bodyTrigger.AddComponent<Rigidbody> ().isKinematic = true;
 			bodyTrigger.AddComponent<PlayerCollisionController> ();
 			var emptyBody = Object ("EmptyBody", t, null, new Vector3 (0, 2, 0)).transform;
 			player.camTarget = player.camTransformeTarget = emptyBody;
 			player.roboCamPos = Object ("RoboCamPos", t, null, new Vector3 (0, 2, 0)).transform;
 			player.sharkCamPos = Object ("SharkCamPos", t, null, new Vector3 (0, 1, 2)).transform;
-			TriggerBox (Object ("GroundDetect", t), new Vector3 (1, 0.4f, 1)).gameObject.AddComponent<GroundDetect> ();
+			AddBox (Object ("GroundDetect", t), new Vector3 (1, 0.4f, 1), Vector3.zero, true).gameObject.AddComponent<GroundDetect> ();
 
 			var robo = Object ("Robo", t);
 			player.Robo = robo;
@@ -413,18 +413,9 @@ namespace Play
 		/// <summary>A UI widget under parent.</summary>
 		static T Widget<T> (string name, Transform parent) where T : Component
 		{
-			var go = Object (name, parent);
-			go.AddComponent<RectTransform> ();
+			var go = Ui (name, parent);
 			if (typeof (T) == typeof (Button)) go.AddComponent<Image> ();
 			return go.AddComponent<T> ();
-		}
-
-		static BoxCollider TriggerBox (GameObject go, Vector3 size)
-		{
-			var box = go.AddComponent<BoxCollider> ();
-			box.isTrigger = true;
-			box.size = size;
-			return box;
 		}
 
 		static GameObject Inactive (GameObject go)

@@ -104,21 +104,21 @@ namespace UnityEngine
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-5f) {
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.inFixedStep = true;
-				foreach (var b in Behaviours ().ToList ()) if (Runs (b)) Call (b, "FixedUpdate");
+				Broadcast ("FixedUpdate");
 				Physics.Step (Time.fixedDeltaTime);
 				Time.inFixedStep = false;
 				Resume (c => c.waitingFor is WaitForFixedUpdate);
 			}
-			foreach (var b in Behaviours ().ToList ()) if (Runs (b)) Call (b, "Update");
+			Broadcast ("Update");
 			NavMeshAgent.StepAll (Time.deltaTime);
 			RunInvokes ();
 			Resume (c => c.Ready ());
 			var calls = hostCalls.ToList ();
 			hostCalls.Clear ();
 			foreach (var call in calls) Guard ("call", call);
-			foreach (var b in Behaviours ().ToList ()) if (Runs (b)) Call (b, "LateUpdate");
+			Broadcast ("LateUpdate");
 			Cull ();
-			foreach (var b in Behaviours ().ToList ()) if (Runs (b)) Call (b, "OnGUI");
+			Broadcast ("OnGUI");
 			Resume (c => c.waitingFor is WaitForEndOfFrame);
 			foreach (var d in destroys.Where (d => d.Value <= Time.time + 1e-5f).ToList ()) {
 				destroys.Remove (d);
@@ -163,6 +163,11 @@ namespace UnityEngine
 				if (!go.destroyed && go.activeInHierarchy)
 					foreach (var c in go.components.ToList ())
 						if (c is MonoBehaviour b && !b.destroyed && b.awoken && b.enabled) yield return b;
+		}
+		/// <summary>Sends a frame message to every running script.</summary>
+		static void Broadcast (string message)
+		{
+			foreach (var b in Behaviours ().ToList ()) if (Runs (b)) Call (b, message);
 		}
 		static bool Runs (MonoBehaviour b) { return !b.destroyed && b.enabled && b.started && b.gameObject.activeInHierarchy; }
 		static void RunStart (MonoBehaviour b)

@@ -312,6 +312,14 @@ namespace UnityEngine
 		public void Encapsulate (Vector3 p) { SetMinMax (Vector3.Min (min, p), Vector3.Max (max, p)); }
 		public void Encapsulate (Bounds o) { Encapsulate (o.min); Encapsulate (o.max); }
 		public void SetMinMax (Vector3 min, Vector3 max) { center = (min + max) * 0.5f; extents = (max - min) * 0.5f; }
+		/// <summary>The box around this box's eight corners, each mapped (moved, turned, scaled) into another space.</summary>
+		internal Bounds Mapped (Func<Vector3, Vector3> map)
+		{
+			var b = new Bounds (map (center), Vector3.zero);
+			for (int i = 0; i < 8; i++)
+				b.Encapsulate (map (center + new Vector3 ((i & 1) == 0 ? -extents.x : extents.x, (i & 2) == 0 ? -extents.y : extents.y, (i & 4) == 0 ? -extents.z : extents.z)));
+			return b;
+		}
 		public Vector3 ClosestPoint (Vector3 p) { return Vector3.Min (Vector3.Max (p, min), max); }
 		public float SqrDistance (Vector3 p) { return (ClosestPoint (p) - p).sqrMagnitude; }
 		/// <summary>Distance along the ray to the box, or -1 when the ray misses it.</summary>

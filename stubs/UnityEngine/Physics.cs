@@ -20,13 +20,7 @@ namespace UnityEngine
 		internal virtual Bounds LocalBox () { return new Bounds (Vector3.zero, Vector3.one); }
 		public Bounds bounds {
 			get {
-				Bounds local = LocalBox ();
-				var b = new Bounds (transform.TransformPoint (local.center), Vector3.zero);
-				for (int i = 0; i < 8; i++) {
-					Vector3 e = local.extents;
-					b.Encapsulate (transform.TransformPoint (local.center + new Vector3 ((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
-				}
-				return b;
+				return LocalBox ().Mapped (transform.TransformPoint);
 			}
 		}
 		public Vector3 ClosestPoint (Vector3 p) { return bounds.ClosestPoint (p); }
@@ -354,9 +348,7 @@ namespace UnityEngine
 		public static Collider[] OverlapBox (Vector3 center, Vector3 halfExtents, Quaternion orientation) { return OverlapBox (center, halfExtents, orientation, AllLayers); }
 		public static Collider[] OverlapBox (Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
 		{
-			var box = new Bounds (center, Vector3.zero);
-			for (int i = 0; i < 8; i++)
-				box.Encapsulate (center + orientation * new Vector3 ((i & 1) == 0 ? -halfExtents.x : halfExtents.x, (i & 2) == 0 ? -halfExtents.y : halfExtents.y, (i & 4) == 0 ? -halfExtents.z : halfExtents.z));
+			var box = new Bounds (Vector3.zero, halfExtents * 2).Mapped (p => center + orientation * p);
 			return Colliders ().Where (c => Mask (c, layerMask) && c.bounds.Intersects (box)).ToArray ();
 		}
 	}

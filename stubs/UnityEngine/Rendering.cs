@@ -38,12 +38,7 @@ namespace UnityEngine
 			get {
 				var filter = GetComponent<MeshFilter> ();
 				Bounds local = filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : new Bounds (Vector3.zero, Vector3.one);
-				var b = new Bounds (transform.TransformPoint (local.center), Vector3.zero);
-				for (int i = 0; i < 8; i++) {
-					Vector3 e = local.extents;
-					b.Encapsulate (transform.TransformPoint (local.center + new Vector3 ((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
-				}
-				return b;
+				return local.Mapped (transform.TransformPoint);
 			}
 		}
 	}
