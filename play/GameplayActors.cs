@@ -45,6 +45,21 @@ namespace Play
 			BuildScenery ();
 		}
 
+		/// <summary>The stick-driven test bodies, away from the level points: one on the HUD joystick, one on the input axes.</summary>
+		static void StickBodies ()
+		{
+			var monster = Object ("JoystickMonster", null, null, new Vector3 (-200, 0, -200));
+			monster.AddComponent<Animator> ();
+			monster.AddComponent<CharacterController> ();
+			AddBody (monster, true);
+			monster.AddComponent<MonsterController> ();
+			var tester = Object ("AxisTester", null, null, new Vector3 (-250, 0, -200));
+			AddBody (tester, false);
+			var axisPlayer = tester.AddComponent<MYPlayer> ();
+			axisPlayer.moveSpeed = 10;
+			axisPlayer.currentType = MYPlayer.BehaviourType.Velocity;
+		}
+
 		// ---- helpers ----
 
 		/// <summary>The prefab under path, registered with its builder and loaded as an asset.</summary>

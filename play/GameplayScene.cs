@@ -96,6 +96,7 @@ namespace Play
 			chase.AddComponent<TutorialTrigger> ();
 
 			var hud = Hud (references, points);
+			StickBodies (); // before the tutorial hides the joystick
 			var tutorial = Tutorial (hud, references);
 
 			references._eventHandlerHUD = hud;

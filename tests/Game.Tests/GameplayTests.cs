@@ -138,6 +138,9 @@ namespace Game.Tests
 			var run = Level (4);
 			run.Run ("axis Vertical 1", "seconds 1");
 			Assert.InRange (Player ().z, 3.5f, 4.5f);
+			// The test bodies: 1 unit a physics step on the HUD joystick, 5 a second on the axes.
+			Assert.InRange (GameRun.Find ("JoystickMonster").transform.position.z, -151, -149);
+			Assert.InRange (GameRun.Find ("AxisTester").transform.position.z, -196, -194);
 			run.Run ("call Hud RunButtonPressed", "seconds 1");
 			Assert.InRange (Player ().z, 13, 14.5f);
 			run.Run ("axis Vertical -1", "seconds 0.5");
