@@ -362,6 +362,11 @@ namespace Play
 			attacker.NavAreaParent = seaArea;
 			Object ("Selector", barracuda.transform, null, new Vector3 (0, 1.5f, 0)).AddComponent<SelectorTarget> ();
 
+			// A jellyfish whose bell stings and pushes back the player inside it.
+			var jellyfish = Object ("Jellyfish", creatures, null, new Vector3 (-60, 35, 800));
+			AddSphere (jellyfish, 2, true);
+			jellyfish.AddComponent<JellyfishSting> ();
+
 			// A bather on the sea surface who swims away from the player.
 			var bather = Person ("Bather", creatures, "Enemy", new Vector3 (-40, 47, 760));
 			var surface = bather.AddComponent<SurfaceMove> ();

@@ -249,12 +249,14 @@ namespace Play
 
 		/// <summary>
 		/// The pause menu (tag LevelExit): its listener pauses play and serves Resume, Restart and
-		/// Home; the Cancel button's own listener raises the sub-menu background and closes the menu.
+		/// Home, and Resume restarts time; the Cancel button's own listener raises the sub-menu
+		/// background and closes the menu.
 		/// </summary>
 		static GameObject BuildPauseMenu ()
 		{
 			var menu = Ui ("PauseMenu", null, "LevelExit");
 			menu.AddComponent<LevelExitListener> ();
+			menu.AddComponent<Resume> ();
 			var cancel = Ui ("btnCancel", menu.transform);
 			cancel.AddComponent<Button> ();
 			cancel.AddComponent<LevelExitListener> ();

@@ -329,6 +329,22 @@ namespace Game.Tests
 			Assert.Equal (16, player.moveSpeed);
 		}
 
+		[Fact]
+		public void TheJellyfishStingsEveryFifthOfASecondInsideItsBellAndThrowsTheSharkClearOnLeaving ()
+		{
+			var run = AsShark (4);
+			var health = Get<HealthController> ("Player");
+			var body = Get<Rigidbody> ("Player");
+			run.Run ("set Player.PlayerController.Gravity 0", "move Player -60 35 800", "frames 1");
+			Assert.Equal (19.8, health.health, 3);
+			Assert.Equal (-10, body.velocity.z);
+			run.Run ("seconds 1");
+			Assert.Equal (18.8, health.health, 3);
+			Assert.Equal (-7, body.velocity.z);
+			run.Run ("move Player 0 0 0", "frames 1");
+			Assert.Equal (-14, body.velocity.z);
+		}
+
 		// ---- J21 ----
 
 		[Fact]
@@ -346,6 +362,9 @@ namespace Game.Tests
 			Assert.Null (GameObject.FindWithTag ("LevelExit"));
 			Assert.Equal ((1, 1), (Time.timeScale, Get<CanvasGroup> ("Hud").alpha));
 			Assert.False (HornAlert.gamePaused);
+
+			run.Run ("call Hud OnPauseClick", "frames 1", "call LevelExit resumeGame", "frames 1");
+			Assert.Equal (1, Time.timeScale);
 		}
 
 		[Fact]
