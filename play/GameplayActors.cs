@@ -30,8 +30,8 @@ namespace Play
 		/// The actors of the level, after its core objects: the level's enemy prefabs, the soldiers,
 		/// creatures, people and traffic (the city's people and cars in the groups that the tutorial
 		/// shows), the breakables and the scenery. The city is x -350..650, z -410..590 with the level
-		/// points in x 0..300, z 0..180; the sea lies beyond z 700, its surface at 47.6 where the game
-		/// puts the people thrown off boats.
+		/// points in x 0..300, z 0..180; the sea lies beyond z 590 and its creatures beyond z 700, its
+		/// surface at 47.6 where the game puts the people thrown off boats.
 		/// </summary>
 		static void BuildActors ()
 		{

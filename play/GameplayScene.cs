@@ -60,6 +60,8 @@ namespace Play
 			var box = ground.AddComponent<BoxCollider> ();
 			box.center = new Vector3 (150, -0.5f, 90);
 			box.size = new Vector3 (1000, 1, 1000);
+			// The sea from the shore, where the ground ends at z 590, out past the sea's creatures; its surface at 47.6.
+			AddBox (Object ("Water", null, "Water"), new Vector3 (1000, 100, 320), new Vector3 (150, -2.4f, 750), true);
 			var sun = Object ("Directional Light").AddComponent<Light> ();
 			shadows.ObjectsCastingShadows = new MeshRenderer[0];
 			shadows.ObjectsReciveingShadows = new[] { ground.AddComponent<MeshRenderer> () };

@@ -215,6 +215,7 @@ public class PlayerController : Player
                 transform.position = pos;
             }
         }
+        Variables.isOnWaterSurface = Variables.isInWater && transform.position.y >= YMaxInWater;
 
         // Grounded in water above y 46 while the shark body is active starts a form change through
         // the HUD.
@@ -444,11 +445,20 @@ public class PlayerController : Player
                other.gameObject.SetActive(false);
                SingletonForScripts<References>.Instance._tutorialManager.ManageTutorials(TutorialManager.TutorialState.SIMPLE_ATTACK_TUTORIAL);
        }
+       if (other.CompareTag("Water"))
+       {
+               Variables.isInWater = true;
+               SingletonForScripts<References>.Instance.PlayerInWater();
+       }
    }
 
     void OnTriggerExit(Collider other)
     {
-
+        if (other.CompareTag("Water"))
+        {
+            Variables.isInWater = false;
+            SingletonForScripts<References>.Instance.PlayerOnLand();
+        }
     }
     public void MonsterRoarSound()
     {

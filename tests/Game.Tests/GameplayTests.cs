@@ -168,6 +168,18 @@ namespace Game.Tests
 			Assert.True (Get<Rigidbody> ("Player").useGravity);
 		}
 
+		[Fact]
+		public void TheRobotWalksIntoTheSeaAndBackOutOntoTheBeach ()
+		{
+			var run = Level (4);
+			run.Run ("move Player 0 0 585", "axis Vertical 1", "seconds 2");
+			Assert.True (Variables.isInWater && On ("RoboWaterControls"));
+			Assert.Equal (2, Get<PlayerController> ("Player").moveSpeed);
+			run.Run ("axis Vertical -1", "seconds 2");
+			Assert.False (Variables.isInWater || On ("RoboWaterControls"));
+			Assert.True (On ("RoboLandControls"));
+		}
+
 		// ---- J9 ----
 
 		[Fact]
@@ -335,13 +347,12 @@ namespace Game.Tests
 			var run = AsShark (4);
 			var health = Get<HealthController> ("Player");
 			var body = Get<Rigidbody> ("Player");
-			run.Run ("set Player.PlayerController.Gravity 0", "move Player -60 35 800", "frames 1");
+			run.Run ("move Player -60 35 800", "frames 1");
 			Assert.Equal (19.8, health.health, 3);
 			Assert.Equal (-10, body.velocity.z);
+			// In the sea the pushes carry the shark back: stung twice more while inside, then thrown clear as it leaves.
 			run.Run ("seconds 1");
-			Assert.Equal (18.8, health.health, 3);
-			Assert.Equal (-7, body.velocity.z);
-			run.Run ("move Player 0 0 0", "frames 1");
+			Assert.Equal (19.4, health.health, 3);
 			Assert.Equal (-14, body.velocity.z);
 		}
 
