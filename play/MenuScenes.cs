@@ -17,6 +17,8 @@ namespace Play
 
 			Engine.RegisterPrefab (Menus + "MainMenu", BuildMainMenu);
 			Engine.RegisterPrefab (Menus + "PlayerSelectionMenu", BuildPlayerSelectionMenu);
+			Engine.RegisterPrefab (Menus + "LevelSelectionMenu", BuildLevelSelectionMenu);
+			Engine.RegisterPrefab (Menus + "LockedLevelScriptCoinVideo", BuildLockedLevelPopup);
 			Engine.RegisterPrefab (Menus + "Loading", BuildLoading);
 			Engine.RegisterPrefab (Menus + "PauseMenu", BuildPauseMenu);
 			Engine.RegisterPrefab (Menus + "LevelComplete", BuildLevelComplete);
@@ -24,12 +26,10 @@ namespace Play
 
 			// Screens and popups without scripts of the game: only their tags matter, for the back
 			// button and the scripts that close them.
-			RegisterTagged ("LevelSelectionMenu", "LevelSelectionMenu");
 			RegisterTagged ("StoreMenu", "StoreMenu");
 			RegisterTagged ("LevelThankyou", "LevelThankyou");
 			RegisterTagged ("NoMoreAds", "NoMoreAds");
 			RegisterTagged ("LevelOutOfCoins", "LevelOutOfCoins");
-			RegisterTagged ("LockedLevelScriptCoinVideo", "LockedLevelScriptCoinVideo");
 			RegisterTagged ("LevelSettings", "LevelSettings");
 			RegisterTagged ("LevelUnlockEpisode", "LevelUnlockEpisode");
 			RegisterTagged ("RewardMenu", "RewardMenu");
@@ -201,8 +201,9 @@ namespace Play
 		}
 
 		/// <summary>
-		/// Player selection: one lock image per player, the play button, the unlock popup of a
-		/// locked player and the coin total.
+		/// Player selection: one button per player with its lock image (the buttons call
+		/// PlayerChoiceHandler.onPlayerBtnClick with the player's index), the play button, the coin
+		/// total and the unlock popup prefab that the menu opens for a locked player.
 		/// </summary>
 		static GameObject BuildPlayerSelectionMenu ()
 		{
@@ -211,23 +212,43 @@ namespace Play
 			var buy = menu.AddComponent<PlayerBuyController> ();
 			buy.lockImages = new GameObject[4];
 			for (int i = 0; i < 4; i++)
-				buy.lockImages [i] = Ui<Image> ("img_Lock" + i, menu.transform).gameObject;
+				buy.lockImages [i] = Ui<Image> ("img_Lock" + i, Ui<Button> ("btn_Player" + i, menu.transform).transform).gameObject;
 			choice.playBtn = Ui<Button> ("btn_Play", menu.transform).gameObject;
 			buy.totalCoinsText = Ui<Text> ("txt_Coins", menu.transform);
-			buy.buyPanel = BuyPopup (menu.transform);
+			buy.buyPanel = BuyPopup ();
 			return menu;
 		}
 
 		/// <summary>The unlock popup of the player shown: its text, the coin image, Yes and No.</summary>
-		static GameObject BuyPopup (Transform menu)
+		static GameObject BuyPopup ()
 		{
-			var popup = Ui ("BuyPopup", menu, "BuyPopup");
-			popup.SetActive (false);
+			var popup = Ui ("BuyPopup", null, "BuyPopup");
 			var controller = popup.AddComponent<BuyPopUpController> ();
 			controller.buyText = Ui<Text> ("txt_Buy", popup.transform);
 			controller.coinsSprite = Ui<Image> ("img_Coins", popup.transform);
 			Ui<Button> ("btn_Yes", popup.transform);
 			Ui<Button> ("btn_No", popup.transform);
+			return popup;
+		}
+
+		/// <summary>
+		/// Level selection: one button per level of the episode, each calling
+		/// LevelSelectionListener.onLevelBtnClick with the level's 0-based index.
+		/// </summary>
+		static GameObject BuildLevelSelectionMenu ()
+		{
+			var menu = Ui ("LevelSelectionMenu", null, "LevelSelectionMenu");
+			menu.AddComponent<LevelSelectionListener> ();
+			for (int i = 0; i < 24; i++)
+				Ui<Button> ("btn_Level" + i, menu.transform);
+			return menu;
+		}
+
+		/// <summary>The coin or video unlock of a locked or skipped level; its coin button calls RewardManager.CurrencyBasedUnlockLevel.</summary>
+		static GameObject BuildLockedLevelPopup ()
+		{
+			var popup = Ui ("LockedLevelScriptCoinVideo", null, "LockedLevelScriptCoinVideo");
+			Ui<Button> ("btn_Coins", popup.transform).gameObject.AddComponent<RewardManager> ();
 			return popup;
 		}
 

@@ -54,17 +54,17 @@ public class BuyPopUpController : MonoBehaviour {
             {
                 if (UserPrefs.totalCoins >= Constants.PLAYER_PRICES[UserPrefs.currentPlayer])
                 {
-                    // Coins are deducted, logged and the unlock flag set before Save, so the
-                    // purchase persists. The menu refreshes before the popup is destroyed.
+                    // Coins are deducted, logged, the unlock flag set and the player picked before
+                    // Save, so the purchase persists. The menu refreshes before the popup is destroyed.
                     UserPrefs.totalCoins -= Constants.PLAYER_PRICES[UserPrefs.currentPlayer];
                     SingeltonBase<GAManager>.Instance.LogResourceEvent(true, "Coin", Constants.PLAYER_PRICES[UserPrefs.currentPlayer], "Coin", "Coin");
                     UserPrefs.playerUnlockArray[UserPrefs.currentPlayer] = true;
-                    UserPrefs.Save();
                     SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerSelection:" + UserPrefs.currentPlayer);
                     PlayerBuyController shopMenu = GameObject.FindGameObjectWithTag("PlayerSelectionMenu").GetComponent<PlayerBuyController>();
                     PlayerChoiceHandler choiceHandler = GameObject.FindGameObjectWithTag("PlayerSelectionMenu").GetComponent<PlayerChoiceHandler>();
 
                     choiceHandler.setPlayBtn();
+                    UserPrefs.Save();
                     shopMenu.setButtonsStatus();
                     shopMenu.setBuyPanel();
                     shopMenu.setTotalCoins();

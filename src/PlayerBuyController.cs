@@ -12,7 +12,7 @@ public class PlayerBuyController : MonoBehaviour
 	/// </summary>
 	public GameObject[] lockImages;
 	/// <summary>
-	/// The unlock popup (BuyPopUpController) of the player shown; it is hidden once that player is open.
+	/// The unlock popup (BuyPopUpController) prefab, opened afresh for the player shown while it is locked.
 	/// </summary>
 	public GameObject buyPanel;
 	public Text totalCoinsText;
@@ -32,7 +32,9 @@ public class PlayerBuyController : MonoBehaviour
 
 	public void setBuyPanel ()
 	{
-		buyPanel.SetActive (!UserPrefs.playerUnlockArray [UserPrefs.currentPlayer]);
+		Destroy (GameObject.FindWithTag ("BuyPopup"));
+		if (!UserPrefs.playerUnlockArray [UserPrefs.currentPlayer])
+			Instantiate (buyPanel).transform.SetParent (transform, false);
 	}
 
 	public void setTotalCoins ()
@@ -47,10 +49,10 @@ public class PlayerBuyController : MonoBehaviour
 	public void unlockPlayerOnAdSuccess ()
 	{
 		UserPrefs.playerUnlockArray [UserPrefs.currentPlayer] = true;
-		UserPrefs.Save ();
 		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PlayerSelection:" + UserPrefs.currentPlayer);
 
 		GetComponent<PlayerChoiceHandler> ().setPlayBtn ();
+		UserPrefs.Save ();
 		setButtonsStatus ();
 		setBuyPanel ();
 		setTotalCoins ();

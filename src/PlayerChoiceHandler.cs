@@ -23,6 +23,18 @@ public class PlayerChoiceHandler : MonoBehaviour
 		setPlayBtn ();
 	}
 
+	/// <summary>
+	/// A player's button: that player is shown and saved, with its Play button, locks and unlock popup.
+	/// </summary>
+	public void onPlayerBtnClick (int player)
+	{
+		UserPrefs.currentPlayer = player;
+		setPlayBtn ();
+		buyController.setButtonsStatus ();
+		buyController.setBuyPanel ();
+		UserPrefs.Save ();
+	}
+
 	public void setPlayBtn ()
 	{
 		bool isUnlocked = UserPrefs.playerUnlockArray [UserPrefs.currentPlayer];

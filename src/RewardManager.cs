@@ -37,6 +37,7 @@ public class RewardManager : SingletonForScripts<RewardManager>
             MonoBehaviour.Destroy(GameObject.FindWithTag("LevelSelectionMenu"));
         }
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+        MonoBehaviour.Destroy(GameObject.FindGameObjectWithTag("LockedLevelScriptCoinVideo"));
         SingeltonBase<MenuManager>.Instance.StartMenu();
 
     }

@@ -70,6 +70,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALevelButtonPlaysAnOpenLevelAndOffersTheUnlockOfALockedOne ()
+		{
+			UserPrefs.currentEpisode = 1;
+			UserPrefs.unlockLevelsArrays [0] = 2;
+			UserPrefs.totalCoins = 100;
+			var run = GameRun.AtMainMenu ();
+			run.Run ("call MenuManager SwitchNextMenu", "call MenuManager SwitchNextMenu", "frames 2", "call LevelSelectionMenu onLevelBtnClick 2", "frames 1");
+			Assert.Equal (GameState.OUTOFCOINS, State ());
+			UserPrefs.totalCoins = 250;
+			run.Run ("call LevelSelectionMenu onLevelBtnClick 2", "frames 1");
+			Assert.Equal (GameState.LOCKEDLEVELUNLOCK, State ());
+			run.Run ("call btn_Coins CurrencyBasedUnlockLevel", "frames 1");
+			Assert.Null (GameObject.FindWithTag ("LockedLevelScriptCoinVideo"));
+			run.Run ("call LevelSelectionMenu onLevelBtnClick 2", "seconds 1");
+			Assert.Equal ((2, GameState.GAMEPLAY, "0/90"), (UserPrefs.currentLevel, State (), GameplayTests.PreyCount ()));
+		}
+
+		[Fact]
 		public void ReloadingTheCurrentMenuReplacesIt ()
 		{
 			var run = GameRun.AtMainMenu ();

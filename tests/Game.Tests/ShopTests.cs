@@ -10,8 +10,8 @@ namespace Game.Tests
 		static GameRun AtPlayerSelection (int player, int coins)
 		{
 			var run = GameRun.AtMainMenu ();
-			run.Run ("set UserPrefs.currentPlayer " + player, "set UserPrefs.totalCoins " + coins,
-				"call MenuManager SwitchNextMenu", "frames 2");
+			run.Run ("set UserPrefs.totalCoins " + coins, "call MenuManager SwitchNextMenu", "frames 2",
+				"call PlayerSelectionMenu onPlayerBtnClick " + player, "frames 2");
 			return run;
 		}
 
@@ -28,8 +28,22 @@ namespace Game.Tests
 			Assert.True (UserPrefs.playerUnlockArray [3]);
 			Assert.Equal (3, UserPrefs.playerID);
 			Assert.Null (GameObject.FindWithTag ("BuyPopup"));
-			Assert.False (GameRun.Find ("PlayerSelectionMenu").transform.Find ("img_Lock3").gameObject.activeSelf);
-			Assert.Equal ("1", PlayerPrefs.GetInt ("playerUnlock3").ToString ());
+			Assert.Null (GameRun.Find ("img_Lock3"));
+			Assert.Equal ((1, 3), (PlayerPrefs.GetInt ("playerUnlock3"), PlayerPrefs.GetInt ("playerID")));
+		}
+
+		[Fact]
+		public void APlayerButtonShowsThatPlayerItsPopupOrPlayAndSavesTheChoice ()
+		{
+			UserPrefs.playerUnlockArray [1] = false;
+			UserPrefs.playerUnlockArray [2] = true;
+			var run = AtPlayerSelection (1, 0);
+			Assert.Null (GameRun.Find ("btn_Play"));
+			Assert.Contains ("50 coins", GameRun.Find ("txt_Buy").GetComponent<UnityEngine.UI.Text> ().text);
+			run.Run ("call PlayerSelectionMenu onPlayerBtnClick 2", "frames 1");
+			Assert.NotNull (GameRun.Find ("btn_Play"));
+			Assert.Null (GameObject.FindWithTag ("BuyPopup"));
+			Assert.Equal ((2, 2), (PlayerPrefs.GetInt ("currentPlayer"), PlayerPrefs.GetInt ("playerID")));
 		}
 
 		[Fact]
@@ -51,7 +65,7 @@ namespace Game.Tests
 			var run = AtPlayerSelection (1, 0);
 			string log = run.Run ("call BuyPopup onBtnClick btn_Yes", "frames 1");
 			Assert.Contains ("rewarded video watched", log);
-			Assert.True (UserPrefs.playerUnlockArray [1]);
+			Assert.Equal ((1, 1), (PlayerPrefs.GetInt ("playerUnlock1"), PlayerPrefs.GetInt ("playerID")));
 			Assert.Equal (0, UserPrefs.totalCoins);
 			Assert.Null (GameObject.FindWithTag ("BuyPopup"));
 		}
