@@ -87,6 +87,10 @@ public class GameManager : SingeltonBase<GameManager>
 
 		switch (state) {
 
+		case GameState.MAINMENU:
+			SingeltonBase<SoundManager>.Instance.PlayMenuMusic ();
+			break;
+
 		case GameState.PAUSEMENU:
 			Instantiate (Resources.Load ("uGUIMenus/PauseMenu"));
 			break;

@@ -214,6 +214,16 @@ public class SoundManager : SingeltonBase<SoundManager>
 		carSoundSource.mute = true;
 	}
 
+	/// <summary>
+	/// Back at the main menu the menu music plays again, unless it is already playing; it keeps the
+	/// music's mute, so it stays silent while the music setting is off.
+	/// </summary>
+	public void PlayMenuMusic ()
+	{
+		if (BackgroundSoundSource.clip != menuMusic || !BackgroundSoundSource.isPlaying)
+			PlayMusic (menuMusic);
+	}
+
 	void PlayMusic (AudioClip clip)
 	{
 		BackgroundSoundSource.clip = clip;

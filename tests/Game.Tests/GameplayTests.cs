@@ -397,6 +397,16 @@ namespace Game.Tests
 			Assert.True (On ("MenuRobot"));
 		}
 
+		[Fact]
+		public void HomeFromALevelPlaysTheMenuMusicOnceMutedWhileMusicIsOff ()
+		{
+			var run = Level (4);
+			UserPrefs.isMusic = false;
+			string log = run.Run ("seconds 3", "call Hud OnPauseClick", "frames 1", "call PauseMenu OnHomeClick", "seconds 1");
+			Assert.Single (log.Split ('\n'), l => l.Contains ("plays MenuMusic (muted)"));
+			Assert.Equal (("MenuMusic", true), (Get<AudioSource> ("SoundManager").clip.name, Get<AudioSource> ("SoundManager").isPlaying));
+		}
+
 		// ---- J22 ----
 
 		[Fact]
