@@ -33,9 +33,6 @@ public class NpcDetection : MonoBehaviour
             // Attack is locked for 1.5 seconds; Reset then clears both this lock and the
             // controller's busy flag.
             Invoke("Reset", 1.5f);
-
-            // This scores killedTag again, on top of the score already given in OnTriggerEnter.
-            SingletonForScripts<References>.Instance._pointsmanager.updateScoreTagBased(killedTag);
         }
     }
 

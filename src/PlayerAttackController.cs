@@ -178,6 +178,10 @@ public class PlayerAttackController : MonoBehaviour {
 	/// wandering and navigation disabled so they can be carried.
 	/// </summary>
 	public void GrabAttack(){
+		if (CurrrentCollider == null) {
+			Variables.isAttack = false;
+			return;
+		}
 		if (CurrrentCollider.CompareTag("TrafficCar") && CurrrentCollider.GetComponent<TrafficAI> ()) {
 			SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("superattack", 3);
 			CurrrentCollider.GetComponent<TrafficAI> ().active = false;

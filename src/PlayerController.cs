@@ -117,6 +117,8 @@ public class PlayerController : Player
                 }
 
                 camTarget.localPosition = camOriginalPos;
+                if (!UserPrefs.isTutorialFinished)
+                    SingletonForScripts<References>.Instance.TutorialsButtonSettings();
             }
         }
 

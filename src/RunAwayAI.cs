@@ -37,9 +37,7 @@ public class RunAwayAI : MonoBehaviour
             // from.
             s.target = s.LastPoint;
             transform.Rotate(Vector3.up * 180f);
-            // Random 1 to 4 times multiplier, but the reset always divides by 3, so speed drifts
-            // after each flee, e.g. 4 × 2 / 3 ≈ 2.67.
-            s.movementSpeed = s.movementSpeed * Random.Range(1f, 4f);
+            s.movementSpeed = s.movementSpeed * 3f;
             s.setAnimation(_ani.fastswim);
             s.isPlayer = true;
             Invoke("SReset", 10);
@@ -53,7 +51,7 @@ public class RunAwayAI : MonoBehaviour
             }
             sm.target = sm.LastPoint;
             transform.parent.Rotate(Vector3.up * 180f);
-            sm.movementSpeed = sm.movementSpeed * Random.Range(1f, 4f);
+            sm.movementSpeed = sm.movementSpeed * 3f;
             sm.isPlayer = true;
 
             // An NPC that was idle gets no reset; it stays fleeing with raised speed and isPlayer

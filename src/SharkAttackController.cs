@@ -36,6 +36,15 @@ public class SharkAttackController : MonoBehaviour
     bool turn;
     public GameObject SplashEffect;
 
+    void Start()
+    {
+        if (EmptyBody != null)
+        {
+            emptybodylastPosition = EmptyBody.transform.localPosition;
+            emptybodylastRotation = EmptyBody.transform.localEulerAngles;
+        }
+    }
+
     #region Attck Functions
     /// <summary>
     /// Finds the first target within 20 units just ahead, freezes its AI and movement so it stays
@@ -336,9 +345,6 @@ public class SharkAttackController : MonoBehaviour
                 // Keeps only yaw so the creature stays upright when the target is higher or lower.
                 transform.parent.localEulerAngles = new Vector3(0, transform.parent.localEulerAngles.y, 0);
                 turn = false;
-                // Clearing the target allows the next attack to search again; KillEnemy needs this
-                // field set, so it must run before this frame.
-                CurrrentCollider = null;
             }
         }
 
@@ -403,6 +409,8 @@ public class SharkAttackController : MonoBehaviour
         {
             Variables.isAttack = false;
         }
+        // Cleared once used, so the next attack searches again.
+        CurrrentCollider = null;
     }
     /// <summary>
     /// Unmutes the run source so other forms can use it after this one is disabled.

@@ -23,7 +23,7 @@ public class TwinLionAttack : MonoBehaviour
 		if (toTarget.magnitude > reach)
 		{
 			transform.rotation = Quaternion.LookRotation(toTarget);
-			transform.position += toTarget.normalized * Mathf.Min(speed * Time.deltaTime, toTarget.magnitude - reach);
+			transform.position += toTarget.normalized * Mathf.Min(speed * Time.deltaTime, toTarget.magnitude);
 			return;
 		}
 		References.Instance._npcDetectionManager.AttackNPC(target.GetComponent<Collider>(), Constants.AttackType.KILL, transform.forward);

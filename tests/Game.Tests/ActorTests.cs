@@ -172,7 +172,7 @@ namespace Game.Tests
 			Assert.True (fleeing > 4);
 			run.Run ("move Player 0 0 0", "seconds 10");
 			Assert.False (fish.isPlayer);
-			Assert.Equal (fleeing / 3, fish.movementSpeed, 3);
+			Assert.Equal (4, fish.movementSpeed, 3);
 		}
 
 		[Fact]

@@ -278,6 +278,14 @@ namespace Game.Tests
 			Assert.Equal (turned, GameRun.Find ("Robo").transform.eulerAngles.y);
 		}
 
+		[Fact]
+		public void TheTwinRunsAtItsTargetAndStrikesIt ()
+		{
+			var run = Level (1);
+			run.Run ("call Robo TwinAttackStart", "seconds 2");
+			Assert.Equal (8, Variables.points);
+		}
+
 		// ---- J11 ----
 
 		static GameRun AsShark (int level)
@@ -292,7 +300,7 @@ namespace Game.Tests
 		{
 			var run = AsShark (0);
 			Assert.Contains ("NPCSound plays NpcDeath", run.Run ("move Player 0 0 6", "frames 2"));
-			Assert.Equal (2 * 8, Variables.points);
+			Assert.Equal (8, Variables.points);
 			var eaten = GameRun.Find ("Jaw").transform.GetChild (0).gameObject;
 			Assert.Equal ("Untagged", eaten.tag);
 			Assert.Contains ("plays PLAYEREATSOUND", run.Run ("seconds 3"));
@@ -314,6 +322,22 @@ namespace Game.Tests
 			Assert.Equal (2 * 8, Variables.points);
 			Assert.Contains ("plays LEVELUPSOUND", run.Run ("move Player 0 0 10", "frames 1", "call Hud StompAttack", "call Shark SimpleStomp", "seconds 1"));
 			Assert.True (Variables.points > 2 * 8);
+		}
+
+		[Fact]
+		public void TheSharksAttackClipKillsTheTargetItTurnedTo ()
+		{
+			var run = AsShark (0);
+			run.Run ("move Player 0 0 4", "frames 1", "call Hud SimpleCrocAttack", "call Shark AttackFire", "frames 2", "call Shark KillEnemy", "seconds 1");
+			Assert.Equal (4 * 8, Variables.points);
+		}
+
+		[Fact]
+		public void TheSharkPutsItsBodyBackInItsPose ()
+		{
+			var run = AsShark (0);
+			run.Run ("call Shark SetEmptyBodyParent", "frames 1", "call Shark RemoveEmptyBodyParent", "frames 1");
+			Assert.Equal (new Vector3 (0, 2, 0), GameRun.Find ("EmptyBody").transform.localPosition);
 		}
 
 		[Fact]
@@ -480,6 +504,21 @@ namespace Game.Tests
 			Assert.Contains ("Tutorial:Controls:Okay", run.Run ("call btn_Okay OnClick", "frames 1"));
 			Assert.False (On ("ControlsPanel"));
 			Assert.Equal (1, Time.timeScale);
+		}
+
+		[Fact]
+		public void AGrabWithNothingHeldEndsTheGrabStepAndLeavesTheAttacksFree ()
+		{
+			var run = Level (2, false);
+			run.Run ("call Hud GrabButton", "frames 1");
+			Assert.Equal ((TutorialManager.TutorialState.NONE, false), (Step (), Variables.isAttack));
+		}
+
+		[Fact]
+		public void ATutorialLevelHidesTheButtonsItsStepsDoNotTeach ()
+		{
+			Level (1, false);
+			Assert.False (On ("btn_TransformShark") || On ("btn_Run"));
 		}
 	}
 }
