@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's rendering classes. There is no renderer: these keep the values
-// set on them; a Texture2D read from the screen is a blank image that encodes to a real PNG.
+// set on them; a renderer is seen while its object lies in the main camera's view; a Texture2D read
+// from the screen is a blank image that encodes to a real PNG.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -32,8 +33,15 @@ namespace UnityEngine
 		public Material[] materials { get; set; } = new Material[0];
 		public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
 		public bool receiveShadows { get; set; } = true;
-		/// <summary>With no renderer, a renderer counts as seen while it is on an active object.</summary>
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		/// <summary>Seen while it is on, on an active object, and its object lies in Camera.main's view: on the picture, in front of the camera, within its far clip plane.</summary>
+		public bool isVisible {
+			get {
+				var cam = Camera.main;
+				if (!enabled || !gameObject.activeInHierarchy || cam == null) return false;
+				Vector3 v = cam.WorldToViewportPoint (transform.position);
+				return v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1 && v.z > 0 && v.z <= cam.farClipPlane;
+			}
+		}
 		public Bounds bounds {
 			get {
 				var filter = GetComponent<MeshFilter> ();

@@ -389,11 +389,6 @@ namespace Game.Tests
 		public void UnseenActorsPauseAndDebrisClearsOnItsTimers ()
 		{
 			var run = Level (0);
-			var fish = Get<Swimmer> ("Fish");
-			run.Run ("set FishBody.MeshRenderer.enabled false", "frames 2");
-			Assert.False (fish.enabled);
-			run.Run ("set FishBody.MeshRenderer.enabled true", "frames 2");
-			Assert.True (fish.enabled);
 			var stroller = Get<Animator> ("Stroller");
 			run.Run ("move Stroller 0 0 -130", "frames 2");
 			Assert.False (stroller.enabled);
@@ -405,6 +400,12 @@ namespace Game.Tests
 			Assert.True (smoke);
 			run.Run ("seconds 2");
 			Assert.False (smoke);
+
+			var fish = Get<Swimmer> ("Fish");
+			run.Run ("move Player 0 35 770", "seconds 1");
+			Assert.True (fish.enabled);
+			run.Run ("axis Horizontal 1", "seconds 2.8", "axis Horizontal 0", "axis Vertical 1", "seconds 3", "axis Vertical 0");
+			Assert.False (fish.enabled);
 		}
 
 		// ---- J24: screenshot, FPS label, movie, recording button ----
