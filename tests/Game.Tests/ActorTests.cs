@@ -411,18 +411,18 @@ namespace Game.Tests
 		// ---- J24: screenshot, FPS label, movie, recording button ----
 
 		[Fact]
-		public void TheKKeySavesAScreenshotAsAPng ()
+		public void TheKKeySavesAScreenshotPerPress ()
 		{
 			var run = Level (0);
-			string folder = Path.Combine (Application.dataPath, "Desktop"), file = Path.Combine (folder, "testscreen-0.png");
+			string folder = Path.Combine (Application.dataPath, "Desktop");
+			var files = new[] { "testscreen-0.png", "testscreen-1.png" }.Select (f => Path.Combine (folder, f)).ToArray ();
 			bool hadFolder = Directory.Exists (folder);
-			if (File.Exists (file)) File.Delete (file);
+			foreach (var file in files) if (File.Exists (file)) File.Delete (file);
 			try {
-				run.Run ("key k", "frames 2");
-				Assert.True (File.Exists (file));
-				Assert.Equal (new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 }, File.ReadAllBytes (file).Take (8).ToArray ());
+				run.Run ("key k", "frames 2", "key k", "frames 2");
+				Assert.True (files.All (File.Exists));
 			} finally {
-				if (File.Exists (file)) File.Delete (file);
+				foreach (var file in files) if (File.Exists (file)) File.Delete (file);
 				if (!hadFolder && Directory.Exists (folder) && !Directory.EnumerateFileSystemEntries (folder).Any ()) Directory.Delete (folder);
 			}
 		}

@@ -449,13 +449,6 @@ namespace Game.Tests
 			run.Run ("call Hud Transform", "call Shift shiftToDino", "seconds 4.5");
 			Assert.Equal (TutorialManager.TutorialState.SWIP, Step ());
 			Assert.True (On ("SwipePopup"));
-		}
-
-		[Fact]
-		public void ASwipeEndsTheSwipeStep ()
-		{
-			var run = Level (3, false);
-			run.Run ("call Hud UpDownButtonPressed true", "frames 5", "call Hud UpDownReleased true", "call Hud Transform", "call Shift shiftToDino", "seconds 4.5");
 			run.Run ("axis Mouse X 1", "frames 2", "axis Mouse X 0");
 			Assert.Equal (TutorialManager.TutorialState.NONE, Step ());
 			Assert.False (On ("SwipePopup"));

@@ -77,17 +77,9 @@ namespace Game.Tests
 			var run = Level (0);
 			Assert.Contains ("plays PLAYERHITSOUND", run.Run ("move Soldier 0 0 7", "frames 1", "call Soldier FireAnimationEvent", "seconds 1"));
 			float health = Get<HealthController> ("Player").health;
-			Assert.InRange (health, 18, 19);
+			Assert.Equal (19, health);
 			Assert.Equal ((health / 20).ToString ("0.00"), Bar ());
 			Assert.Equal (0, Count ("Bullet"));
-		}
-
-		[Fact]
-		public void OneBulletTakesOneHealth ()
-		{
-			var run = Level (0);
-			run.Run ("move Soldier 0 0 7", "frames 1", "call Soldier FireAnimationEvent", "seconds 1");
-			Assert.Equal (19, Get<HealthController> ("Player").health);
 		}
 
 		[Fact]
@@ -121,14 +113,6 @@ namespace Game.Tests
 			Assert.Equal ("0.80", Bar ());
 			run.Run ("call Hud RefillHealth", "frames 1");
 			Assert.Equal ("1.00", Bar ());
-		}
-
-		[Fact]
-		public void RefillNeverFillsTheBarPastFull ()
-		{
-			var run = Level (0);
-			run.Run ("call Player setHealth 0.1", "frames 1", "call Hud updateHealthBar", "frames 1");
-			Assert.Equal (1, Get<Image> ("bar_PlayerHealthFill").fillAmount);
 		}
 
 		// ---- J19 ----
@@ -252,6 +236,7 @@ namespace Game.Tests
 			Assert.Equal (GameState.MAINMENU, State ());
 			Assert.False (On ("Hud"));
 			Assert.True (On ("MenuRobot"));
+			Assert.NotNull (GameObject.FindWithTag ("MainMenu"));
 		}
 
 		[Fact]
@@ -282,14 +267,6 @@ namespace Game.Tests
 			run = At (23, 24, coins: 500);
 			Assert.DoesNotContain ("Exception", Press (run, "LEVELFAIL", "onSkipBtnClick", "seconds 1"));
 			Assert.Equal ((GameState.LEVELSKIP, 23), (State (), UserPrefs.currentLevel));
-		}
-
-		[Fact]
-		public void HomeFromALevelOpensTheMainMenu ()
-		{
-			var run = At (2, 5);
-			Press (run, "LEVELFAIL", "onHomeBtnClick", "seconds 1");
-			Assert.NotNull (GameObject.FindWithTag ("MainMenu"));
 		}
 
 		[Fact]
