@@ -10,7 +10,7 @@ namespace BehaviorDesigner.Runtime.Tactical
 		/// <summary>
 		/// Units per second.
 		/// </summary>
-		public float speed = 20;
+		float speed = 20;
 		Vector3 direction;
 		// The objects whose colliders the bullet was fired from inside: the shooter's body and its
 		// range trigger. Hitting them does not stop it.

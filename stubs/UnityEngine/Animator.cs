@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Animator: it keeps its parameters and the state it was told to
-// play. There are no clips: animation events and state-machine callbacks are fired by the host.
+// Stand-in for the Unity engine's Animator: it keeps its parameters and stays in its Idle state.
+// There are no clips: animation events and state-machine callbacks are fired by the host.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		internal string stateName;
 		public bool IsName (string name) { return stateName == name; }
-		public float length { get { return 1; } }
 	}
 
 	public class Animator : Behaviour
@@ -43,21 +42,14 @@ namespace UnityEngine
 		T Get<T> (int id) { return parameters.TryGetValue (id, out var v) && v is T t ? t : default (T); }
 
 		public void SetBool (string name, bool value) { Set (name, value); }
-		public void SetBool (int id, bool value) { parameters [id] = value; }
 		public bool GetBool (string name) { return Get<bool> (StringToHash (name)); }
-		public bool GetBool (int id) { return Get<bool> (id); }
 		public void SetFloat (string name, float value) { Set (name, value); }
-		public void SetFloat (string name, float value, float dampTime, float deltaTime) { Set (name, value); }
 		public float GetFloat (string name) { return Get<float> (StringToHash (name)); }
 		public void SetInteger (string name, int value) { Set (name, value); }
 		public int GetInteger (string name) { return Get<int> (StringToHash (name)); }
 		public void SetTrigger (string name) { Set (name, true); }
-		public void SetTrigger (int id) { parameters [id] = true; }
 		public void ResetTrigger (string name) { Set (name, false); }
-		public void ResetTrigger (int id) { parameters [id] = false; }
 
-		public void Play (string stateName) { state = stateName; }
-		public void Play (string stateName, int layer) { state = stateName; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex) { return new AnimatorStateInfo { stateName = state }; }
 		public bool HasState (int layerIndex, int stateID) { return false; }
 		public int GetLayerIndex (string layerName) { return -1; }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's services: Application (scene loads, Quit, OpenURL), Screen,
 // SystemInfo, Handheld, Debug, PlayerPrefs (one file), Resources (the host's prefabs, else a blank
 // placeholder), Input (what the host set for the frame), GUI, Gizmos, the inspector attributes and
-// SceneManager.
+// SceneManager (only its namespace, which the game imports).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,12 +10,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
-
 	public static class Application
 	{
 		public static void LoadLevel (string name) { Engine.RequestScene (name, null); }
-		public static void LoadLevel (int index) { LoadLevel (Engine.SceneName (index) ?? index.ToString ()); }
 		public static AsyncOperation LoadLevelAsync (string name)
 		{
 			var op = new AsyncOperation ();
@@ -26,7 +23,6 @@ namespace UnityEngine
 		public static void Quit () { Console.WriteLine ("[app] Quit"); }
 		public static void OpenURL (string url) { Console.WriteLine ("[app] OpenURL " + url); }
 		public static string dataPath { get { return Directory.GetCurrentDirectory (); } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 	}
 
 	public static class Screen
@@ -57,14 +53,8 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { Console.WriteLine (message); }
-		public static void Log (object message, Object context) { Console.WriteLine (message); }
 		public static void LogError (object message) { Console.WriteLine ("Error: " + message); }
-		public static void DrawRay (Vector3 start, Vector3 dir) { }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void DrawLine (Vector3 start, Vector3 end) { }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 
 	/// <summary>Saved values, kept in one file: $PLAYERPREFS_PATH, else playerprefs.txt in the working folder.</summary>
@@ -88,12 +78,7 @@ namespace UnityEngine
 
 		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int defaultValue) { return Values ().TryGetValue (key, out var v) && int.TryParse (v, out int i) ? i : defaultValue; }
-		public static float GetFloat (string key) { return GetFloat (key, 0); }
-		public static float GetFloat (string key, float defaultValue) { return Values ().TryGetValue (key, out var v) && float.TryParse (v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue; }
-		public static string GetString (string key) { return GetString (key, ""); }
-		public static string GetString (string key, string defaultValue) { return Values ().TryGetValue (key, out var v) ? v : defaultValue; }
 		public static void SetInt (string key, int value) { Values () [key] = value.ToString (CultureInfo.InvariantCulture); }
-		public static void SetFloat (string key, float value) { Values () [key] = value.ToString (CultureInfo.InvariantCulture); }
 		public static void Save ()
 		{
 			File.WriteAllLines (path, Values ().OrderBy (p => p.Key).Select (p => p.Key + "\t" + p.Value.Replace ("\n", " ")));
@@ -197,16 +182,12 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent (Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent (Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene (string name) { Application.LoadLevel (name); }
-	}
+	public static class SceneManager { }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool mute { get; set; }
 		public float volume { get; set; } = 1;
-		public float pitch { get; set; } = 1;
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		/// <summary>Playing until the clip's length has passed, or until stopped when it loops.</summary>
@@ -26,19 +25,10 @@ namespace UnityEngine
 			playedAt = Time.time;
 			Log ("plays", clip);
 		}
-		public void PlayOneShot (AudioClip c) { PlayOneShot (c, 1); }
-		public void PlayOneShot (AudioClip c, float volumeScale) { Log ("plays once", c); }
 		public void Stop () { playedAt = -1; }
-		public void Pause () { playedAt = -1; }
 		void Log (string what, AudioClip c)
 		{
 			Console.WriteLine ("[audio] " + gameObject.name + " " + what + " " + (c != null ? c.name : "nothing") + (mute ? " (muted)" : "") + (volume != 1 ? " at volume " + volume : ""));
 		}
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1;
-		public static bool pause { get; set; }
 	}
 }

@@ -44,7 +44,6 @@ namespace UnityEngine
 		}
 		/// <summary>Registers the code that builds the prefab kept under that Resources path.</summary>
 		public static void RegisterPrefab (string path, Func<GameObject> build) { prefabBuilders [path] = build; }
-		public static bool HasScene (string name) { return sceneBuilders.ContainsKey (name); }
 
 		/// <summary>Runs an action in the next frame, after Update and before LateUpdate, as a UI button or an SDK callback would.</summary>
 		public static void CallNextFrame (Action call) { hostCalls.Add (call); }
@@ -319,8 +318,7 @@ namespace UnityEngine
 		{
 			invokes.Add (new Invocation { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
 		}
-		internal static void CancelInvoke (MonoBehaviour owner, string method) { invokes.RemoveAll (i => i.owner == owner && (method == null || i.method == method)); }
-		internal static bool IsInvoking (MonoBehaviour owner, string method) { return invokes.Any (i => i.owner == owner && i.method == method); }
+		internal static void CancelInvoke (MonoBehaviour owner) { invokes.RemoveAll (i => i.owner == owner); }
 		static void RunInvokes ()
 		{
 			foreach (var i in invokes.Where (i => i.due <= Time.time + 1e-5f).OrderBy (i => i.due).ToList ()) {
@@ -330,9 +328,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine)
 		{
-			var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			var c = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add (c);
 			Step (c);
 			return c;
@@ -356,7 +354,7 @@ namespace UnityEngine
 				return;
 			}
 			object y = c.routine.Current;
-			if (y is IEnumerator nested) y = StartCoroutine (c.owner, nested, null);
+			if (y is IEnumerator nested) y = StartCoroutine (c.owner, nested);
 			c.waitingFor = y;
 			c.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
 		}
@@ -373,7 +371,6 @@ namespace UnityEngine
 			else { op.sceneName = name; loads.Add (op); }
 		}
 		internal static void AsyncReady (AsyncOperation op) { pendingScene = op.sceneName; }
-		internal static string SceneName (int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder [index] : null; }
 
 		// ---- prefabs and Instantiate ----
 
@@ -482,19 +479,15 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
 		public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float timeScale { get; set; } = 1;
-		public static int frameCount { get; private set; }
 		static float frameDelta;
 		internal static bool inFixedStep;
 
 		internal static void BeginFrame (float step)
 		{
-			frameCount++;
-			unscaledDeltaTime = step;
 			unscaledTime += step;
 			frameDelta = step * timeScale;
 			time += frameDelta;
@@ -503,7 +496,6 @@ namespace UnityEngine
 		internal static void Reset ()
 		{
 			time = unscaledTime = timeSinceLevelLoad = frameDelta = 0;
-			frameCount = 0;
 			timeScale = 1;
 		}
 	}
@@ -521,7 +513,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal object waitingFor;
 		internal float resumeAt;
 		internal bool done;

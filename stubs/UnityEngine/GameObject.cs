@@ -45,8 +45,7 @@ namespace UnityEngine
 		public Component AddComponent (Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes (typeof (RequireComponent), true))
-				foreach (var req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (req != null && GetComponent (req) == null) AddComponent (req);
+				if (GetComponent (r.m_Type0) == null) AddComponent (r.m_Type0);
 			if (type == typeof (RectTransform) && !(transform is RectTransform)) {
 				var rect = new RectTransform ();
 				rect.Attach (this);
@@ -65,9 +64,7 @@ namespace UnityEngine
 		internal IEnumerable<Component> Live () { return components.Where (c => !c.destroyed); }
 		public Component GetComponent (Type type) { return Live ().FirstOrDefault (type.IsInstanceOfType); }
 		public T GetComponent<T> () { return Live ().OfType<T> ().FirstOrDefault (); }
-		public Component GetComponent (string type) { return Live ().FirstOrDefault (c => c.GetType ().Name == type); }
 		public T[] GetComponents<T> () { return Live ().OfType<T> ().ToArray (); }
-		public Component[] GetComponents (Type type) { return Live ().Where (type.IsInstanceOfType).ToArray (); }
 
 		internal IEnumerable<GameObject> SelfAndDescendants (bool includeInactive)
 		{
@@ -76,13 +73,10 @@ namespace UnityEngine
 			foreach (var child in transform.children.ToList ())
 				foreach (var go in child.gameObject.SelfAndDescendants (includeInactive)) yield return go;
 		}
-		public T GetComponentInChildren<T> () { return GetComponentInChildren<T> (false); }
-		public T GetComponentInChildren<T> (bool includeInactive) { return GetComponentsInChildren<T> (includeInactive).FirstOrDefault (); }
-		public Component GetComponentInChildren (Type type) { return SelfAndDescendants (false).SelectMany (g => g.Live ()).FirstOrDefault (type.IsInstanceOfType); }
-		public T[] GetComponentsInChildren<T> () { return GetComponentsInChildren<T> (false); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive)
+		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T> ().FirstOrDefault (); }
+		public T[] GetComponentsInChildren<T> ()
 		{
-			return SelfAndDescendants (includeInactive).SelectMany (g => g.Live ().OfType<T> ()).ToArray ();
+			return SelfAndDescendants (false).SelectMany (g => g.Live ().OfType<T> ()).ToArray ();
 		}
 		public T GetComponentInParent<T> ()
 		{
@@ -92,21 +86,6 @@ namespace UnityEngine
 				if (c != null) return c;
 			}
 			return default (T);
-		}
-		public T[] GetComponentsInParent<T> ()
-		{
-			var found = new List<T> ();
-			for (var t = transform; t != null; t = t.parent) found.AddRange (t.gameObject.GetComponents<T> ());
-			return found.ToArray ();
-		}
-
-		public void SendMessage (string methodName) { SendMessage (methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string methodName, object value) { SendMessage (methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage (methodName, null, options); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options)
-		{
-			if (!Engine.Send (this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("SendMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find (string name)
@@ -131,6 +110,4 @@ namespace UnityEngine
 			return Engine.SceneObjects ().Where (g => g.activeInHierarchy && g.tag == tag).ToArray ();
 		}
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

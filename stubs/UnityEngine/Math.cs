@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's math types: Vector2, Vector3, Quaternion, Mathf, Color, Rect,
-// Bounds, Ray, LayerMask and Random, with real math (Unity's left-handed, Z-X-Y Euler order).
+// Bounds, LayerMask and Random, with real math (Unity's left-handed, Z-X-Y Euler order).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,18 +8,10 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2 (0, 0); } }
-		public static Vector2 one { get { return new Vector2 (1, 1); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
-		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? new Vector2 (x / m, y / m) : zero; } }
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
-		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
-		public static bool operator == (Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
-		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
 		public override bool Equals (object o) { return o is Vector2 v && x == v.x && y == v.y; }
@@ -32,7 +23,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) { this.x = x; this.y = y; z = 0; }
 
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
@@ -41,7 +31,6 @@ namespace UnityEngine
 		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3 (0, 0, -1); } }
 
 		public float this [int i] {
 			get { return i == 0 ? x : i == 1 ? y : z; }
@@ -50,7 +39,6 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Set (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -66,37 +54,17 @@ namespace UnityEngine
 			float m = d.magnitude;
 			return m <= maxDelta || m < 1e-6f ? target : current + d / m * maxDelta;
 		}
-		public static float Angle (Vector3 a, Vector3 b)
-		{
-			float d = (float)Math.Sqrt (a.sqrMagnitude * b.sqrMagnitude);
-			return d < 1e-10f ? 0 : (float)Math.Acos (Mathf.Clamp (Dot (a, b) / d, -1, 1)) * Mathf.Rad2Deg;
-		}
-		public static Vector3 Project (Vector3 v, Vector3 n) { float s = Dot (n, n); return s < 1e-10f ? zero : n * (Dot (v, n) / s); }
-		public static Vector3 Slerp (Vector3 a, Vector3 b, float t) { return Lerp (a, b, t); }
-		public static Vector3 RotateTowards (Vector3 current, Vector3 target, float maxRadians, float maxMagnitude)
-		{
-			float angle = Angle (current, target) * Mathf.Deg2Rad;
-			Vector3 dir = angle < 1e-6f ? target.normalized : Quaternion.Slerp (Quaternion.identity, Quaternion.FromToRotation (current, target), Math.Min (1, maxRadians / angle)) * current.normalized;
-			return dir * Mathf.MoveTowards (current.magnitude, target.magnitude, maxMagnitude);
-		}
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
 		public static bool operator == (Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
 		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Vector3 v && x == v.x && y == v.y && z == v.z; }
 		public override int GetHashCode () { return HashCode.Combine (x, y, z); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-	}
-
-	public struct Vector4
-	{
-		public float x, y, z, w;
-		public Vector4 (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 	}
 
 	public struct Quaternion
@@ -222,9 +190,7 @@ namespace UnityEngine
 			Vector3 t = Vector3.Cross (u, v) * 2;
 			return v + t * q.w + Vector3.Cross (u, t);
 		}
-		public static bool operator == (Quaternion a, Quaternion b) { return Dot (a, b) > 0.999999f; }
-		public static bool operator != (Quaternion a, Quaternion b) { return !(a == b); }
-		public override bool Equals (object o) { return o is Quaternion q && this == q; }
+		public override bool Equals (object o) { return o is Quaternion q && Dot (this, q) > 0.999999f; }
 		public override int GetHashCode () { return HashCode.Combine (x, y, z, w); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
@@ -234,23 +200,15 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Epsilon = float.Epsilon;
 		public static float Abs (float f) { return Math.Abs (f); }
-		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Tan (float f) { return (float)Math.Tan (f); }
-		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
-		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
-		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f, MidpointRounding.ToEven); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
-		public static int Max (int a, int b) { return a > b ? a : b; }
-		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
@@ -259,13 +217,11 @@ namespace UnityEngine
 		{
 			return Math.Abs (target - current) <= maxDelta ? target : current + Math.Sign (target - current) * maxDelta;
 		}
-		public static float Repeat (float t, float length) { return Clamp (t - (float)Math.Floor (t / length) * length, 0, length); }
-		public static float DeltaAngle (float current, float target)
+		public static float LerpAngle (float a, float b, float t)
 		{
-			float d = Repeat (target - current, 360);
-			return d > 180 ? d - 360 : d;
+			float d = Clamp (b - a - (float)Math.Floor ((b - a) / 360) * 360, 0, 360);
+			return a + (d > 180 ? d - 360 : d) * Clamp01 (t);
 		}
-		public static float LerpAngle (float a, float b, float t) { return a + DeltaAngle (a, b) * Clamp01 (t); }
 	}
 
 	public struct Color
@@ -276,12 +232,6 @@ namespace UnityEngine
 		public static Color black { get { return new Color (0, 0, 0, 1); } }
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
 		public static Color blue { get { return new Color (0, 0, 1, 1); } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
-		public static Color Lerp (Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01 (t);
-			return new Color (x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
 		public override string ToString () { return string.Format ("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
@@ -289,14 +239,12 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 	}
 
 	public struct Bounds
 	{
 		public Vector3 center, extents;
 		public Bounds (Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2; } set { extents = value * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 		public bool Contains (Vector3 p)
@@ -309,9 +257,12 @@ namespace UnityEngine
 			Vector3 a = min, b = max, c = o.min, d = o.max;
 			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
-		public void Encapsulate (Vector3 p) { SetMinMax (Vector3.Min (min, p), Vector3.Max (max, p)); }
-		public void Encapsulate (Bounds o) { Encapsulate (o.min); Encapsulate (o.max); }
-		public void SetMinMax (Vector3 min, Vector3 max) { center = (min + max) * 0.5f; extents = (max - min) * 0.5f; }
+		public void Encapsulate (Vector3 p)
+		{
+			Vector3 a = Vector3.Min (min, p), b = Vector3.Max (max, p);
+			center = (a + b) * 0.5f;
+			extents = (b - a) * 0.5f;
+		}
 		/// <summary>The box around this box's eight corners, each mapped (moved, turned, scaled) into another space.</summary>
 		internal Bounds Mapped (Func<Vector3, Vector3> map)
 		{
@@ -343,24 +294,9 @@ namespace UnityEngine
 		public override string ToString () { return "Center: " + center + ", Extents: " + extents; }
 	}
 
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-	}
-
 	public struct LayerMask
 	{
-		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 		public int value;
-		public static implicit operator int (LayerMask m) { return m.value; }
-		public static implicit operator LayerMask (int v) { return new LayerMask { value = v }; }
-		public static int NameToLayer (string name)
-		{
-			int i = names.IndexOf (name);
-			if (i < 0 && !string.IsNullOrEmpty (name)) { names.Add (name); i = names.Count - 1; }
-			return i;
-		}
 	}
 
 	public static class Random
@@ -368,7 +304,6 @@ namespace UnityEngine
 		static System.Random rng = new System.Random (1);
 		/// <summary>Seeds the generator, as Random.InitState does.</summary>
 		public static void InitState (int seed) { rng = new System.Random (seed); }
-		public static float value { get { return (float)rng.NextDouble (); } }
 		public static float Range (float min, float max) { return min + (float)rng.NextDouble () * (max - min); }
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next (min, max); }
 		public static Vector3 insideUnitSphere {
@@ -385,6 +320,5 @@ namespace UnityEngine
 				return v;
 			}
 		}
-		public static Quaternion rotation { get { return Quaternion.Euler (Range (0f, 360f), Range (0f, 360f), Range (0f, 360f)); } }
 	}
 }

@@ -42,9 +42,7 @@ namespace UnityEngine
 		public static implicit operator bool (Object o) { return !IsNull (o); }
 
 		public static Object Instantiate (Object original) { return Engine.Clone (original, null, null, null); }
-		public static Object Instantiate (Object original, Transform parent) { return Engine.Clone (original, null, null, parent); }
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone (original, position, rotation, null); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation, Transform parent) { return Engine.Clone (original, position, rotation, parent); }
 		public static T Instantiate<T> (T original) where T : Object { return (T)Engine.Clone (original, null, null, null); }
 		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T)Engine.Clone (original, null, null, parent); }
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone (original, position, rotation, null); }
@@ -52,7 +50,6 @@ namespace UnityEngine
 		public static void Destroy (Object obj) { Destroy (obj, 0f); }
 		public static void Destroy (Object obj, float t) { if (obj) Engine.ScheduleDestroy (obj, t); }
 		public static void DestroyObject (Object obj) { Destroy (obj, 0f); }
-		public static void DestroyObject (Object obj, float t) { Destroy (obj, t); }
 		public static void DontDestroyOnLoad (Object target)
 		{
 			var go = target as GameObject ?? (target as Component)?.gameObject;

@@ -23,7 +23,6 @@ namespace UnityEngine
 				return LocalBox ().Mapped (transform.TransformPoint);
 			}
 		}
-		public Vector3 ClosestPoint (Vector3 p) { return bounds.ClosestPoint (p); }
 		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy && !gameObject.isAsset; } }
 	}
 
@@ -53,12 +52,6 @@ namespace UnityEngine
 			size [direction] = Math.Max (height, radius * 2);
 			return new Bounds (center, size);
 		}
-	}
-
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh { get; set; }
-		internal override Bounds LocalBox () { return sharedMesh != null ? sharedMesh.bounds : base.LocalBox (); }
 	}
 
 	public class WheelCollider : Collider
@@ -93,7 +86,7 @@ namespace UnityEngine
 					transform.position += Vector3.up * (b.max.y - me.min.y);
 					me = bounds;
 				}
-				var hit = new ControllerColliderHit { controller = this, collider = other, moveDirection = motion.normalized, moveLength = motion.magnitude, point = b.ClosestPoint (me.center) };
+				var hit = new ControllerColliderHit { controller = this, collider = other, moveDirection = motion.normalized, point = b.ClosestPoint (me.center) };
 				hit.normal = (me.center - hit.point).normalized;
 				flags |= b.max.y <= me.min.y + 0.1f ? CollisionFlags.Below : b.min.y >= me.max.y - 0.1f ? CollisionFlags.Above : CollisionFlags.Sides;
 				Engine.Send (gameObject, "OnControllerColliderHit", hit);
@@ -108,12 +101,9 @@ namespace UnityEngine
 		public CharacterController controller { get; internal set; }
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
 		public Vector3 moveDirection { get; internal set; }
-		public float moveLength { get; internal set; }
 	}
 
 	public class Rigidbody : Component
@@ -122,15 +112,11 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get; set; }
 		public float mass { get; set; } = 1;
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
 		public bool freezeRotation { get; set; }
-		public bool detectCollisions { get; set; } = true;
 		public RigidbodyConstraints constraints { get; set; }
 		public Vector3 centerOfMass { get; set; }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce (Vector3 force) { AddForce (force, ForceMode.Force); }
 		public void AddForce (Vector3 force, ForceMode mode)
@@ -138,12 +124,8 @@ namespace UnityEngine
 			if (isKinematic) return;
 			velocity += Change (force, mode);
 		}
-		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z)); }
-		public void AddTorque (Vector3 torque) { AddTorque (torque, ForceMode.Force); }
 		public void AddTorque (Vector3 torque, ForceMode mode) { if (!isKinematic) angularVelocity += Change (torque, mode); }
-		public void AddRelativeTorque (Vector3 torque) { AddTorque (transform.TransformDirection (torque)); }
 		public void AddRelativeTorque (Vector3 torque, ForceMode mode) { AddTorque (transform.TransformDirection (torque), mode); }
-		public void AddExplosionForce (float force, Vector3 position, float radius) { AddExplosionForce (force, position, radius, 0, ForceMode.Force); }
 		public void AddExplosionForce (float force, Vector3 position, float radius, float upwards, ForceMode mode)
 		{
 			Vector3 d = transform.position - position;
@@ -161,14 +143,13 @@ namespace UnityEngine
 		}
 		public void MovePosition (Vector3 p) { transform.position = p; }
 		public void ResetInertiaTensor () { }
-		public void Sleep () { velocity = angularVelocity = Vector3.zero; }
 
 		internal void Integrate (float dt)
 		{
 			if (isKinematic) return;
 			DriveWheels (dt);
 			velocity *= Math.Max (0, 1 - drag * dt);
-			angularVelocity *= Math.Max (0, 1 - angularDrag * dt);
+			angularVelocity *= Math.Max (0, 1 - 0.05f * dt); // Unity's default angular drag
 			Vector3 v = velocity;
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
@@ -189,19 +170,11 @@ namespace UnityEngine
 			if (steered.Length > 0) {
 				float along = wheels.Max (w => Vector3.Dot (w.transform.position - transform.position, transform.forward)) - wheels.Min (w => Vector3.Dot (w.transform.position - transform.position, transform.forward));
 				float steer = steered.Average (w => w.steerAngle);
-				transform.Rotate (0, speed / Math.Max (along, 0.5f) * (float)Math.Tan (Mathf.Clamp (steer, -80, 80) * Mathf.Deg2Rad) * Mathf.Rad2Deg * dt, 0, Space.World);
+				transform.rotation = Quaternion.AngleAxis (speed / Math.Max (along, 0.5f) * (float)Math.Tan (Mathf.Clamp (steer, -80, 80) * Mathf.Deg2Rad) * Mathf.Rad2Deg * dt, Vector3.up) * transform.rotation;
 			}
 			velocity = transform.forward * speed + Vector3.up * velocity.y;
 			foreach (var w in wheels) w.rpm = speed / (2 * Mathf.PI * w.radius) * 60;
 		}
-	}
-
-	public struct ContactPoint
-	{
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public class Collision
@@ -210,8 +183,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get; internal set; }
-		public ContactPoint[] contacts { get; internal set; }
 	}
 
 	public struct RaycastHit
@@ -221,24 +192,18 @@ namespace UnityEngine
 		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Transform transform { get { return collider?.transform; } }
-		public Rigidbody rigidbody { get { return collider?.attachedRigidbody; } }
 	}
 
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~4;
-		public const int AllLayers = -1;
+		const int DefaultRaycastLayers = ~4;
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)> ();
 		static readonly Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool> ();
 
 		internal static void Reset () { ignored.Clear (); contacts.Clear (); }
 
-		public static void IgnoreCollision (Collider a, Collider b) { IgnoreCollision (a, b, true); }
-		public static void IgnoreCollision (Collider a, Collider b, bool ignore)
-		{
-			if (ignore) { ignored.Add ((a, b)); ignored.Add ((b, a)); } else { ignored.Remove ((a, b)); ignored.Remove ((b, a)); }
-		}
+		public static void IgnoreCollision (Collider a, Collider b) { ignored.Add ((a, b)); ignored.Add ((b, a)); }
 
 		static IEnumerable<Collider> Colliders ()
 		{
@@ -274,7 +239,7 @@ namespace UnityEngine
 					bool reported = trigger
 						? ra != null || rb != null || a is CharacterController || b is CharacterController
 						: (ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic);
-					if (reported && (ra == null || ra.detectCollisions) && (rb == null || rb.detectCollisions)) now [(a, b)] = trigger;
+					if (reported) now [(a, b)] = trigger;
 				}
 			foreach (var pair in now) Report (pair.Key.Item1, pair.Key.Item2, pair.Value, contacts.ContainsKey (pair.Key) ? "Stay" : "Enter");
 			foreach (var pair in contacts.Where (p => !now.ContainsKey (p.Key)).ToList ())
@@ -288,8 +253,8 @@ namespace UnityEngine
 				Deliver (a, "OnTrigger" + phase, b);
 				if (b.Live && a.Live) Deliver (b, "OnTrigger" + phase, a);
 			} else {
-				Deliver (a, "OnCollision" + phase, Contact (a, b));
-				if (b.Live && a.Live) Deliver (b, "OnCollision" + phase, Contact (b, a));
+				Deliver (a, "OnCollision" + phase, new Collision { collider = b });
+				if (b.Live && a.Live) Deliver (b, "OnCollision" + phase, new Collision { collider = a });
 			}
 		}
 		static void Deliver (Collider to, string message, object arg)
@@ -298,30 +263,14 @@ namespace UnityEngine
 			var body = to.attachedRigidbody;
 			if (body != null && body.gameObject != to.gameObject && !body.destroyed) Engine.Send (body.gameObject, message, arg);
 		}
-		static Collision Contact (Collider me, Collider other)
-		{
-			Vector3 point = other.bounds.ClosestPoint (me.bounds.center);
-			Vector3 mine = me.attachedRigidbody?.velocity ?? Vector3.zero, theirs = other.attachedRigidbody?.velocity ?? Vector3.zero;
-			return new Collision {
-				collider = other, relativeVelocity = theirs - mine,
-				contacts = new[] { new ContactPoint { point = point, normal = (me.bounds.center - point).normalized, thisCollider = me, otherCollider = other } }
-			};
-		}
 
-		public static bool Raycast (Vector3 origin, Vector3 direction) { return Raycast (origin, direction, out _, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, float maxDistance) { return Raycast (origin, direction, out _, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast (origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) { return Raycast (origin, direction, out hit, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast (Ray ray, out RaycastHit hit, float maxDistance) { return Raycast (ray.origin, ray.direction, out hit, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask)
+		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
 		{
-			var hits = Cast (origin, direction, 0, maxDistance, layerMask);
+			var hits = Cast (origin, direction, 0, maxDistance, DefaultRaycastLayers);
 			hit = hits.OrderBy (h => h.distance).FirstOrDefault ();
 			return hits.Length > 0;
 		}
 		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction) { return Cast (origin, direction, radius, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction, float maxDistance) { return Cast (origin, direction, radius, maxDistance, DefaultRaycastLayers); }
-		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) { return Cast (origin, direction, radius, maxDistance, layerMask); }
 		static RaycastHit[] Cast (Vector3 origin, Vector3 direction, float radius, float maxDistance, int layerMask)
 		{
 			Vector3 dir = direction.normalized;
@@ -339,17 +288,14 @@ namespace UnityEngine
 			return hits.ToArray ();
 		}
 
-		public static Collider[] OverlapSphere (Vector3 position, float radius) { return OverlapSphere (position, radius, AllLayers); }
-		public static Collider[] OverlapSphere (Vector3 position, float radius, int layerMask)
+		public static Collider[] OverlapSphere (Vector3 position, float radius)
 		{
-			return Colliders ().Where (c => Mask (c, layerMask) && c.bounds.SqrDistance (position) <= radius * radius).ToArray ();
+			return Colliders ().Where (c => c.bounds.SqrDistance (position) <= radius * radius).ToArray ();
 		}
-		public static Collider[] OverlapBox (Vector3 center, Vector3 halfExtents) { return OverlapBox (center, halfExtents, Quaternion.identity, AllLayers); }
-		public static Collider[] OverlapBox (Vector3 center, Vector3 halfExtents, Quaternion orientation) { return OverlapBox (center, halfExtents, orientation, AllLayers); }
-		public static Collider[] OverlapBox (Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
+		public static Collider[] OverlapBox (Vector3 center, Vector3 halfExtents)
 		{
-			var box = new Bounds (Vector3.zero, halfExtents * 2).Mapped (p => center + orientation * p);
-			return Colliders ().Where (c => Mask (c, layerMask) && c.bounds.Intersects (box)).ToArray ();
+			var box = new Bounds (center, halfExtents * 2);
+			return Colliders ().Where (c => c.bounds.Intersects (box)).ToArray ();
 		}
 	}
 
@@ -357,13 +303,10 @@ namespace UnityEngine
 	public class NavMeshAgent : Behaviour
 	{
 		Vector3 target;
+		bool hasPath;
 		public float speed { get; set; } = 3.5f;
 		public float angularSpeed { get; set; } = 120;
-		public float stoppingDistance { get; set; }
-		public bool updateRotation { get; set; } = true;
-		public bool updatePosition { get; set; } = true;
 		public bool isStopped { get; set; }
-		public bool hasPath { get; private set; }
 		public Vector3 velocity { get; set; }
 		public bool isOnNavMesh { get { return isActiveAndEnabled; } }
 		public Vector3 destination { get { return target; } set { SetDestination (value); } }
@@ -377,7 +320,6 @@ namespace UnityEngine
 		}
 		public void Stop () { isStopped = true; }
 		public void Resume () { isStopped = false; }
-		public void Move (Vector3 offset) { transform.position += offset; }
 
 		internal static void StepAll (float dt)
 		{
@@ -388,12 +330,12 @@ namespace UnityEngine
 		{
 			if (!hasPath || isStopped) { velocity = Vector3.zero; return; }
 			Vector3 to = target - transform.position;
-			if (to.magnitude <= Math.Max (stoppingDistance, 0.01f)) { velocity = Vector3.zero; return; }
+			if (to.magnitude <= 0.01f) { velocity = Vector3.zero; return; }
 			Vector3 step = Vector3.MoveTowards (transform.position, target, speed * dt) - transform.position;
 			velocity = dt > 0 ? step / dt : Vector3.zero;
-			if (updatePosition) transform.position += step;
+			transform.position += step;
 			Vector3 flat = new Vector3 (to.x, 0, to.z);
-			if (updateRotation && flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.RotateTowards (transform.rotation, Quaternion.LookRotation (flat), angularSpeed * dt);
+			if (flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.RotateTowards (transform.rotation, Quaternion.LookRotation (flat), angularSpeed * dt);
 		}
 	}
 }

@@ -15,12 +15,8 @@ namespace UnityEngine
 	public enum LightShadows { None, Hard, Soft }
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
-	public class Shader : Object { }
-
 	public class Material : Object
 	{
-		public Material (Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
-		public Material () { }
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 	}
@@ -30,7 +26,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public Material material { get; set; } = new Material ();
 		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get; set; } = new Material[0];
 		public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
 		public bool receiveShadows { get; set; } = true;
 		/// <summary>Seen while it is on, on an active object, and its object lies in Camera.main's view: on the picture, in front of the camera, within its far clip plane.</summary>
@@ -51,10 +46,7 @@ namespace UnityEngine
 		}
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer
-	{
-		public Mesh sharedMesh { get; set; }
-	}
+	public class SkinnedMeshRenderer : Renderer { }
 
 	public class Mesh : Object
 	{
@@ -89,7 +81,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
-		public Texture2D (int width, int height) : this (width, height, TextureFormat.RGBA32, false) { }
 		public Texture2D (int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
@@ -180,7 +171,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public LightShadows shadows { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class ReflectionProbe : Behaviour
@@ -200,7 +190,6 @@ namespace UnityEngine
 	{
 		public static int currentLevel { get; private set; } = 2;
 		public static int GetQualityLevel () { return currentLevel; }
-		public static void SetQualityLevel (int index) { currentLevel = index; }
 		public static void SetQualityLevel (int index, bool applyExpensiveChanges) { currentLevel = index; }
 	}
 }

@@ -1,14 +1,11 @@
 // Stand-in for the Unity engine's Transform: a parent/child hierarchy with real position,
 // rotation and scale math.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform> ();
 		Transform parentTransform;
@@ -20,7 +17,6 @@ namespace UnityEngine
 		public Transform root { get { var t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int index) { return children [index]; }
-		public IEnumerator GetEnumerator () { return children.ToList ().GetEnumerator (); }
 
 		public void SetParent (Transform p) { SetParent (p, true); }
 		public void SetParent (Transform p, bool worldPositionStays)
@@ -100,27 +96,11 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
 
-		public void Translate (Vector3 t) { Translate (t, Space.Self); }
-		public void Translate (Vector3 t, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection (t) : t; }
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z), Space.Self); }
-		public void Translate (float x, float y, float z, Space relativeTo) { Translate (new Vector3 (x, y, z), relativeTo); }
-		public void Translate (Vector3 t, Transform relativeTo) { position += relativeTo == null ? t : relativeTo.TransformDirection (t); }
+		public void Translate (Vector3 t) { position += TransformDirection (t); }
+		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z)); }
 
-		public void Rotate (Vector3 euler) { Rotate (euler, Space.Self); }
-		public void Rotate (Vector3 euler, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler (euler);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z), Space.Self); }
-		public void Rotate (float x, float y, float z, Space relativeTo) { Rotate (new Vector3 (x, y, z), relativeTo); }
-		public void Rotate (Vector3 axis, float angle) { Rotate (axis, angle, Space.Self); }
-		public void Rotate (Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis (angle, axis);
-			else rotation = Quaternion.AngleAxis (angle, axis) * rotation;
-		}
+		public void Rotate (Vector3 euler) { localRotation = localRotation * Quaternion.Euler (euler); }
+		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
 		public void LookAt (Transform target) { LookAt (target.position, Vector3.up); }
 		public void LookAt (Transform target, Vector3 worldUp) { LookAt (target.position, worldUp); }
 		public void LookAt (Vector3 worldPosition) { LookAt (worldPosition, Vector3.up); }

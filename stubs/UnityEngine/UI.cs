@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI (UnityEngine.UI): the widgets keep the values set on them; a button's
-// onClick runs its listeners when clicked.
+// onClick keeps the listeners added to it.
 using System;
 using System.Collections.Generic;
 
@@ -26,7 +26,6 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] readonly List<Action> listeners = new List<Action> ();
 		public void AddListener (Action call) { listeners.Add (call); }
-		public void Invoke () { foreach (var l in listeners.ToArray ()) l (); }
 	}
 }
 
@@ -36,7 +35,6 @@ namespace UnityEngine.UI
 	{
 		float fromAlpha = 1, toAlpha = 1, fadeStart, fadeTime;
 		bool fadeUnscaled;
-		public Color color { get; set; } = Color.white;
 		public RectTransform rectTransform { get { return transform as RectTransform ?? gameObject.AddComponent<RectTransform> (); } }
 		/// <summary>Fades the drawn alpha to the target over the duration, as the canvas renderer would.</summary>
 		public void CrossFadeAlpha (float alpha, float duration, bool ignoreTimeScale)
@@ -65,15 +63,9 @@ namespace UnityEngine.UI
 		public Type type { get; set; }
 	}
 
-	public class RawImage : Graphic
-	{
-		public Texture texture { get; set; }
-	}
-
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Selectable : Behaviour
