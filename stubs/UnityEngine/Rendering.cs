@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's rendering classes. There is no renderer: these keep the values
-// set on them; a Texture2D read from the screen is a blank image that encodes to a real PNG.
+// set on them; a renderer is seen while its object lies in the main camera's view; a Texture2D read
+// from the screen is a blank image that encodes to a real PNG.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -14,12 +15,8 @@ namespace UnityEngine
 	public enum LightShadows { None, Hard, Soft }
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
-	public class Shader : Object { }
-
 	public class Material : Object
 	{
-		public Material (Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
-		public Material () { }
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 	}
@@ -29,11 +26,17 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public Material material { get; set; } = new Material ();
 		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get; set; } = new Material[0];
 		public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
 		public bool receiveShadows { get; set; } = true;
-		/// <summary>With no renderer, a renderer counts as seen while it is on an active object.</summary>
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		/// <summary>Seen while it is on, on an active object, and its object lies in Camera.main's view: on the picture, in front of the camera, within its far clip plane.</summary>
+		public bool isVisible {
+			get {
+				var cam = Camera.main;
+				if (!enabled || !gameObject.activeInHierarchy || cam == null) return false;
+				Vector3 v = cam.WorldToViewportPoint (transform.position);
+				return v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1 && v.z > 0 && v.z <= cam.farClipPlane;
+			}
+		}
 		public Bounds bounds {
 			get {
 				var filter = GetComponent<MeshFilter> ();
@@ -43,10 +46,7 @@ namespace UnityEngine
 		}
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer
-	{
-		public Mesh sharedMesh { get; set; }
-	}
+	public class SkinnedMeshRenderer : Renderer { }
 
 	public class Mesh : Object
 	{
@@ -81,7 +81,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color[] pixels;
-		public Texture2D (int width, int height) : this (width, height, TextureFormat.RGBA32, false) { }
 		public Texture2D (int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
@@ -172,7 +171,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public LightShadows shadows { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class ReflectionProbe : Behaviour
@@ -192,7 +190,6 @@ namespace UnityEngine
 	{
 		public static int currentLevel { get; private set; } = 2;
 		public static int GetQualityLevel () { return currentLevel; }
-		public static void SetQualityLevel (int index) { currentLevel = index; }
 		public static void SetQualityLevel (int index, bool applyExpensiveChanges) { currentLevel = index; }
 	}
 }
