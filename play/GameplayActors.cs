@@ -277,10 +277,20 @@ namespace Play
 			go.AddComponent<NavMeshAgent> ().speed = 3;
 			var turret = Object ("Turret", go.transform, null, new Vector3 (0, 2, 0)).transform;
 			var tank = go.AddComponent<NPCTank> ();
-			tank.bulletEffect = Effect ("TankShell");
+			tank.bulletEffect = Asset ("Effects/TankShell", BuildTankShell);
 			tank.tankTurret = turret;
-			tank.firingTransform = new[] { Object ("Muzzle", turret, null, new Vector3 (0, 0.3f, 2.5f)).transform };
+			tank.firingTransform = new[] { Object ("Muzzle", turret, null, new Vector3 (0, -0.5f, 3)).transform };
 			tank.wheels = new[] { Object ("WheelLeft", go.transform, null, new Vector3 (-1.4f, 0.5f, 0)).transform, Object ("WheelRight", go.transform, null, new Vector3 (1.4f, 0.5f, 0)).transform };
+			return go;
+		}
+
+		/// <summary>Prefab: the tank's shell, tagged Bullet for the player's health; pushed along the muzzle's facing, it expires after 5 seconds.</summary>
+		static GameObject BuildTankShell ()
+		{
+			var go = Object ("TankShell", null, "Bullet");
+			AddSphere (go, 0.3f, true);
+			AddBody (go, false, 10).useGravity = false;
+			go.AddComponent<Bullet_Player> ();
 			return go;
 		}
 

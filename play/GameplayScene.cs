@@ -256,15 +256,14 @@ namespace Play
 			root.AddComponent<Animator> ();
 			var player = root.AddComponent<PlayerController> ();
 			root.AddComponent<HealthController> ().health = 20;
-			root.AddComponent<HealthControllerCar> ().health = 20;
 			root.AddComponent<NPCDetectionManager> ();
 			root.AddComponent<SharkController> ();
 			root.AddComponent<PropsUpdateScore> ();
 			root.AddComponent<HornAlert> ();
-			// The body box lies inside the controller, so a bullet meets the controller first and is gone before it reaches the box.
+			// The body box is a thin core of the controller: a bullet or rocket meets the controller more than a physics step before the box and is gone by then.
 			var box = root.AddComponent<BoxCollider> ();
 			box.center = Vector3.up;
-			box.size = new Vector3 (0.4f, 1.2f, 0.4f);
+			box.size = new Vector3 (0.1f, 1, 0.1f);
 			// The body's own trigger, so that only its contacts with buildings and trees reach the collision script.
 			var bodyTrigger = Object ("BodyTrigger", t);
 			AddBox (bodyTrigger, new Vector3 (1.2f, 2, 1.2f), Vector3.up, true);

@@ -61,7 +61,7 @@ namespace Play
 			case "move": Move (args [0], new Vector3 (Number (args [1]), Number (args [2]), Number (args [3]))); break;
 			case "set": Set (args [0], string.Join (" ", args.Skip (1))); break;
 			case "show": Show (args [0], args.Skip (1).ToArray ()); break;
-			case "find": Console.WriteLine ("[find] " + args [0] + ": " + string.Join (", ", GameObject.FindGameObjectsWithTag (args [0]).Select (g => g.name))); break;
+			case "find": Console.WriteLine ("[find] " + string.Join (" ", args) + ": " + string.Join (", ", GameObject.FindGameObjectsWithTag (string.Join (" ", args)).Select (g => g.name))); break;
 			case "prefs": foreach (var p in PlayerPrefs.All ()) Console.WriteLine ("[prefs] " + p.Key + " = " + p.Value); break;
 			default: Console.WriteLine ("Unknown command: " + command); break;
 			}

@@ -137,11 +137,11 @@ namespace Play
 		}
 
 		/// <summary>
-		/// The main-menu show: the player walks as the shark, stops and shifts to the robot, which
-		/// fires at one enemy (EnemyHit); on reaching Point it shifts to the shark, attacks the other
-		/// enemy (MenuDinoAttack) and shifts back. The shift object's animation events
-		/// (AnimatorShiftCall) show the new body. PlayerController shows the joystick through
-		/// References even in the menu, so the scene holds one whose HUD is switched off.
+		/// The main-menu show: the player walks as the shark, stops and shifts to the robot, whose
+		/// stomp (RoboAttackController) hits one enemy (EnemyHit); on reaching Point it shifts to the
+		/// shark, whose clips attack the other enemy (MenuDinoAttack), and shifts back. The shift
+		/// object's animation events (AnimatorShiftCall) show the new body. PlayerController shows the
+		/// joystick through References even in the menu, so the scene holds one whose HUD is switched off.
 		/// </summary>
 		static void BuildMenuShow ()
 		{
@@ -156,6 +156,7 @@ namespace Play
 			player.mainMenuSpeed = 2;
 			player.Robo = Object ("Robo", robot.transform);
 			player.Robo.AddComponent<Animator> ();
+			player.Robo.AddComponent<RoboAttackController> ().RootParent = robot.transform;
 			player.Shark = Object ("Shark", robot.transform);
 			player.Shark.AddComponent<Animator> ();
 			player.shift = Object ("shift", robot.transform);
@@ -167,7 +168,7 @@ namespace Play
 			player.menuEnemy = MenuEnemy ("MenuEnemy", new Vector3 (2, 0, 26));
 
 			robot.AddComponent<RoboMenu> ().Point = Object ("Point", position: new Vector3 (0, 0, 33)).transform;
-			var attack = robot.AddComponent<MenuDinoAttack> ();
+			var attack = player.Shark.AddComponent<MenuDinoAttack> ();
 			attack.robo = MenuEnemy ("MenuRobo", new Vector3 (0, 0, 37));
 			attack.FirePosition1 = Object ("FirePosition1", player.Shark.transform, position: new Vector3 (0, 1, 3));
 
@@ -265,13 +266,14 @@ namespace Play
 
 		/// <summary>
 		/// The level-complete screen (tag LevelComplete) with its Next, Home and Retry buttons. It
-		/// fades in once play runs again, which Close does, and then removes itself.
+		/// shows fully while play waits; once play runs again, which Close does, its fade overlay
+		/// (LevelCompleteFade) fades in over it and then removes it.
 		/// </summary>
 		static GameObject BuildLevelComplete ()
 		{
 			var screen = Ui ("LevelComplete", null, "LevelComplete");
 			screen.AddComponent<CanvasGroup> ();
-			screen.AddComponent<LevelCompleteFade> ();
+			Ui<CanvasGroup> ("img_Fade", screen.transform).gameObject.AddComponent<LevelCompleteFade> ();
 			var listener = screen.AddComponent<LevelCompleteListener> ();
 			listener.btnNext = ImageButton ("btn_Next", screen.transform);
 			listener.btn_Home = ImageButton ("btn_Home", screen.transform);

@@ -104,12 +104,12 @@ namespace Game.Tests
 		public void ABazookaManInRangeFiresARocketThatHomesInOnThePlayer ()
 		{
 			var run = Level (0);
-			run.Run ("move Player 400 0 -285", "seconds 4.2");
+			run.Run ("move Player 400 0 -285.1", "seconds 4.2");
 			var rocket = GameRun.Find ("Rocket");
 			Assert.NotNull (rocket);
 			run.Run ("frames 30");
 			Assert.False (rocket);
-			Assert.True (Health () < 20);
+			Assert.Equal (19, Health ());
 		}
 
 		[Fact]
@@ -157,6 +157,14 @@ namespace Game.Tests
 			var bench = GameRun.Find ("Bench");
 			Assert.Equal ("Untagged", bench.tag);
 			Assert.True (bench.GetComponent<Rigidbody> ().velocity.magnitude > 1);
+		}
+
+		[Fact]
+		public void ATanksShellTakesHealth ()
+		{
+			var run = Level (4);
+			run.Run ("move Tank 240 0 -14", "seconds 2");
+			Assert.Equal (19, Health ());
 		}
 
 		// ---- J16: creatures and people ----

@@ -18,5 +18,12 @@ namespace Game.Tests
 			Assert.Contains ("Bad arguments for frames", log);
 			Assert.Contains ("[show] MenuManager.currentMenu = 0", log);
 		}
+
+		[Fact]
+		public void FindTakesATagOfSeveralWords ()
+		{
+			var run = GameplayTests.Level (0);
+			Assert.Contains ("[find] Single Joystick: Single Joystick(Clone)", run.Run ("touch 100 100", "find Single Joystick"));
+		}
 	}
 }

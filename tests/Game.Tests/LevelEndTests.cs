@@ -93,13 +93,22 @@ namespace Game.Tests
 		[Fact]
 		public void DamageGrowsWithTheLevel ()
 		{
-			foreach (var (level, damage, carDamage) in new[] { (3, 1, 3), (4, 2, 6), (9, 2, 3), (10, 4, 3), (19, 4, 5) }) {
+			foreach (var (level, damage) in new[] { (3, 1), (4, 2), (9, 2), (10, 4), (19, 4) }) {
 				var run = Level (level);
 				run.Run ("call Player ReducePlayerHealth", "frames 1");
 				Assert.Equal (20 - damage, Get<HealthController> ("Player").health);
-				Assert.Equal (20 - carDamage, Get<HealthControllerCar> ("Player").health);
 				Assert.Equal (((20f - damage) / 20).ToString ("0.00"), Bar ());
 			}
+		}
+
+		[Fact]
+		public void TheBossBlowsFailTheLevelOnlyOnceTheBarIsSpent ()
+		{
+			var run = Level (2);
+			for (int i = 0; i < 8; i++) run.Run ("call SuperVillianRobot PlayerGotHitAnimAndDecreaseHealth", "frames 1");
+			Assert.Equal (("0.60", GameState.GAMEPLAY), (Bar (), State ()));
+			for (int i = 0; i < 13; i++) run.Run ("call SuperVillianRobot PlayerGotHitAnimAndDecreaseHealth", "frames 1");
+			Assert.Equal (GameState.CAMERAROTATION, State ());
 		}
 
 		[Fact]
@@ -153,6 +162,14 @@ namespace Game.Tests
 			run.Run ("call LevelComplete onNextBtnClick", "seconds 1");
 			Assert.Equal ((1, GameState.GAMEPLAY, 1f), (UserPrefs.currentLevel, State (), Time.timeScale));
 			Assert.Equal ("0/70", PreyCount ());
+		}
+
+		[Fact]
+		public void TheLevelCompleteScreenShowsFullyWhileItWaits ()
+		{
+			var run = At (2, 5);
+			run.Run ("call GameManager ChangeState LEVELCOMPLETE", "seconds 2");
+			Assert.Equal (1, Get<CanvasGroup> ("LevelComplete").alpha);
 		}
 
 		[Fact]

@@ -93,5 +93,15 @@ namespace Game.Tests
 			Assert.Null (GameRun.Find ("MenuEnemy"));
 			Assert.NotNull (GameRun.Find ("Ragdoll"));
 		}
+
+		[Fact]
+		public void TheShowsRobotStompAndSharkAttackClipsHitTheirEnemies ()
+		{
+			var run = GameRun.AtMainMenu ();
+			run.Run ("call Shark SimpleStomp", "frames 1");
+			Assert.Null (GameRun.Find ("MenuRobo"));
+			run.Run ("seconds 6", "call shift shiftToRobo", "call Robo SimpleStomp", "frames 1");
+			Assert.Null (GameRun.Find ("MenuEnemy"));
+		}
 	}
 }
