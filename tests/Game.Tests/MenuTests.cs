@@ -106,20 +106,12 @@ namespace Game.Tests
 			Assert.True (GameRun.Find ("MenuRobot").transform.position.z > start + 10);
 			Assert.Contains ("TRANSFORMATION", log);
 
-			run.Run ("call shift shiftToRobo", "call MenuRobot EnemyHit", "frames 1");
+			run.Run ("call shift shiftToRobo", "call Robo SimpleStomp", "frames 1");
 			Assert.True (GameRun.Find ("Robo").activeSelf);
 			Assert.Null (GameRun.Find ("MenuEnemy"));
 			Assert.NotNull (GameRun.Find ("Ragdoll"));
-		}
-
-		[Fact]
-		public void TheShowsRobotStompAndSharkAttackClipsHitTheirEnemies ()
-		{
-			var run = GameRun.AtMainMenu ();
-			run.Run ("call Shark SimpleStomp", "frames 1");
+			run.Run ("seconds 6", "call shift shiftToDino", "call Shark SimpleStomp", "frames 1");
 			Assert.Null (GameRun.Find ("MenuRobo"));
-			run.Run ("seconds 6", "call shift shiftToRobo", "call Robo SimpleStomp", "frames 1");
-			Assert.Null (GameRun.Find ("MenuEnemy"));
 		}
 	}
 }
