@@ -46,7 +46,7 @@ namespace UnityEngine
 		public void CancelInvoke () { Engine.CancelInvoke (this); }
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
-		public void StopAllCoroutines () { Engine.StopCoroutines (this, c => true); }
+		public void StopAllCoroutines () { Engine.StopCoroutines (this); }
 
 		public static void print (object message) { Debug.Log (message); }
 	}

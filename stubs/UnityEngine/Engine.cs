@@ -335,9 +335,9 @@ namespace UnityEngine
 			Step (c);
 			return c;
 		}
-		internal static void StopCoroutines (MonoBehaviour owner, Func<Coroutine, bool> match)
+		internal static void StopCoroutines (MonoBehaviour owner)
 		{
-			foreach (var c in coroutines.Where (c => c.owner == owner && match (c)).ToList ()) { c.done = true; coroutines.Remove (c); }
+			foreach (var c in coroutines.Where (c => c.owner == owner).ToList ()) { c.done = true; coroutines.Remove (c); }
 		}
 		static void Resume (Func<Coroutine, bool> ready)
 		{
