@@ -548,9 +548,10 @@ namespace Play
 			var jetMove = jetSki.AddComponent<SurfaceMove> ();
 			jetMove.movementSpeed = 6;
 			jetMove.NavAreaParent = seaArea;
-			var hull = Object ("Hull", jetSki.transform);
+			var hull = Object ("Hull", Object ("Jet_Ski_Boat_Animation_final", jetSki.transform).transform);
 			AddMesh (hull, GridMesh (1, 2));
 			hull.AddComponent<SplitMeshIntoTriangles> ();
+			hull.AddComponent<CameraRendererBasedOptimization> ();
 			var driver = Person ("JetSkiDriver", jetSki.transform, null, new Vector3 (0, 0.8f, 0));
 			driver.GetComponent<Animator> ().enabled = false;
 			var driverMove = driver.AddComponent<SurfaceMove> ();

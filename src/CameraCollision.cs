@@ -11,14 +11,15 @@ public class CameraCollision : MonoBehaviour {
     }
 
     /// <summary>
-    /// A Building trigger eases the follow distance toward 3. Easing stops after 10 s even if the
-    /// camera is still inside.
+    /// A Building trigger eases the follow distance toward 3, and leaving it eases it back to 8.
+    /// Easing stops 10 s after the last enter or exit, even if the camera is still inside.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.tag == "Building") {
             SetPosition = 3f;
             moveCamera = true;
+            CancelInvoke("resetMoveCamera");
             Invoke("resetMoveCamera", 10f);
         }
     }
@@ -27,10 +28,10 @@ public class CameraCollision : MonoBehaviour {
     {
         if(other.gameObject.tag == "Building")
         {
-            // Leaving records 8 as the target but also stops easing, so the distance stays where
-            // it was.
             SetPosition = 8f;
-            moveCamera = false;
+            moveCamera = true;
+            CancelInvoke("resetMoveCamera");
+            Invoke("resetMoveCamera", 10f);
         }
     }
 

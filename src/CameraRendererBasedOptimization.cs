@@ -21,6 +21,11 @@ public class CameraRendererBasedOptimization : MonoBehaviour
         // Everything starts disabled and active starts false, so the first visible frame turns it
         // all on.
         rend = GetComponent<Renderer>() as Renderer;       
+        // Jet ski and glass parents are never paused, so their components are left running.
+        if (transform.parent.name == "Jet_Ski_Boat_Animation_final" || transform.parent.name.Contains("Glass_"))
+        {
+            return;
+        }
 
         if (GetComponentInParent<Swimmer>())
         {
@@ -56,8 +61,7 @@ public class CameraRendererBasedOptimization : MonoBehaviour
 
     void Update()
     {
-        // These parents are left as Start set them: their components stay disabled by Start and
-        // are never switched back on here.
+        // These parents are never paused (see Start).
         if (transform.parent.name == "Jet_Ski_Boat_Animation_final" || transform.parent.name.Contains("Glass_"))
         {
             return;

@@ -52,6 +52,7 @@ public class Player : MonoBehaviour {
 
     public void IntializeParamters(float speed)
     {
+        moveSpeed = speed;
         turnSpeed = 65.0f;
     }
 

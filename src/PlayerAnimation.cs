@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Thin wrapper that sets the animator's state bools so exactly one state is active at a time, with
-/// one exception in RunAnimation.
+/// Thin wrapper that sets the animator's state bools so exactly one state is active at a time.
 /// </summary>
 public class PlayerAnimation {
 
@@ -40,9 +39,7 @@ public class PlayerAnimation {
         playerAnim.SetBool("isRun", true);
         playerAnim.SetBool("getHit", false);
         playerAnim.SetBool("isDie", false);
-        // isIdle is set true together with isRun, unlike the other states; the animator
-        // transitions decide which one wins.
-        playerAnim.SetBool("isIdle", true);
+        playerAnim.SetBool("isIdle", false);
         playerAnim.SetBool("isAttack", false);
     }
 

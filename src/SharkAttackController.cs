@@ -380,11 +380,16 @@ public class SharkAttackController : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies damage by tag to the held target; throws if no target is held.
+    /// Applies damage by tag to the held target; with no target held, like an unknown one, it only
+    /// clears the attack flag.
     /// </summary>
     public void KillEnemy()
     {
-        if (CurrrentCollider.gameObject.CompareTag("SuperVillian"))
+        if (CurrrentCollider == null)
+        {
+            Variables.isAttack = false;
+        }
+        else if (CurrrentCollider.gameObject.CompareTag("SuperVillian"))
         {
             CurrrentCollider.gameObject.GetComponent<NPCSuperVillian>().ReduceHeath(50);
             CurrrentCollider.gameObject.GetComponent<Animator>().SetBool("GotHit", true);

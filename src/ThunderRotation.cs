@@ -49,9 +49,8 @@ public class ThunderRotation : MonoBehaviour {
         }
         else
         {
-            // CancelInvoke stops every invoke on this script, including changeRotation, so the
-            // pose stops refreshing.
-            CancelInvoke();
+            // Only the thunder sound stops; changeRotation keeps refreshing the pose.
+            CancelInvoke("playThunderSound");
             isInvoking = false;
             
         }

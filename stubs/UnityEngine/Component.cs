@@ -44,6 +44,7 @@ namespace UnityEngine
 		public void Invoke (string methodName, float time) { Engine.AddInvoke (this, methodName, time, -1); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Engine.AddInvoke (this, methodName, time, repeatRate); }
 		public void CancelInvoke () { Engine.CancelInvoke (this); }
+		public void CancelInvoke (string methodName) { Engine.CancelInvoke (this, methodName); }
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
 		public void StopAllCoroutines () { Engine.StopCoroutines (this); }

@@ -318,7 +318,7 @@ namespace UnityEngine
 		{
 			invokes.Add (new Invocation { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
 		}
-		internal static void CancelInvoke (MonoBehaviour owner) { invokes.RemoveAll (i => i.owner == owner); }
+		internal static void CancelInvoke (MonoBehaviour owner, string method = null) { invokes.RemoveAll (i => i.owner == owner && (method == null || i.method == method)); }
 		static void RunInvokes ()
 		{
 			foreach (var i in invokes.Where (i => i.due <= Time.time + 1e-5f).OrderBy (i => i.due).ToList ()) {

@@ -391,6 +391,8 @@ namespace Game.Tests
 			Assert.NotEqual (top, sea.bounds.max.y);
 			Assert.InRange (Get<Image> ("TapHint").canvasAlpha, 0.3f, 0.7f);
 			Assert.True (Quaternion.Angle (Camera.main.transform.rotation, GameRun.Find ("BillboardTree").transform.rotation) < 0.1f);
+			run.Run ("call Thunder setIsThunderActive true", "frames 1", "call Thunder setIsThunderActive false", "seconds 2");
+			Assert.True (Vector3.Distance (GameRun.Find ("LightningPos").transform.position, GameRun.Find ("Thunder").transform.position) < 0.01f);
 		}
 
 		[Fact]
@@ -400,6 +402,7 @@ namespace Game.Tests
 			var stroller = Get<Animator> ("Stroller");
 			run.Run ("move Stroller 0 0 -130", "frames 2");
 			Assert.False (stroller.enabled);
+			Assert.True (Get<SurfaceMove> ("Jetski").enabled);
 
 			var wreckage = GameRun.Find ("Wreckage");
 			var smoke = GameRun.Find ("Smoke");

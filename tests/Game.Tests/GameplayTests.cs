@@ -342,6 +342,7 @@ namespace Game.Tests
 			var run = AsShark (0);
 			run.Run ("move Player 0 0 4", "frames 1", "call Hud SimpleCrocAttack", "call Shark AttackFire", "frames 2", "call Shark KillEnemy", "seconds 1");
 			Assert.Equal (4 * 8, Variables.points);
+			Assert.DoesNotContain ("Exception", run.Run ("move Player 400 0 -400", "frames 1", "call Hud SimpleCrocAttack", "call Shark AttackFire", "frames 2", "call Shark KillEnemy", "frames 1"));
 		}
 
 		[Fact]

@@ -62,7 +62,7 @@ namespace UnityStandardAssets.Utility
 
 		private void LateUpdate()
 		{
-			if(!target)
+			if(!target && GameObject.Find ("EmptyBody"))
 				target=GameObject.Find ("EmptyBody").transform;
 			if (!target)
 				return;
