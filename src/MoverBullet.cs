@@ -174,9 +174,9 @@ public class MoverBullet : MonoBehaviour
                 Destroy(c.gameObject, 4f);
             }
         }
-        // Any of these tags consumes the bullet at the end of this block, even a tag with no
-        // branch of its own, such as superEnemy.
-        if (c.gameObject.CompareTag("superEnemy") || c.gameObject.CompareTag("Enemy") || c.gameObject.CompareTag("TrafficCar") || c.gameObject.CompareTag("SuperVillian") || c.gameObject.CompareTag("Robot") || c.gameObject.CompareTag("Prey"))
+        // Any of these tags but a fish with no mover consumes the bullet at the end of this block,
+        // even a tag with no branch of its own, such as superEnemy.
+        if (c.gameObject.CompareTag("superEnemy") || c.gameObject.CompareTag("Enemy") || c.gameObject.CompareTag("TrafficCar") || c.gameObject.CompareTag("SuperVillian") || c.gameObject.CompareTag("Robot") || c.gameObject.CompareTag("Prey") || c.gameObject.CompareTag("fish"))
         {
             if (c.gameObject.CompareTag("SuperVillian"))
             {
@@ -222,6 +222,8 @@ public class MoverBullet : MonoBehaviour
             if (c.gameObject.CompareTag("fish"))
             {
                 References.Instance._pointsmanager.updateScoreTagBased(c.tag);
+                // Untagged so the other bullets of the volley cannot score the same fish.
+                c.gameObject.tag = "Untagged";
 
                 if (c.GetComponent<Swimmer>())
                 {

@@ -52,11 +52,10 @@ public class NPCAnimation {
 		NPCAnim.SetFloat ("Speed", speed);
 	}
 	
-	/// <summary>
-	/// IsAttack is fired as a trigger here, but the other methods set it as a bool.
-	/// </summary>
 	public void attackAnimation(){
-		NPCAnim.SetTrigger ("IsAttack");
+		NPCAnim.SetBool ("IsIdle", false);
+		NPCAnim.SetBool ("IsLocomotion", false);
+		NPCAnim.SetBool ("IsAttack", true);
 	}
 	
 	public void deathAnimation(){

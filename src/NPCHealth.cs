@@ -23,8 +23,8 @@ public class NPCHealth {
 	}
 	
 	public void setCurrentHealth(int health){
-		// Sets the value without rechecking death, so isDead keeps its old value.
 		currentHealth = health;
+		isDead = checkDeathStatus ();
 	}
 	
 	public void reduceHealth(int healthDecrement){

@@ -56,6 +56,10 @@ public class NPCSuperVillian : MonoBehaviour {
 			}
 			Movement();
 		}
+		else
+		{
+			this.animator.SetBool ("isRun", false);
+		}
 	}
 
 	void Movement(){
@@ -148,10 +152,11 @@ public class NPCSuperVillian : MonoBehaviour {
 
 	public void ReduceHeath(float decrementFactor)
 	{
+		// A dead boss takes no more hits, so it scores and ragdolls once.
+		if(health<=0)
+			return;
 		health -= decrementFactor;
-		// Death triggers only when health is strictly below 0; with the default 100 health,
-		// exactly 100 damage leaves the boss alive at 0.
-		if(health<0)
+		if(health<=0)
 		{
 			References.Instance._eventHandlerHUD.enemy_health_bar.SetActive(false);
 			References.Instance._pointsmanager.updateScoreTagBased(transform.tag);

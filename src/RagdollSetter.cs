@@ -56,7 +56,8 @@ public class RagdollSetter : MonoBehaviour
        
         anim.enabled = false;
 
-        GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+        if (GetComponent<Rigidbody>())
+            GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
         ragdollObject.SetActive(true);
         for (int i = 0; i < nonRagdollObjects.Length; i++)
         {

@@ -214,6 +214,8 @@ public class References : SingletonForScripts<References> {
     public void ApplyCollisionEffectVehicle(Collider collide, Vector3 direction, bool addScore) {
 
         SoundManager.Instance.playOtherSound(5);
+        if (addScore)
+            _pointsmanager.updateScore("TrafficCar");
 
         if (!collide.gameObject.GetComponent<Rigidbody>())
             collide.gameObject.AddComponent<Rigidbody>();

@@ -52,32 +52,34 @@ namespace Game.Tests
 			run.Run ("set FiringRobot.EnemyHealthController.health 20", "move FiringRobot 120 0 3", "call Player AttackTarget HIT 4", "frames 1");
 			Assert.Equal (10, robot.health);
 			Assert.Equal (0, Variables.points);
-			run.Run ("call Player AttackTarget HIT 4", "frames 1");
+			run.Run ("call Player AttackTarget HIT 4", "call Player AttackTarget HIT 4", "frames 1");
 			Assert.False (robot);
 			Assert.Equal (15, Variables.points);
 		}
 
 		[Fact]
-		public void TheBossShowsItsBarInReachSurvivesAtZeroAndDiesBelow ()
+		public void TheBossRunsAtThePlayerShowsItsBarInReachAndDiesOnceAtZero ()
 		{
 			var run = Level (2);
 			var hud = Get<EventHandlerHUD> ("Hud");
 			var boss = Get<NPCSuperVillian> ("SuperVillianRobot");
+			var animator = boss.GetComponent<Animator> ();
+			run.Run ("move SuperVillianRobot 120 0 10", "frames 1");
+			Assert.True (animator.GetBool ("isRun"));
 			run.Run ("move SuperVillianRobot 120 0 3", "frames 1");
+			Assert.False (animator.GetBool ("isRun"));
 			Assert.True (hud.enemy_health_bar.activeSelf);
 			Assert.Equal (1, hud.enemyHealthBar.fillAmount);
 			Assert.True (Health () < 20);
 			run.Run ("move Player 120 0 -20", "frames 1");
 			Assert.False (hud.enemy_health_bar.activeSelf);
 
-			run.Run ("move SuperVillianRobot 120 0 -17", "call Player AttackTarget KILL 4", "call Player AttackTarget KILL 4", "frames 1");
+			run.Run ("move SuperVillianRobot 120 0 -17", "call Player AttackTarget KILL 4", "call Player AttackTarget KILL 4", "call Player AttackTarget HIT 4", "frames 1");
 			Assert.Equal (0, boss.health);
-			Assert.Equal (0, hud.enemyHealthBar.fillAmount);
-			Assert.True (hud.enemy_health_bar.activeSelf);
-			run.Run ("call Player AttackTarget HIT 4", "frames 1");
 			Assert.False (boss);
 			Assert.False (hud.enemy_health_bar.activeSelf);
 			Assert.NotNull (GameRun.Find ("Ragdoll"));
+			Assert.Equal (10, Variables.points);
 		}
 
 		[Fact]
@@ -294,6 +296,13 @@ namespace Game.Tests
 			Assert.True (fish.isActive);
 			Assert.NotNull (fish.NavCube);
 			Assert.True (Variables.points > 0);
+
+			// Two volleys at a free fish: it dies and scores once.
+			int points = Variables.points;
+			var free = Get<Swimmer> ("Fish");
+			run.Run ("move Player 0.8 33 790", "move Fish 0 35 800", "call Robo Fire", "frames 2", "call Robo Fire", "frames 20");
+			Assert.True (free.Health <= 0);
+			Assert.Equal (points + 10, Variables.points);
 		}
 
 		[Fact]
