@@ -104,7 +104,7 @@ public class EventHandlerHUD : MonoBehaviour {
 			if ((eulerAngles.x < 355 && eulerAngles.x > 270) || (eulerAngles.x > 5f && eulerAngles.x < 60)) {
 				if (eulerAngles.x < 60) {
 					eulerAngles.x -= Time.deltaTime * 8f;
-				} else if (eulerAngles.x > 320) {
+				} else if (eulerAngles.x > 270) {
 					eulerAngles.x += Time.deltaTime * 8f;
 				}
 				References.Instance.player.eulerAngles = eulerAngles;

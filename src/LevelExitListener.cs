@@ -112,17 +112,16 @@ public class LevelExitListener : MonoBehaviour {
 	/// <summary>
 	/// Shared click handler: btn_Resume and btn_Cancel resume play, btn_Restart reloads the
 	/// gameplay scene by name, and btn_Home goes to MenuScene. Sound and music are unmuted before
-	/// the branch, whatever the button.
+	/// the branch as the user's settings allow, whatever the button.
 	/// </summary>
 	public void BtnOnClick()
 	{
 	
 		Time.timeScale = 1;
 		if (UserPrefs.isSound)
+			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+		if (UserPrefs.isMusic)
 			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
-		SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
-
-		SingeltonBase<SoundManager>.Instance.UnMuteSound ();
 		if (gameObject.name.Equals ("btn_Resume") || gameObject.name.Equals ("btn_Cancel")) 
 		{
 			SingeltonBase<SoundManager>.Instance.CarSoundHandling(true);

@@ -65,7 +65,7 @@ public class PointsManager : MonoBehaviour {
                 {
                     if ((Constants.LevelTargetPoints[UserPrefs.currentLevel] - LastPoints) <= 0)
                     {
-                        points_text.text = "+" + LastPoints;
+                        points_text.text = "+" + PointsArray[i];
 
                     }
                     else
@@ -103,7 +103,7 @@ public class PointsManager : MonoBehaviour {
                 Variables.points += PointsArray[i];
                 points_text.GetComponent<Animator>().SetTrigger("Play");
 
-                if (Variables.points >= Constants.LevelTargetPoints[UserPrefs.currentLevel])
+                if (Variables.points >= Constants.LevelTargetPoints[UserPrefs.currentLevel] && LastPoints < Constants.LevelTargetPoints[UserPrefs.currentLevel])
                 {
                     points_text.text = "+" + (Constants.LevelTargetPoints[UserPrefs.currentLevel] - LastPoints);
                 }
@@ -156,7 +156,7 @@ public class PointsManager : MonoBehaviour {
         Variables.points += score;
         points_text.GetComponent<Animator>().SetTrigger("Play");
 
-        if (Variables.points >= Constants.LevelTargetPoints[UserPrefs.currentLevel])
+        if (Variables.points >= Constants.LevelTargetPoints[UserPrefs.currentLevel] && LastPoints < Constants.LevelTargetPoints[UserPrefs.currentLevel])
         {
             points_text.text = "+" + (Constants.LevelTargetPoints[UserPrefs.currentLevel] - LastPoints);
         }

@@ -27,10 +27,10 @@ public class tempScript : MonoBehaviour {
             Image image = gameObject.GetComponent<Image>();
             // Resize changes img2's dimensions to match the current sprite's texture, and Apply
             // uploads the change; the sprite itself is still built from img1 using img2's new
-            // size.
+            // size, cut to img1's own size where img2 is larger.
             img2.Resize(image.sprite.texture.width, image.sprite.texture.height);
             img2.Apply();
-            var desiredSprite = Sprite.Create(img1, new Rect(0, 0, img2.width, img2.height), new Vector2(0.5f, 0.5f));
+            var desiredSprite = Sprite.Create(img1, new Rect(0, 0, Mathf.Min(img2.width, img1.width), Mathf.Min(img2.height, img1.height)), new Vector2(0.5f, 0.5f));
             image.sprite = desiredSprite;
         }
         else if (gameObject.name.Equals("img3"))
