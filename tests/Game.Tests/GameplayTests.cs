@@ -79,6 +79,10 @@ namespace Game.Tests
 			Assert.True (sound.effectSoundSource.mute);
 			run.Run ("seconds 3", "call Hud OnPauseClick", "frames 2", "call PauseMenu OnResumeClick", "frames 1");
 			Assert.True (sound.BackgroundSoundSource.mute && sound.effectSoundSource.mute);
+
+			UserPrefs.isMusic = true;
+			run.Run ("scene " + Gameplay, "frames 3");
+			Assert.True (!sound.BackgroundSoundSource.mute && sound.effectSoundSource.mute);
 			UserPrefs.isSound = UserPrefs.isMusic = true;
 		}
 

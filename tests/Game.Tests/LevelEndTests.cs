@@ -204,7 +204,11 @@ namespace Game.Tests
 			Assert.False (hud);
 			Assert.Equal ((2, GameState.GAMEPLAY, 1f), (UserPrefs.currentLevel, State (), Time.timeScale));
 
+			UserPrefs.isMusic = false;
 			Press (run, "LEVELCOMPLETE", "onCloseBtnClick");
+			UserPrefs.isMusic = true;
+			var sound = SingeltonBase<SoundManager>.Instance;
+			Assert.True (sound.BackgroundSoundSource.mute && !sound.runSoundSource.mute);
 			Assert.Equal (1, Time.timeScale);
 			run.Run ("seconds 2");
 			Assert.Null (GameObject.FindWithTag ("LevelComplete"));
