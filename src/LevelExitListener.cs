@@ -85,7 +85,7 @@ public class LevelExitListener : MonoBehaviour {
 		// The loading overlay is shown first, and the scene then loads after a 1 second delay.
 		Instantiate(Resources.Load("uGUIMenus/Loading"));
 
-		StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1f));
+		SingeltonBase<MenuManager>.Instance.StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1f));
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 		setMissionType();
 	}

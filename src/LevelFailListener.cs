@@ -51,7 +51,7 @@ public class LevelFailListener : MonoBehaviour {
 		setMissionType();
 		float loadDelay=1.0f;
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LOADING);
-		StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(loadDelay));
+		SingeltonBase<MenuManager>.Instance.StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(loadDelay));
 	}
 	public void onSkipBtnClick()
 	{

@@ -282,8 +282,8 @@ public class PlayerController : Player
     public void setHealth(float damage)
     {
         // Damage is ignored when there is no health bar, as in the menu scene, or when the level
-        // is already won.
-        if (healthBar == null || Variables.isLevelComplete)
+        // is already won or lost.
+        if (healthBar == null || Variables.isLevelComplete || Variables.isLevelFail)
         {
             return;
         }
