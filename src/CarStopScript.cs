@@ -28,9 +28,18 @@ public class CarStopScript : MonoBehaviour {
         }
     }
 
+    void OnTriggerStay(Collider collide)
+    {
+        // A player or enemy still inside stops the car again after another one has left.
+        if (collide.CompareTag("Player") || collide.CompareTag("Enemy"))
+        {
+            obj.StopCar = true;
+        }
+    }
+
     void OnTriggerExit(Collider collide)
     {
-        // Either tag leaving releases the car, even if another body is still inside.
+        // Either tag leaving releases the car; one still inside stops it again in OnTriggerStay.
         if (collide.CompareTag("Player"))
         {
             obj.StopCar = false;
