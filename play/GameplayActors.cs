@@ -37,7 +37,7 @@ namespace Play
 		{
 			WireLevelEnemies (levelEnemies);
 			var seaArea = NavArea ("SeaNavArea", ("SeaCube", new Vector3 (0, 30, 800), new Vector3 (200, 30, 200)), ("SurfaceCube", new Vector3 (0, 47, 800), new Vector3 (200, 4, 200)));
-			var landArea = NavArea ("LandNavArea", ("ParkCube", new Vector3 (-300, 0, 300), new Vector3 (100, 4, 100)));
+			var landArea = NavArea ("LandNavArea", ("ParkCube", new Vector3 (-300, 0, 300), new Vector3 (100, 4, 100)), ("SquareCube", new Vector3 (-60, 0, -10), new Vector3 (140, 4, 40)));
 			BuildEnemies ();
 			BuildCreatures (seaArea, landArea);
 			BuildTraffic ();
@@ -382,6 +382,9 @@ namespace Play
 			var surface = bather.AddComponent<SurfaceMove> ();
 			surface.DoRun = true;
 			surface.NavAreaParent = seaArea;
+
+			// A man walking about the square round the city's centre.
+			Person ("SquareWalker", humans, null, new Vector3 (-100, 0, -10)).AddComponent<SurfaceMove> ().NavAreaParent = landArea;
 
 			// A crab on the shore walking between its points, running while the player is near.
 			var crabPoints = PointRow ("CrabPoints", creatures, new Vector3 (100, 0, 560), new Vector3 (120, 0, 560), new Vector3 (110, 0, 580));

@@ -26,7 +26,7 @@ public class AnimalBehaviour : MonoBehaviour
 
     void SetIdel()
     {
-        _anim.SetTrigger("Walk");
+        _anim.SetTrigger("Idle");
         _agent.speed = 0;
     }
 

@@ -41,8 +41,7 @@ public class AttackerAI : MonoBehaviour
         {
             s.target = c.gameObject.transform.position;
             transform.Rotate(Vector3.up * 180f);
-            // Tripled here and divided by 3 in SReset; an exit without a matching enter would
-            // leave the speed a third of its value.
+            // Tripled here and divided by 3 in SReset, on the exit that matches this enter.
             s.movementSpeed = s.movementSpeed * 3;
             s.setAnimation(_ani.fastswim);
             s.isPlayer = true;
@@ -53,11 +52,9 @@ public class AttackerAI : MonoBehaviour
 
     void OnTriggerExit(Collider c)
     {
-        if (c.gameObject.CompareTag("Player"))
+        if (isAttack && c.gameObject.CompareTag("Player"))
         {
             isAttack = false;
-            // Runs on any player exit, even when s was never found, so a missing Swimmer parent
-            // throws here.
             SReset();
             target = null;
             isClose = false;

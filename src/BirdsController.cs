@@ -31,7 +31,8 @@ public class BirdsController : MonoBehaviour
         {
             if (!changeRot)
             {
-                transform.eulerAngles = new Vector3(transform.localRotation.x, transform.localRotation.y + 180, transform.localRotation.z);
+                transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y + 180, transform.eulerAngles.z);
+                changeRot = true;
             }
             // At exactly 5 units, or at 10 and beyond, neither branch matches and the bird idles.
             // Movement is per frame, so speed follows the frame rate.
@@ -128,6 +129,7 @@ public class BirdsController : MonoBehaviour
             startCal = true;
             anim.enabled = true;
             gameObject.transform.LookAt(obj.transform);
+            changeRot = false;
         }
     }
 

@@ -54,12 +54,11 @@ public class RunAwayAI : MonoBehaviour
             sm.movementSpeed = sm.movementSpeed * 3f;
             sm.isPlayer = true;
 
-            // An NPC that was idle gets no reset; it stays fleeing with raised speed and isPlayer
-            // set.
             if (!sm.isActive)
             {
                 sm.setAnimation(_anim.Walk);
                 transform.Rotate(Vector3.up * 180f);
+                Invoke("SMReset", 10);
             }
             else
             {

@@ -200,9 +200,11 @@ public class SurfaceMove : MonoBehaviour
         Debug.DrawRay(leftRayPosition, transform.forward * detectionDistance, Color.blue);
 
         RaycastHit hit;
+        // rightRayPosition lies on the NPC's left, so a hit there turns it right, and a hit on
+        // leftRayPosition turns it left.
         if (Physics.Raycast(rightRayPosition, transform.forward, out hit, detectionDistance))
         {
-            avoidenceVector -= Vector3.up;
+            avoidenceVector += Vector3.up;
         }
         else if (Physics.Raycast(leftRayPosition, transform.forward, out hit, detectionDistance))
         {
@@ -233,12 +235,9 @@ public class SurfaceMove : MonoBehaviour
         }
         var newTarget = Vector3.zero;
         LastPoint = target;
-        // Retries random points within 500 units until one is inside the bounds; an area out of
-        // that reach loops forever and freezes the game.
-        while (!NavCube.GetComponent<MeshRenderer>().bounds.Contains(newTarget))
-        {
-            newTarget = transform.position + Random.insideUnitSphere * 500;
-        }
+        // A random point inside the nav area's bounds.
+        Bounds bounds = NavCube.GetComponent<MeshRenderer>().bounds;
+        newTarget = new Vector3(Random.Range(bounds.min.x, bounds.max.x), Random.Range(bounds.min.y, bounds.max.y), Random.Range(bounds.min.z, bounds.max.z));
         // Only x and z come from the sampled point; height is fixed to effectiveHeight.
         newTarget = new Vector3(newTarget.x, effectiveHeight, newTarget.z);
         return newTarget;

@@ -201,7 +201,7 @@ public class Swimmer : MonoBehaviour
 		} 
 		else if (Physics.Raycast(originRight, transform.forward, out hit, detectionDistance))
 		{
-			targetRotation -= Vector3.left;
+			targetRotation -= Vector3.right;
 		}      
 
 		if (Physics.Raycast (originTop, transform.forward, out hit, detectionDistance))
@@ -210,7 +210,7 @@ public class Swimmer : MonoBehaviour
 		} 
 		else if (Physics.Raycast(originBottom, transform.forward, out hit, detectionDistance))
 		{
-			targetRotation += Vector3.down;
+			targetRotation += Vector3.up;
 		}
 
 		if (targetRotation != Vector3.zero)
@@ -225,8 +225,7 @@ public class Swimmer : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Samples points within 100 units until one falls inside the nav cube's bounds; the loop does
-	/// not end if no sampled point can lie inside.
+	/// Picks a random point inside the nav cube's bounds.
 	/// </summary>
 	public Vector3 SetRandomTarget ()
 	{
@@ -234,13 +233,11 @@ public class Swimmer : MonoBehaviour
 
 		LastPoint = target;
 
-		while (!NavCube.GetComponent<MeshRenderer> ().bounds.Contains (center))
-		{
-			center = transform.position + UnityEngine.Random.insideUnitSphere * 100;
-		}
+		Bounds bounds = NavCube.GetComponent<MeshRenderer> ().bounds;
+		center = new Vector3 (UnityEngine.Random.Range (bounds.min.x, bounds.max.x), UnityEngine.Random.Range (bounds.min.y, bounds.max.y), UnityEngine.Random.Range (bounds.min.z, bounds.max.z));
 
-		// The 2-unit lift is added after the containment test, so the returned point can sit just
-		// above the cube.
+		// The 2-unit lift is added after sampling inside the bounds, so the returned point can sit
+		// just above the cube.
 		center = new Vector3 (center.x, center.y + 2, center.z);
 
 		return center;

@@ -55,6 +55,7 @@ public class walkRunAi : MonoBehaviour {
 			if (!AgentAnimator.GetBool("Walk")) 
 			{
 				AgentAnimator.SetBool ("Walk", true);
+				AgentAnimator.SetBool ("Run", false);
 			}
 		}
 
@@ -70,6 +71,7 @@ public class walkRunAi : MonoBehaviour {
 			if (!AgentAnimator.GetBool("Run")) 
 			{
 				AgentAnimator.SetBool ("Run", true);
+				AgentAnimator.SetBool ("Walk", false);
 			}
 		}
 	}

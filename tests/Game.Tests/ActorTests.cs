@@ -174,6 +174,17 @@ namespace Game.Tests
 		{
 			var run = Level (0);
 			var fish = Get<Swimmer> ("Fish");
+			// Seen by the player nearby, it meets a jellyfish ahead on its right and turns up, the other way from one on its left; one ahead below turns it right, the other way from one above.
+			run.Run ("move Player 0 35 780", "seconds 1");
+			var t = fish.transform;
+			Vector3 up = t.up, at = t.position + t.right * 2.5f + t.forward * 3.5f;
+			run.Run (FormattableString.Invariant ($"move Jellyfish {at.x} {at.y} {at.z}"), "frames 1");
+			Assert.True (Vector3.Dot (t.forward, up) > 0.05f);
+			Vector3 right = t.right;
+			at = t.position - t.up * 2.5f + t.forward * 3.5f;
+			run.Run (FormattableString.Invariant ($"move Jellyfish {at.x} {at.y} {at.z}"), "frames 1");
+			Assert.True (Vector3.Dot (t.forward, right) > 0.05f);
+
 			run.Run ("move Player 0 35 806", "frames 2");
 			Assert.True (fish.isPlayer);
 			float fleeing = fish.movementSpeed;
@@ -208,6 +219,10 @@ namespace Game.Tests
 			Assert.Equal (3, crab.speed);
 			run.Run ("move Player -100 0 -115", "frames 2");
 			Assert.Equal ((0.5f, 5f), (crab.speed, runner.speed));
+			var anim = runner.GetComponent<Animator> ();
+			Assert.Equal ((true, false), (anim.GetBool ("Run"), anim.GetBool ("Walk")));
+			run.Run ("move Player 150 0 150", "frames 2");
+			Assert.Equal ((2f, true, false), (runner.speed, anim.GetBool ("Walk"), anim.GetBool ("Run")));
 		}
 
 		[Fact]
@@ -222,6 +237,28 @@ namespace Game.Tests
 			run.Run ("move Player 50 0 -48", "seconds 2");
 			Assert.True (anim.GetBool ("IsFly"));
 			Assert.True (pigeon.transform.position.y > 0.4f);
+
+			// Met from the east, it walks off west.
+			run = Level (0);
+			pigeon = GameRun.Find ("Pigeon");
+			run.Run ("move Player 57 0 -50", "frames 20");
+			Assert.True (pigeon.transform.position.x < 49.5f);
+		}
+
+		[Fact]
+		public void ABatherSwimsRoundABoatAndAManWalksAboutHisSquare ()
+		{
+			var run = Level (0);
+			// The man's targets are points of his square, not the world origin that it holds.
+			var walker = Get<SurfaceMove> ("SquareWalker");
+			Assert.NotEqual (Vector3.zero, walker.target);
+			Assert.True (Get<MeshRenderer> ("SquareCube").bounds.Contains (walker.target));
+
+			// A boat ahead on the bather's left turns her right.
+			var t = GameRun.Find ("Bather").transform;
+			Vector3 right = t.right, at = t.position - t.right * 2.5f + t.forward * 3;
+			run.Run (FormattableString.Invariant ($"move RowingBoat {at.x} {at.y - 0.5f} {at.z}"), "frames 1");
+			Assert.True (Vector3.Dot (t.forward, right) > 0.05f);
 		}
 
 		// ---- J17: traffic ----
