@@ -56,8 +56,8 @@ public class JetSki : MonoBehaviour
             // Tagged Enemy only after 1.5 seconds, so the player's reactions to enemies start
             // after the driver has landed.
             Driver.transform.tag = "Enemy";
-            Destroy(gameObject, 5);
         }
+        Destroy(gameObject, 5);
 
 
     }
