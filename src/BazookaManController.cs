@@ -100,7 +100,7 @@ public class BazookaManController : MonoBehaviour
     /// </summary>
     private void Fire()
     {
-        if (isFire && SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
+        if (isFire && GameManager.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
         {
             if (!shooterAnimator.GetBool("IsSit"))
             {
@@ -120,7 +120,7 @@ public class BazookaManController : MonoBehaviour
     public void ShooterDead()
     {
         if (UserPrefs.isSound == true)
-          SingeltonBase<SoundManager>.Instance.playNPCSound(0);
+          SoundManager.Instance.playNPCSound(0);
         // Disabling the component stops FixedUpdate, so the shooter never moves or counts toward
         // another shot.
         isDead = true;

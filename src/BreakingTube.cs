@@ -49,7 +49,7 @@ public class BreakingTube : MonoBehaviour
         // vanish.
         GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody>().velocity = Vector3.zero;
         GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
-        SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.BREAKINGGLASS);
+        SoundManager.Instance.PlaySound(GameManager.SoundState.BREAKINGGLASS);
         GetComponent<SplitMeshIntoTriangles>().BreakMesh();
         GetComponent<Collider>().enabled = false;
 

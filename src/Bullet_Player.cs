@@ -68,7 +68,7 @@ public class Bullet_Player : MonoBehaviour {
             // ragdoll path.
             if (collision.gameObject.GetComponent<RagdollSetter>())
             {
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.ALIENDEATH2);
+                GameManager.Instance.ChangeState(GameManager.SoundState.ALIENDEATH2);
                 if (collision.transform.Find("Floating_Alien_Effect"))
                 {
                     collision.transform.Find("Floating_Alien_Effect").gameObject.SetActive(false);
@@ -83,7 +83,7 @@ public class Bullet_Player : MonoBehaviour {
             }
             else if (collision.gameObject.GetComponent<NPCAnimationController>())
             {
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.ALIENDEATH1);
+                GameManager.Instance.ChangeState(GameManager.SoundState.ALIENDEATH1);
                 if (collision.gameObject.GetComponent<Rigidbody>())
                 {
                     collision.gameObject.GetComponent<Rigidbody>().isKinematic = false;

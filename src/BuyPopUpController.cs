@@ -57,9 +57,9 @@ public class BuyPopUpController : MonoBehaviour {
                     // Coins are deducted, logged, the unlock flag set and the player picked before
                     // Save, so the purchase persists. The menu refreshes before the popup is destroyed.
                     UserPrefs.totalCoins -= Constants.PLAYER_PRICES[UserPrefs.currentPlayer];
-                    SingeltonBase<GAManager>.Instance.LogResourceEvent(true, "Coin", Constants.PLAYER_PRICES[UserPrefs.currentPlayer], "Coin", "Coin");
+                    GAManager.Instance.LogResourceEvent(true, "Coin", Constants.PLAYER_PRICES[UserPrefs.currentPlayer], "Coin", "Coin");
                     UserPrefs.playerUnlockArray[UserPrefs.currentPlayer] = true;
-                    SingeltonBase<GAManager>.Instance.LogDesignEvent("PlayerSelection:" + UserPrefs.currentPlayer);
+                    GAManager.Instance.LogDesignEvent("PlayerSelection:" + UserPrefs.currentPlayer);
                     PlayerBuyController shopMenu = GameObject.FindGameObjectWithTag("PlayerSelectionMenu").GetComponent<PlayerBuyController>();
                     PlayerChoiceHandler choiceHandler = GameObject.FindGameObjectWithTag("PlayerSelectionMenu").GetComponent<PlayerChoiceHandler>();
 
@@ -72,7 +72,7 @@ public class BuyPopUpController : MonoBehaviour {
                 } else {
                     // With too few coins nothing is changed, and the game switches to the
                     // OUTOFCOINS state.
-                    SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.OUTOFCOINS);
+                    GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.OUTOFCOINS);
                 }
             }
 
@@ -81,7 +81,7 @@ public class BuyPopUpController : MonoBehaviour {
                 // The reward type is set before the video is shown, so the reward step knows what
                 // to grant.
                 Variables.videoAdRewardType = Variables.VideoAdReward.PLAYER_UNLOCK; //player choice panel ui to be turned on
-                SingeltonBase<AdsManager>.Instance.ShowRewardedVideo();
+                AdsManager.Instance.ShowRewardedVideo();
             }
         } else {  //back button
             destroyBuyMenu();

@@ -4,7 +4,7 @@ public class CancelTutorial : MonoBehaviour {
     GameObject questPanel;
     void OnClick()
     {
-        SingeltonBase<GAManager>.Instance.LogDesignEvent("Tutorial:Controls:Okay");
+        GAManager.Instance.LogDesignEvent("Tutorial:Controls:Okay");
         GameObject panel = GameObject.FindWithTag("Tutorial");
         // The game is resumed before the panel is destroyed, because PauseResume lives on that
         // panel.

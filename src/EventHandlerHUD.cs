@@ -72,7 +72,7 @@ public class EventHandlerHUD : MonoBehaviour {
 	/// </summary>
 	private void Awake ()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState (GameManager.GameState.GAMEPLAY);
 		insidegrab = false;
 		Variables.isAttack = false;
 		Variables.isLevelFail = false;
@@ -454,7 +454,7 @@ public class EventHandlerHUD : MonoBehaviour {
 	/// </summary>
 	public void OnPauseClick ()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSEMENU);
+		GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSEMENU);
 
 	}
 
@@ -489,16 +489,16 @@ public class EventHandlerHUD : MonoBehaviour {
 	void AudioHandler ()
 	{
 		if (UserPrefs.isSound) {
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		} else {
-			SingeltonBase<SoundManager>.Instance.MuteSound ();
+			SoundManager.Instance.MuteSound ();
 		}
 		if (UserPrefs.isMusic) {
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		} else {
-			SingeltonBase<SoundManager>.Instance.MuteMusic ();
+			SoundManager.Instance.MuteMusic ();
 		}
-		SingeltonBase<SoundManager>.Instance.setGameLevelSounds (GameManager.SoundState.GAMEPLAYSOUND);
+		SoundManager.Instance.setGameLevelSounds (GameManager.SoundState.GAMEPLAYSOUND);
 		
 	}
 	void ReferrerHandler ()

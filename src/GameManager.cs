@@ -88,7 +88,7 @@ public class GameManager : SingeltonBase<GameManager>
 		switch (state) {
 
 		case GameState.MAINMENU:
-			SingeltonBase<SoundManager>.Instance.PlayMenuMusic ();
+			SoundManager.Instance.PlayMenuMusic ();
 			break;
 
 		case GameState.PAUSEMENU:
@@ -136,7 +136,7 @@ public class GameManager : SingeltonBase<GameManager>
 
 	public void ChangeState (SoundState state)
 	{
-		SingeltonBase<SoundManager>.Instance.PlaySound (state);
+		SoundManager.Instance.PlaySound (state);
 	}
 
 	public void ChangeState (SoundState soundState, GameState gameState)

@@ -46,7 +46,7 @@ public class GameOverManager : MonoBehaviour
 
 		// Both end paths set reviveFailed before entering CAMERAROTATION, so this block runs only
 		// after LevelComplete2 or LevelFail2 has fired from GAMEPLAY.
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.CAMERAROTATION && reviveFailed) {
+		if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.CAMERAROTATION && reviveFailed) {
 			Variables.isLevelComplete = true;
 			// The guard schedules setIsLevelCompletion once per level; without it Invoke would be
 			// queued every frame.
@@ -69,7 +69,7 @@ public class GameOverManager : MonoBehaviour
 					// Every third completed level asks for a rating until the player has rated;
 					// e.g. counts 1, 2, 3 give the prompt on the third and restart the count at 0.
 					if (Variables.rateCount >= 3 && !(UserPrefs.isRatesUS)) {
-						SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.RATEUS);
+						GameManager.Instance.ChangeState (GameManager.GameState.RATEUS);
 						Variables.rateCount = 0;
 					} else {
 						Invoke ("ChangeStateOnLevelComplete", 3.5f);
@@ -93,12 +93,12 @@ public class GameOverManager : MonoBehaviour
 
 
 	void ChangeLevelEnd(){
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.LEVELFAIL,GameManager.GameState.LEVELFAIL);
+		GameManager.Instance.ChangeState (GameManager.SoundState.LEVELFAIL,GameManager.GameState.LEVELFAIL);
 	}
 
 	void ChangeStateOnLevelComplete ()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELCOMPLETIONSOUND,GameManager.GameState.LEVELCOMPLETE);
+		GameManager.Instance.ChangeState(GameManager.SoundState.LEVELCOMPLETIONSOUND,GameManager.GameState.LEVELCOMPLETE);
 	}
 
 	#endregion
@@ -120,13 +120,13 @@ public class GameOverManager : MonoBehaviour
 	/// </summary>
 	public void LevelComplete2 ()
 	{//when Level is complete first time
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.GAMEPLAY) {
 			reviveFailed = true;
 		
 			//Camera Anim OnLevelComp
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.NONE, GameManager.GameState.CAMERAROTATION);
+			GameManager.Instance.ChangeState (GameManager.SoundState.NONE, GameManager.GameState.CAMERAROTATION);
 			state = LevelState.LEVELCOMPLETE;
-			SingeltonBase<GameManager>.Instance.AddCoins (Constants.CHALLENGE_REWARD);
+			GameManager.Instance.AddCoins (Constants.CHALLENGE_REWARD);
 			GetComponent<UnityStandardAssets.Utility.SmoothFollowNew> ().LevelComp = true;
 			GetComponent<UnityStandardAssets.Utility.SmoothFollowNew> ().RotationY = 170.0f;
 			Camera.main.fieldOfView = 60.0f;
@@ -146,10 +146,10 @@ public class GameOverManager : MonoBehaviour
 
 			// Disabling the controller stops player input during the victory camera.
 			SingletonForScripts<References>.Instance._playerController.enabled = false;
-			SingeltonBase<SoundManager>.Instance.StopLoopingSound();
-			SingeltonBase<SoundManager>.Instance.GetComponent<AudioSource>().mute = true;
-			SingeltonBase<SoundManager>.Instance.runSoundSource.mute = true;
-			SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.APPLAUSE);
+			SoundManager.Instance.StopLoopingSound();
+			SoundManager.Instance.GetComponent<AudioSource>().mute = true;
+			SoundManager.Instance.runSoundSource.mute = true;
+			SoundManager.Instance.PlaySound(GameManager.SoundState.APPLAUSE);
 		
 		}
 	}
@@ -199,7 +199,7 @@ public class GameOverManager : MonoBehaviour
 		
 		// Like LevelComplete2, this acts only during GAMEPLAY, so repeated death calls do not
 		// restart the fail sequence.
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.GAMEPLAY) {
+		if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.GAMEPLAY) {
 			if (SingletonForScripts<References>.Instance.player.GetComponent<Animator> () && SingletonForScripts<References>.Instance.player.GetComponent<Animator> ()) {
 				// The die flags are skipped if the creature is already in its death state, so the
 				// animation is not set again.
@@ -208,7 +208,7 @@ public class GameOverManager : MonoBehaviour
 					SingletonForScripts<References>.Instance.player.GetComponent<Animator> ().SetBool ("isDie", true);
 				}
 			}
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.NONE, GameManager.GameState.CAMERAROTATION);
+			GameManager.Instance.ChangeState (GameManager.SoundState.NONE, GameManager.GameState.CAMERAROTATION);
 			if (SingletonForScripts<References>.Instance._playerController) {
 				
 				SingletonForScripts<References>.Instance._playerController.enabled = false;
@@ -221,10 +221,10 @@ public class GameOverManager : MonoBehaviour
 			// The fail ad and hiding the HUD happen 2 s after the death starts.
 			Invoke ("LevelFailPopup", 2.0f);
 
-			SingeltonBase<SoundManager>.Instance.StopLoopingSound ();
-			SingeltonBase<SoundManager>.Instance.GetComponent<AudioSource> ().mute = true;
-			SingeltonBase<SoundManager>.Instance.runSoundSource.mute = true;
-			SingeltonBase<SoundManager>.Instance.PlaySound (GameManager.SoundState.ROBOTDIE);
+			SoundManager.Instance.StopLoopingSound ();
+			SoundManager.Instance.GetComponent<AudioSource> ().mute = true;
+			SoundManager.Instance.runSoundSource.mute = true;
+			SoundManager.Instance.PlaySound (GameManager.SoundState.ROBOTDIE);
 		}
 	}
 
@@ -232,7 +232,7 @@ public class GameOverManager : MonoBehaviour
 	void LevelFailPopup ()
 	{
 		// Ad first, then the HUD object is turned off.
-		SingeltonBase<AdsManager>.Instance.ShowLevelEndOrCategoryAdOnFail();
+		AdsManager.Instance.ShowLevelEndOrCategoryAdOnFail();
 		SingletonForScripts<References>.Instance._eventHandlerHUD.gameObject.SetActive (false);
 	}
 

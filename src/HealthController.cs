@@ -29,9 +29,9 @@ public class HealthController : MonoBehaviour {
 		// Effects and sound play only in GAMEPLAY, but health is still reduced in other states.
 		if (collision.gameObject.tag == "Bullet"&& gameObject.tag == "Player")
         { 
-            if (SingeltonBase<GameManager>.Instance.GetCurrentGameState().Equals(GameManager.GameState.GAMEPLAY))
+            if (GameManager.Instance.GetCurrentGameState().Equals(GameManager.GameState.GAMEPLAY))
             {
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.PLAYERHITSOUND);
+                GameManager.Instance.ChangeState(GameManager.SoundState.PLAYERHITSOUND);
                 Instantiate(Resources.Load("Effects/BulletEffect"), transform.position + new Vector3(0.0f, 1.5f, 0.0f),Quaternion.identity);
             }
 				
@@ -77,9 +77,9 @@ public class HealthController : MonoBehaviour {
 		if (collide.CompareTag("Bullet") && gameObject.tag == "Player")
 		{
 
-			if (SingeltonBase<GameManager>.Instance.GetCurrentGameState().Equals(GameManager.GameState.GAMEPLAY))
+			if (GameManager.Instance.GetCurrentGameState().Equals(GameManager.GameState.GAMEPLAY))
 			{
-				SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.PLAYERHITSOUND);
+				GameManager.Instance.ChangeState(GameManager.SoundState.PLAYERHITSOUND);
 			}
 					if (health > 0) {
 							health -= 1;

@@ -27,9 +27,9 @@ public class HealthControllerCar : MonoBehaviour {
     {
 		if (collision.gameObject.tag == "Bullet"&& gameObject.tag == "Player")
         {  
-            if (SingeltonBase<GameManager>.Instance.GetCurrentGameState().Equals(GameManager.GameState.GAMEPLAY))
+            if (GameManager.Instance.GetCurrentGameState().Equals(GameManager.GameState.GAMEPLAY))
             {
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.PLAYERHITSOUND);
+                GameManager.Instance.ChangeState(GameManager.SoundState.PLAYERHITSOUND);
             }
                 
 			// The empty tag check does nothing; 1.8 is taken off on every hit.
@@ -111,9 +111,9 @@ public class HealthControllerCar : MonoBehaviour {
     {//Make Every thing in Scene as trigger to recieive this event
         if (collide.CompareTag("Bullet") && gameObject.tag == "Player")
         {  
-            if (SingeltonBase<GameManager>.Instance.GetCurrentGameState().Equals(GameManager.GameState.GAMEPLAY))
+            if (GameManager.Instance.GetCurrentGameState().Equals(GameManager.GameState.GAMEPLAY))
             {
-                SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.PLAYERHITSOUND);
+                GameManager.Instance.ChangeState(GameManager.SoundState.PLAYERHITSOUND);
             }
                 
 					if (health > 0) {

@@ -16,17 +16,17 @@ public class LevelCompleteListener : MonoBehaviour {
 		SingletonForScripts<References>.Instance.player.GetComponent<Animator>().SetFloat("RunSpeed",0);
 		manager = GameObject.FindWithTag ("Manager");
         Variables.isLevelComplete=true;
-		SingeltonBase<SoundManager>.Instance.CarSoundHandling(false);
+		SoundManager.Instance.CarSoundHandling(false);
 		// The count rises by one only when it equals the 1-based number of the level just finished
 		// and that level is below index 23. Example: finishing currentLevel 4 with a count of 5
 		// makes it 6. Replaying an earlier level leaves it unchanged.
 		if(UserPrefs.unlockLevelsArrays[0] == UserPrefs.currentLevel+1 && UserPrefs.currentLevel < 23)
 			UserPrefs.unlockLevelsArrays[0] = UserPrefs.unlockLevelsArrays[0] + 1;
-		SingeltonBase<SoundManager>.Instance.CarSoundHandling(false);
+		SoundManager.Instance.CarSoundHandling(false);
 		// The count is saved here, before any button can load another scene.
 		UserPrefs.Save();
 		// The logged number is 1-based, so currentLevel 0 logs "Gameplay:LevelComplete:1".
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("Gameplay:LevelComplete:"+(UserPrefs.currentLevel+1));
+		GAManager.Instance.LogDesignEvent("Gameplay:LevelComplete:"+(UserPrefs.currentLevel+1));
 		manager.GetComponent<PauseResume>().pauseGame();
 		// Index 23 is the last level. Next is hidden and made non-interactive, and Home and Retry
 		// move to fill the row.
@@ -38,14 +38,14 @@ public class LevelCompleteListener : MonoBehaviour {
 		}
 		GameManager.Instance.ChangeState(GameManager.SoundState.LEVELCOMPLETIONSOUND);
 		if(UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.muteMusicExceptEffectSource();
+			SoundManager.Instance.muteMusicExceptEffectSource();
 	}
 
 	public void onHomeBtnClick(){
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		if(GameObject.Find("MenuManager")){
 			GameObject.Find("MenuManager").GetComponent<MenuManager>().isCameraShifted = false;
 			GameObject.Find("MenuManager").GetComponent<MenuManager>().currentMenu = 0;
@@ -54,24 +54,24 @@ public class LevelCompleteListener : MonoBehaviour {
 		// timeScale survives scene loads, so it is reset here to keep the menu from opening
 		// frozen.
 		Time.timeScale = 1;
-		SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd();
+		AdsManager.Instance.ShowAdOnLevelEnd();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.MAINMENU);
 		Application.LoadLevel ("Plugins");
 	}
 	public void onRetryBtnClick(){
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		manager.GetComponent<PauseResume>().UnFreeze();
 		Time.timeScale = 1;
-		SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd();
+		AdsManager.Instance.ShowAdOnLevelEnd();
 		Instantiate(Resources.Load("uGUIMenus/Loading"));
 
 		setMissionType();
 		float loadDelay=1.0f;
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LOADING);
-		StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(loadDelay));
+		StartCoroutine(MenuManager.Instance.LoadScene(loadDelay));
 	}
 	public void onNextBtnClick(){
 		// Finishing currentLevel 3 or 4 marks the tutorial as done. It is saved only the first
@@ -85,22 +85,22 @@ public class LevelCompleteListener : MonoBehaviour {
 			}
 		}
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		manager.GetComponent<PauseResume>().UnFreeze();
 		Time.timeScale = 1;
-		SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd();
+		AdsManager.Instance.ShowAdOnLevelEnd();
 		Instantiate(Resources.Load("uGUIMenus/Loading"));
 		NextLevel ();
 	}
 	public void onCloseBtnClick(){
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		manager.GetComponent<PauseResume>().UnFreeze();
 		manager.GetComponent<PauseResume>().resumeGame();
 		if (UserPrefs.isMusic)
-		SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+		SoundManager.Instance.UnMuteMusic ();
 		Time.timeScale = 1;
 	}
 	private void NextLevel(){
@@ -116,7 +116,7 @@ public class LevelCompleteListener : MonoBehaviour {
 				UserPrefs.Save ();
 				setMissionType();
                 GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
-				StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(0));
+				StartCoroutine(MenuManager.Instance.LoadScene(0));
 			}
 			else
 			{
@@ -131,7 +131,7 @@ public class LevelCompleteListener : MonoBehaviour {
 				UserPrefs.currentLevel++;
 			setMissionType();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
-			StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(0));
+			StartCoroutine(MenuManager.Instance.LoadScene(0));
 		}
 	}
 
@@ -140,7 +140,7 @@ public class LevelCompleteListener : MonoBehaviour {
 		if (UserPrefs.currentLevel < 23) 
 			UserPrefs.currentLevel++;
 		
-		if(SingeltonBase<MenuManager>.Instance.isVehicleMenuPresent)
+		if(MenuManager.Instance.isVehicleMenuPresent)
 		{
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
 			Application.LoadLevel("MenuScene");
@@ -148,7 +148,7 @@ public class LevelCompleteListener : MonoBehaviour {
 		else
 		{
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
-			StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(0));
+			StartCoroutine(MenuManager.Instance.LoadScene(0));
 		}
 	}
 
@@ -177,8 +177,8 @@ public class LevelCompleteListener : MonoBehaviour {
 	void OnDisable()
 	{
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 	}
 }

@@ -23,25 +23,25 @@ public class LevelExitListener : MonoBehaviour {
 		}
 		manager = GameObject.FindWithTag ("Manager");
 		if(gameObject.name.Equals("btnCancel"))
-			SingeltonBase<SubMenuManager>.Instance.EnableBackground();
+			SubMenuManager.Instance.EnableBackground();
 		if (gameObject.name.Equals ("btn_Restart"))
-			SingeltonBase<SoundManager>.Instance.MuteMusic ();
+			SoundManager.Instance.MuteMusic ();
 		// Every object holding this script freezes play and mutes all audio on Start, whatever its
 		// name.
 		manager.GetComponent<PauseResume>().Freeze();
 		manager.GetComponent<PauseResume>().pauseGame();
-		SingeltonBase<SoundManager>.Instance.MuteMusic ();
-		SingeltonBase<SoundManager>.Instance.MuteSound();
-		SingeltonBase<SoundManager>.Instance.CarSoundHandling(false);
+		SoundManager.Instance.MuteMusic ();
+		SoundManager.Instance.MuteSound();
+		SoundManager.Instance.CarSoundHandling(false);
 	}
 	public void OnResumeClick()
 	{
-		SingeltonBase<SoundManager>.Instance.CarSoundHandling(true);	
+		SoundManager.Instance.CarSoundHandling(true);	
 		Time.timeScale = 1;
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 		manager.GetComponent<PauseResume>().UnFreeze();
 		manager.GetComponent<PauseResume>().resumeGame();
@@ -61,9 +61,9 @@ public class LevelExitListener : MonoBehaviour {
 	{
 		Time.timeScale = 1;
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		// This closes the menu found by the LevelExit tag rather than this object, so it works
 		// from a child button.
 		Destroy((GameObject.FindWithTag("LevelExit")));
@@ -75,17 +75,17 @@ public class LevelExitListener : MonoBehaviour {
 	{
 		Time.timeScale = 1;
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
-		SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd ();
+			SoundManager.Instance.UnMuteMusic ();
+		AdsManager.Instance.ShowAdOnLevelEnd ();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
 		manager.GetComponent<PauseResume>().UnFreeze();
 		Destroy((GameObject.FindWithTag("LevelExit")));
 		// The loading overlay is shown first, and the scene then loads after a 1 second delay.
 		Instantiate(Resources.Load("uGUIMenus/Loading"));
 
-		SingeltonBase<MenuManager>.Instance.StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(1f));
+		MenuManager.Instance.StartCoroutine(MenuManager.Instance.LoadScene(1f));
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 		setMissionType();
 	}
@@ -93,14 +93,14 @@ public class LevelExitListener : MonoBehaviour {
 	{
 		Time.timeScale = 1;
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		if(GameObject.Find("MenuManager")){
 			GameObject.Find("MenuManager").GetComponent<MenuManager>().isCameraShifted = false;
 			GameObject.Find("MenuManager").GetComponent<MenuManager>().currentMenu = 0;
 		}
-		SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd ();
+		AdsManager.Instance.ShowAdOnLevelEnd ();
 		manager.GetComponent<PauseResume>().UnFreeze();
 		GameManager.Instance.ChangeState(GameManager.SoundState.NONE);
 		SingletonForScripts<References>.Instance._eventHandlerHUD.StopEverything ();
@@ -119,12 +119,12 @@ public class LevelExitListener : MonoBehaviour {
 	
 		Time.timeScale = 1;
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		if (gameObject.name.Equals ("btn_Resume") || gameObject.name.Equals ("btn_Cancel")) 
 		{
-			SingeltonBase<SoundManager>.Instance.CarSoundHandling(true);
+			SoundManager.Instance.CarSoundHandling(true);
 			Destroy((GameObject.FindWithTag("LevelExit"))); 
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 			manager.GetComponent<PauseResume>().UnFreeze(); 
@@ -138,7 +138,7 @@ public class LevelExitListener : MonoBehaviour {
 		}
 		else if (gameObject.name.Equals ("btn_Restart")) 
 		{
-			SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd ();			
+			AdsManager.Instance.ShowAdOnLevelEnd ();			
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
 			manager.GetComponent<PauseResume>().UnFreeze();		
 			manager.GetComponent<PauseResume>().resumeGame();
@@ -149,19 +149,19 @@ public class LevelExitListener : MonoBehaviour {
 		}
 		else if (gameObject.name.Equals ("btn_Home")) 
 		{
-			SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd ();			
+			AdsManager.Instance.ShowAdOnLevelEnd ();			
 			manager.GetComponent<PauseResume>().UnFreeze();		
             GameManager.Instance.ChangeState(GameManager.SoundState.NONE);			
 			// Home sets both mute states from the user flags, so the menu scene starts with the
 			// player's settings and not the pause mutes.
 			if (UserPrefs.isSound)
-				SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+				SoundManager.Instance.UnMuteSound ();
 			else
-				SingeltonBase<SoundManager>.Instance.MuteSound ();
+				SoundManager.Instance.MuteSound ();
 			if (UserPrefs.isMusic)
-				SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+				SoundManager.Instance.UnMuteMusic ();
 			else
-				SingeltonBase<SoundManager>.Instance.MuteMusic ();
+				SoundManager.Instance.MuteMusic ();
 			SingletonForScripts<References>.Instance._eventHandlerHUD.StopEverything ();
 			Destroy((GameObject.FindWithTag("LevelExit"))); 
             Application.LoadLevel("MenuScene");
@@ -179,8 +179,8 @@ public class LevelExitListener : MonoBehaviour {
 	{
 		if(gameObject.name == "PauseMenu(Clone)")
 		{
-			SingeltonBase<SoundManager>.Instance.MuteMusic();
-			SingeltonBase<SoundManager>.Instance.MuteSound();
+			SoundManager.Instance.MuteMusic();
+			SoundManager.Instance.MuteSound();
 		}
 	}
 	/// <summary>
@@ -191,9 +191,9 @@ public class LevelExitListener : MonoBehaviour {
 		if(gameObject.name == "PauseMenu(Clone)")
 		{
 			if (UserPrefs.isMusic)
-				SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+				SoundManager.Instance.UnMuteMusic ();
 			if (UserPrefs.isSound)
-				SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+				SoundManager.Instance.UnMuteSound ();
 		}
 	}
 }

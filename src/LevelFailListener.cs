@@ -10,22 +10,22 @@ public class LevelFailListener : MonoBehaviour {
 
 	void Start () 
 	{
-		SingeltonBase<SoundManager>.Instance.CarSoundHandling(false);
+		SoundManager.Instance.CarSoundHandling(false);
 		manager = GameObject.FindWithTag ("Manager");
 		Variables.isLevelFail=true;
 		// The logged number is 1-based, so currentLevel 0 logs "Gameplay:LevelFail:1".
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("Gameplay:LevelFail:"+(UserPrefs.currentLevel+1));
-		SingeltonBase<SoundManager>.Instance.MuteMusic ();
+		GAManager.Instance.LogDesignEvent("Gameplay:LevelFail:"+(UserPrefs.currentLevel+1));
+		SoundManager.Instance.MuteMusic ();
 		GameManager.Instance.ChangeState(GameManager.SoundState.LEVELFAIL);
 		if(UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.muteMusicExceptEffectSource();
+			SoundManager.Instance.muteMusicExceptEffectSource();
 	}
 	public void onHomeBtnClick()
 	{
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 
 		if(GameObject.Find("MenuManager")){
 			GameObject.Find("MenuManager").GetComponent<MenuManager>().isCameraShifted = false;
@@ -34,7 +34,7 @@ public class LevelFailListener : MonoBehaviour {
 		manager.GetComponent<PauseResume>().UnFreeze();
 		manager.GetComponent<PauseResume>().resumeGame();
 		Time.timeScale = 1;
-		SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd();
+		AdsManager.Instance.ShowAdOnLevelEnd();
 		// The screen is removed by its LevelFail tag, so the call works from any button under it.
 		Destroy(GameObject.FindWithTag("LevelFail"));
 		Application.LoadLevelAsync("Plugins");
@@ -42,23 +42,23 @@ public class LevelFailListener : MonoBehaviour {
 	}
 	public void onRetryBtnClick(){
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
-		SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd ();
+			SoundManager.Instance.UnMuteMusic ();
+		AdsManager.Instance.ShowAdOnLevelEnd ();
 		Destroy (GameObject.FindWithTag ("LevelFail"));
 		Instantiate(Resources.Load("uGUIMenus/Loading"));
 		setMissionType();
 		float loadDelay=1.0f;
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.LOADING);
-		SingeltonBase<MenuManager>.Instance.StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(loadDelay));
+		MenuManager.Instance.StartCoroutine(MenuManager.Instance.LoadScene(loadDelay));
 	}
 	public void onSkipBtnClick()
 	{
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		manager.GetComponent<PauseResume>().UnFreeze(); 
 		manager.GetComponent<PauseResume>().resumeGame();
 		Time.timeScale = 1;
@@ -66,9 +66,9 @@ public class LevelFailListener : MonoBehaviour {
 	}
 	public void onCloseBtnClick(){
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		Time.timeScale = 1;
 		Destroy (GameObject.FindWithTag ("LevelFail"));
 	}
@@ -130,7 +130,7 @@ public class LevelFailListener : MonoBehaviour {
 			UserPrefs.currentLevel++;
 			setMissionType();
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
-			StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(0));
+			StartCoroutine(MenuManager.Instance.LoadScene(0));
 		}
 	}
 
@@ -138,7 +138,7 @@ public class LevelFailListener : MonoBehaviour {
 	{
 			UserPrefs.currentLevel++;
 		
-		if(SingeltonBase<MenuManager>.Instance.isVehicleMenuPresent)
+		if(MenuManager.Instance.isVehicleMenuPresent)
 		{
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.VEHICLESELECTIONMENU);
 			Application.LoadLevel("MenuScene");
@@ -146,7 +146,7 @@ public class LevelFailListener : MonoBehaviour {
 		else
 		{
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
-			StartCoroutine(SingeltonBase<MenuManager>.Instance.LoadScene(0));
+			StartCoroutine(MenuManager.Instance.LoadScene(0));
 		}
 	}
 
@@ -175,8 +175,8 @@ public class LevelFailListener : MonoBehaviour {
 	void OnDisable()
 	{
 		if (UserPrefs.isMusic)
-			SingeltonBase<SoundManager>.Instance.UnMuteMusic ();
+			SoundManager.Instance.UnMuteMusic ();
 		if (UserPrefs.isSound)
-			SingeltonBase<SoundManager>.Instance.UnMuteSound ();
+			SoundManager.Instance.UnMuteSound ();
 	}
 }

@@ -10,7 +10,7 @@ public class LevelSelectionListener : MonoBehaviour
 	{
 		if (level < UserPrefs.unlockLevelsArrays [UserPrefs.currentEpisode - 1]) {
 			UserPrefs.currentLevel = level;
-			SingeltonBase<MenuManager>.Instance.SwitchNextMenu ();
+			MenuManager.Instance.SwitchNextMenu ();
 		} else if (UserPrefs.totalCoins >= 200) {
 			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOCKEDLEVELUNLOCK);
 		} else {

@@ -22,7 +22,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 	{  
 		refObj=GameObject.FindWithTag("Referrer").GetComponent<ReferenceScript>();
 
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.MAINMENU);
+		GameManager.Instance.ChangeState(GameManager.GameState.MAINMENU);
 		StartMenu ();
 		loadingCalled = false;
 	}
@@ -43,7 +43,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 
 	public void StartMenu ()
 	{ 
-		if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.MAINMENU) {
+		if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.MAINMENU) {
 
 			// Guard against a second MainMenu when one is already in the scene.
 			if(GameObject.FindWithTag("MainMenu")==null)
@@ -52,34 +52,34 @@ public class MenuManager : SingeltonBase<MenuManager>
 			currentMenu = 0;
 		} 
 
-		else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.LEVELSELECTIONMENU) {
+		else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.LEVELSELECTIONMENU) {
 			Instantiate (Resources.Load ("uGUIMenus/LevelSelectionMenu"));
 			currentMenu = 2;
 		} 
 
-		else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.VEHICLESELECTIONMENU) {
+		else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.VEHICLESELECTIONMENU) {
 			Instantiate (Resources.Load ("uGUIMenus/PlayerSelectionMenu"));
 			currentMenu = 2;
 		}
 
-		else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.STORE) {
+		else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.STORE) {
 			Instantiate (Resources.Load ("uGUIMenus/StoreMenu"));
 
-			SingeltonBase<GAManager>.Instance.LogDesignEvent ("Store:Open");
+			GAManager.Instance.LogDesignEvent ("Store:Open");
 		}
 
-		else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.EVOLVEMENU) {
+		else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.EVOLVEMENU) {
 			Instantiate (Resources.Load ("uGUIMenus/EvolveMenu"));
 		}
 
-		else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.FAMILYMENU) {
+		else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.FAMILYMENU) {
 			Instantiate (Resources.Load ("uGUIMenus/FamilyMenu"));
 		}
 
-		else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState () == GameManager.GameState.PLAYERSELECTIONMENU) {
+		else if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.PLAYERSELECTIONMENU) {
 			currentMenu = 1;
 			Instantiate (Resources.Load ("uGUIMenus/PlayerSelectionMenu"));
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.PLAYERSELECTIONMENU);
+			GameManager.Instance.ChangeState(GameManager.GameState.PLAYERSELECTIONMENU);
 			
 		}
 		 
@@ -87,7 +87,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 			currentMenu = 0;
 
 			Instantiate (Resources.Load ("uGUIMenus/MainMenu"));
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.GameState.MAINMENU);
+			GameManager.Instance.ChangeState(GameManager.GameState.MAINMENU);
 		}
 
 	}
@@ -136,32 +136,32 @@ public class MenuManager : SingeltonBase<MenuManager>
 		switch (myState) {
 
 		case GameManager.GameState.MAINMENU:
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.MAINMENU);
 
 			break;
 
 		case GameManager.GameState.PLAYERSELECTIONMENU:
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PLAYERSELECTIONMENU);
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PLAYERSELECTIONMENU);
 			break;	
 
 		case GameManager.GameState.EPISODEMENU:
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.EPISODEMENU);
 			break;
 
 
 		case GameManager.GameState.VEHICLESELECTIONMENU:
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.VEHICLESELECTIONMENU);
 			break;
 
 		case GameManager.GameState.LEVELSELECTIONMENU:
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
 
 			break;
 
 		// Only the LOADING state starts the scene load. The 0.2 argument is not used inside
 		// LoadScene.
 		case GameManager.GameState.LOADING:
-			SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
+			GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LOADING);
 			StartCoroutine (LoadScene (0.2f));
 			break;
 		}
@@ -169,15 +169,15 @@ public class MenuManager : SingeltonBase<MenuManager>
 
 	public void ChangeState(GameManager.GameState state)
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState (state);
+		GameManager.Instance.ChangeState (state);
 	}
 
 
 	public void OpenStore()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.STORE);
+		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.STORE);
 		Instantiate (Resources.Load ("uGUIMenus/StoreMenu"));
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("Store:Open");
+		GAManager.Instance.LogDesignEvent ("Store:Open");
 
 	}
 
@@ -186,7 +186,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 	{
 		if(result)
 		{
-			switch(SingeltonBase<GameManager>.Instance.GetCurrentGameState())
+			switch(GameManager.Instance.GetCurrentGameState())
 			{
 			case GameManager.GameState.STORE:
 				break;
@@ -243,7 +243,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 		// Resumes once the async load finishes, then marks gameplay. Any episode other than 1 to 3
 		// leaves async unchanged.
 		yield return async;	
-		SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.NONE,GameManager.GameState.GAMEPLAY);
+		GameManager.Instance.ChangeState(GameManager.SoundState.NONE,GameManager.GameState.GAMEPLAY);
 	}
 
 	public void DisplayAdFailPanel()
@@ -290,7 +290,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 
 		else
 		{
-			switch (SingeltonBase<GameManager>.Instance.GetCurrentGameState ()) {
+			switch (GameManager.Instance.GetCurrentGameState ()) {
 
 				case GameManager.GameState.LOADING:
 				return;
@@ -311,8 +311,8 @@ public class MenuManager : SingeltonBase<MenuManager>
 
 					if (levelThankyou != null) {
 							Destroy (levelThankyou);
-							SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
-							SingeltonBase<GameManager>.Instance.ChangeState (GameManager.GameState.MAINMENU);
+							GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
+							GameManager.Instance.ChangeState (GameManager.GameState.MAINMENU);
 					 }
 				
 				break;  
@@ -334,7 +334,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 				break;
 				
 				case GameManager.GameState.EPISODEMENU:
-					SingeltonBase<MenuManager>.Instance.SwitchPreviousMenu ();
+					MenuManager.Instance.SwitchPreviousMenu ();
 				break;
 				
 				case GameManager.GameState.LEVELSELECTIONMENU:
@@ -360,12 +360,12 @@ public class MenuManager : SingeltonBase<MenuManager>
 				Destroy (GameObject.FindWithTag ("StoreMenu"));
 				// Return to the state that was active before the store, then rebuild that state's
 				// menu.
-				SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,SingeltonBase<GameManager>.Instance.GetPreviousGameState ());
-				SingeltonBase<MenuManager>.Instance.StartMenu ();
+				GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND,GameManager.Instance.GetPreviousGameState ());
+				MenuManager.Instance.StartMenu ();
 			break;
 				
 				case GameManager.GameState.GAMEPLAY:
-					SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSEMENU);
+					GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.PAUSEMENU);
 				break;
 				
 				case GameManager.GameState.PAUSEMENU:
@@ -378,17 +378,17 @@ public class MenuManager : SingeltonBase<MenuManager>
 				
 				case GameManager.GameState.THANKYOU:
 					Destroy(GameObject.FindWithTag("LevelThankyou"));      
-					SingeltonBase<GameManager>.Instance.ChangeState(SingeltonBase<GameManager>.Instance.GetPreviousGameState());
+					GameManager.Instance.ChangeState(GameManager.Instance.GetPreviousGameState());
 				break;
 
 				
 				case GameManager.GameState.EPISODEUNLOCK:
 					Destroy (GameObject.FindWithTag ("LevelUnlockEpisode"));
-					SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState ());
+					GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 				break;
 				
 				case GameManager.GameState.RATEUS:
-					SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState ());
+					GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 				break;
 				
 				case GameManager.GameState.LOCKEDLEVELUNLOCK:
@@ -396,7 +396,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 					Destroy (GameObject.FindWithTag ("LockedLevelScriptCoinVideo"));
 					Resources.UnloadUnusedAssets ();
 
-					SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, SingeltonBase<GameManager>.Instance.GetPreviousGameState ());
+					GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND, GameManager.Instance.GetPreviousGameState ());
 				break;
 				
 				default:
@@ -407,6 +407,6 @@ public class MenuManager : SingeltonBase<MenuManager>
 	
 	void SwitchPreviousMenuInvoke()
 	{
-			SingeltonBase<MenuManager>.Instance.SwitchPreviousMenu ();
+			MenuManager.Instance.SwitchPreviousMenu ();
 	}
 }

@@ -400,6 +400,6 @@ public class MoverBullet : MonoBehaviour
 
     void Scream()
     {
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.ROARSOUND);
+        GameManager.Instance.ChangeState(GameManager.SoundState.ROARSOUND);
     }
 }

@@ -39,7 +39,7 @@ public class NPCSuperVillian : MonoBehaviour {
 
 	void Update () {
 		// The boss holds still while the camera-rotation state is active.
-		if (SingeltonBase<GameManager>.Instance.currentGameState != GameManager.GameState.CAMERAROTATION) {
+		if (GameManager.Instance.currentGameState != GameManager.GameState.CAMERAROTATION) {
 			MovingEye ();
 			AttackEye ();
 		}
@@ -126,12 +126,12 @@ public class NPCSuperVillian : MonoBehaviour {
 	public void PlayerGotHitAnimAndDecreaseHealth()
 	{
 		if (!Variables.isAttack) {
-			SingeltonBase<SoundManager>.Instance.playHumanSound(1);
+			SoundManager.Instance.playHumanSound(1);
 			random_number = Random.Range (0, hit_effects.Length);
 			Destroy(Instantiate(hit_effects [random_number], References.Instance.player.transform.position, Quaternion.identity), 0.3f);
 		}
 
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.PUNCHSOUND);
+		GameManager.Instance.ChangeState (GameManager.SoundState.PUNCHSOUND);
 
 		if(References.Instance.player.GetComponent<HealthController>())
 		{

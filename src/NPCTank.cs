@@ -85,7 +85,7 @@ public class NPCTank : MonoBehaviour {
         if(Vector3.Distance(transform.position,SingletonForScripts<References>.Instance.player.position)< firingEyeRange)
         {
             // Firing and turret tracking are paused outside GAMEPLAY, but the tank keeps driving.
-            if(SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
+            if(GameManager.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
             {
                 Fire();
                 TurretRotation();

@@ -126,11 +126,11 @@ public class NpcDetection : MonoBehaviour
                         // by the avatar name containing "female".
                         if (c.gameObject.GetComponent<Animator>().avatar.name.Contains("female"))
                         {
-                            SingeltonBase<SoundManager>.Instance.playNPCSound(1);
+                            SoundManager.Instance.playNPCSound(1);
                         }
                         else
                         {
-                            SingeltonBase<SoundManager>.Instance.playNPCSound(0);
+                            SoundManager.Instance.playNPCSound(0);
                         }
 
                         // Delayed 2.5 seconds, matching the victim's destroy delay.
@@ -155,11 +155,11 @@ public class NpcDetection : MonoBehaviour
                 {
                     if (c.gameObject.GetComponent<Animator>().avatar.name.Contains("female"))
                     {
-                        SingeltonBase<SoundManager>.Instance.playNPCSound(1);
+                        SoundManager.Instance.playNPCSound(1);
                     }
                     else
                     {
-                        SingeltonBase<SoundManager>.Instance.playNPCSound(0);
+                        SoundManager.Instance.playNPCSound(0);
                     }
 
                     Invoke("initMale", 2.5f);
@@ -182,7 +182,7 @@ public class NpcDetection : MonoBehaviour
 
 		if(c.gameObject.CompareTag("boat"))
         {
-            SingeltonBase<SoundManager>.Instance.playOtherSound(5);
+            SoundManager.Instance.playOtherSound(5);
             Invoke("Scream", 1.5f);
             GameObject.FindGameObjectWithTag("MainCamera").GetComponent<ObjectShake>().shakeDuration = 1.0f;
 
@@ -243,7 +243,7 @@ public class NpcDetection : MonoBehaviour
         if(c.gameObject.CompareTag("JetSki"))
         {
             FindObjectOfType<PointsManager>().updateScoreTagBased(c.tag);
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.HITSOUND);
+            GameManager.Instance.ChangeState(GameManager.SoundState.HITSOUND);
             Invoke("Scream", 1f);
             c.tag = "Untagged";
 
@@ -296,7 +296,7 @@ public class NpcDetection : MonoBehaviour
 
         if (c.gameObject.CompareTag("woodenboat"))
         {
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.HITSOUND);
+            GameManager.Instance.ChangeState(GameManager.SoundState.HITSOUND);
             c.tag = "Untagged";
             c.GetComponent<Collider>().enabled = false;
             // The first child is lifted off with its own Rigidbody, with rotation frozen, and
@@ -335,7 +335,7 @@ public class NpcDetection : MonoBehaviour
     /// </summary>
     void initMale()
     {
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.PLAYEREATSOUND);
+        GameManager.Instance.ChangeState(GameManager.SoundState.PLAYEREATSOUND);
         GameObject go = (GameObject)Instantiate(Resources.Load("Effects/MaleParts"), Vector3.zero, Quaternion.identity);
         go.transform.SetParent(Jaw);
         go.transform.localPosition = Vector3.zero;
@@ -345,6 +345,6 @@ public class NpcDetection : MonoBehaviour
 
     public void Scream()
     {
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.ROARSOUND);
+        GameManager.Instance.ChangeState(GameManager.SoundState.ROARSOUND);
     }
 }

@@ -66,7 +66,7 @@ public class Player : MonoBehaviour {
         // which stops the player.
         if (Variables.points>=Constants.LevelTargetPoints[UserPrefs.currentLevel])
         {
-            SingeltonBase<SoundManager>.Instance.stopRunSound();
+            SoundManager.Instance.stopRunSound();
         }
 
         if (Variables.points < Constants.LevelTargetPoints[UserPrefs.currentLevel])
@@ -138,15 +138,15 @@ public class Player : MonoBehaviour {
             // The y > 0.1 test is always true inside y > 0.2, so this branch covers 0.2 < y < 0.4.
             if (y > 0.1f && y < 0.4f)
             {
-                SingeltonBase<SoundManager>.Instance.stopRunSound();
-                SingeltonBase<SoundManager>.Instance.BackgroundSoundSource.volume = 0.71f;
+                SoundManager.Instance.stopRunSound();
+                SoundManager.Instance.BackgroundSoundSource.volume = 0.71f;
                 UpdateMotionAnimation(motion);
             }
             else if (y >= 0.4f && y < 0.8f)
             {
                 if (SingletonForScripts<References>.Instance.RoboAnimator.GetCurrentAnimatorStateInfo(0).IsName("MovementBlendTree"))
                 {
-                    SingeltonBase<SoundManager>.Instance.BackgroundSoundSource.volume = 0.45f;
+                    SoundManager.Instance.BackgroundSoundSource.volume = 0.45f;
                 }
                 UpdateMotionAnimation(motion);
             }
@@ -154,7 +154,7 @@ public class Player : MonoBehaviour {
             {
                 if (SingletonForScripts<References>.Instance.RoboAnimator.GetCurrentAnimatorStateInfo(0).IsName("MovementBlendTree"))
                 {
-                    SingeltonBase<SoundManager>.Instance.BackgroundSoundSource.volume = 0.45f;
+                    SoundManager.Instance.BackgroundSoundSource.volume = 0.45f;
                 }
                 UpdateMotionAnimation(motion);
             }
@@ -162,12 +162,12 @@ public class Player : MonoBehaviour {
         else if (y < -0.2f)
         {
             UpdateMotionAnimation(motion);
-            SingeltonBase<SoundManager>.Instance.BackgroundSoundSource.volume = 0.45f;
+            SoundManager.Instance.BackgroundSoundSource.volume = 0.45f;
         }
         else if(y == 0)
         {
             UpdateMotionAnimation(motion);
-            SingeltonBase<SoundManager>.Instance.stopRunSound();
+            SoundManager.Instance.stopRunSound();
         }
 
         moveDirection = new Vector3 (0.0f,0.0f, y);

@@ -91,7 +91,7 @@ public class PlayerAttackController : MonoBehaviour {
 			// The 3 branch damages through the detection manager, so it works even when
 			// CurrrentCollider is null.
 			SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget(Constants.AttackType.KILL, 15);
-			SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.PUNCHSOUND);
+			GameManager.Instance.ChangeState(GameManager.SoundState.PUNCHSOUND);
 		
 		}
         AttackEffect();
@@ -134,12 +134,12 @@ public class PlayerAttackController : MonoBehaviour {
 
 	public void HitEnemy(){
 		SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget (Constants.AttackType.HIT, 15);
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.PUNCHSOUND);
+		GameManager.Instance.ChangeState (GameManager.SoundState.PUNCHSOUND);
 	}
 
 	public void GrabEnemy(){
 		SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget (Constants.AttackType.Grab, 15);
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.PUNCHSOUND);
+		GameManager.Instance.ChangeState (GameManager.SoundState.PUNCHSOUND);
 	}
 
 	public void Spell2AttackEffect(){
@@ -158,14 +158,14 @@ public class PlayerAttackController : MonoBehaviour {
 
 	void CrackEffect()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.STOMPSOUND);
+		GameManager.Instance.ChangeState (GameManager.SoundState.STOMPSOUND);
 		Vector3 pos = this.transform.position + this.transform.up*1.5f;
 		Instantiate(cracks, pos, cracks.transform.rotation);
 	}
 
 	void ThunderStormEffect()
 	{
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.THUNDERSOUND);
+		GameManager.Instance.ChangeState (GameManager.SoundState.THUNDERSOUND);
 		Vector3 pos = new Vector3(SingletonForScripts<References>.Instance.player.position.x, SingletonForScripts<References>.Instance.player.position.y, SingletonForScripts<References>.Instance.player.transform.position.z);
 		Instantiate(SingletonForScripts<References>.Instance.lightningEffect, pos, SingletonForScripts<References>.Instance.lightningEffect.transform.rotation);
 	}
@@ -206,11 +206,11 @@ public class PlayerAttackController : MonoBehaviour {
 	}
     void playLaughSound()
     {
-        SingeltonBase<SoundManager>.Instance.playOtherSound(13);
+        SoundManager.Instance.playOtherSound(13);
     }
     public void playHornSound()
     {
-        SingeltonBase<SoundManager>.Instance.playOtherSound(12);
+        SoundManager.Instance.playOtherSound(12);
     }
     /// <summary>
     /// Retagging the grabbed object as "Untagged" keeps later scans that filter by tag from picking
@@ -251,7 +251,7 @@ public class PlayerAttackController : MonoBehaviour {
 		AttackTarget ();
 	}
 	public void FaceStomp(){
-		SingeltonBase<SoundManager>.Instance.playPlayerSound (1);
+		SoundManager.Instance.playPlayerSound (1);
 		// Damage lands after 1 second, which should match the impact frame of the face-stomp clip.
 		Invoke ("HideFaceStomp",2f);
 		Invoke ("ApplyEffect",1f);
@@ -302,7 +302,7 @@ public class PlayerAttackController : MonoBehaviour {
 	}
 
 	public void AdvancedStomp(){
-		SingeltonBase<GameManager>.Instance.ChangeState (GameManager.SoundState.STOMPSOUND);
+		GameManager.Instance.ChangeState (GameManager.SoundState.STOMPSOUND);
 		GameObject Crack = null;
 		Crack = (GameObject)Instantiate(Resources.Load("Effects/Electric-Crack"),this.transform.position + this.transform.forward*4f, Quaternion.identity);
 		Destroy (Crack, 10f);
@@ -512,7 +512,7 @@ public class PlayerAttackController : MonoBehaviour {
 	}
 
 	public void PlayWinSound(){
-		SingeltonBase<SoundManager>.Instance.playPlayerSound (1);
+		SoundManager.Instance.playPlayerSound (1);
 	}
 
 
@@ -536,7 +536,7 @@ public class PlayerAttackController : MonoBehaviour {
 
     public void LaserAttack()
     {
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LASERSOUND);
+        GameManager.Instance.ChangeState(GameManager.SoundState.LASERSOUND);
         isRotate = true;
         laserAttack.SetActive(true);
 
@@ -556,7 +556,7 @@ public class PlayerAttackController : MonoBehaviour {
 
     public void RoarSound()
     {
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.WINROARKONG);
+        GameManager.Instance.ChangeState(GameManager.SoundState.WINROARKONG);
     }
 
 }

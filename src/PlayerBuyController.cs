@@ -49,7 +49,7 @@ public class PlayerBuyController : MonoBehaviour
 	public void unlockPlayerOnAdSuccess ()
 	{
 		UserPrefs.playerUnlockArray [UserPrefs.currentPlayer] = true;
-		SingeltonBase<GAManager>.Instance.LogDesignEvent ("PlayerSelection:" + UserPrefs.currentPlayer);
+		GAManager.Instance.LogDesignEvent ("PlayerSelection:" + UserPrefs.currentPlayer);
 
 		GetComponent<PlayerChoiceHandler> ().setPlayBtn ();
 		UserPrefs.Save ();

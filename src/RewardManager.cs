@@ -19,26 +19,26 @@ public class RewardManager : SingletonForScripts<RewardManager>
         {
             MonoBehaviour.Destroy(GameObject.FindWithTag("LevelSelectionMenu"));
         }
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+        GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
 
       
         MonoBehaviour.Destroy(GameObject.FindGameObjectWithTag("LockedLevelScriptCoinVideo"));
-        SingeltonBase<MenuManager>.Instance.StartMenu();
+        MenuManager.Instance.StartMenu();
     }
     public void CurrencyBasedUnlockLevel()
     {
         UserPrefs.unlockLevelsArrays[UserPrefs.currentEpisode-1]++;
         // The 200-coin price is deducted before saving, so the unlock and the payment are stored
         // together.
-        SingeltonBase<GameManager>.Instance.SubtractCoins(200);
+        GameManager.Instance.SubtractCoins(200);
         UserPrefs.Save(); 
         if (GameObject.FindWithTag("LevelSelectionMenu"))
         {
             MonoBehaviour.Destroy(GameObject.FindWithTag("LevelSelectionMenu"));
         }
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
+        GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND, GameManager.GameState.LEVELSELECTIONMENU);
         MonoBehaviour.Destroy(GameObject.FindGameObjectWithTag("LockedLevelScriptCoinVideo"));
-        SingeltonBase<MenuManager>.Instance.StartMenu();
+        MenuManager.Instance.StartMenu();
 
     }
 	
@@ -48,17 +48,17 @@ public class RewardManager : SingletonForScripts<RewardManager>
     /// </summary>
     public void CoinsRewardOnAd()
     {
-        SingeltonBase<GAManager>.Instance.LogResourceEvent(false,"Coin", 200, "Coin","Coin");
-        SingeltonBase<GameManager>.Instance.AddCoins(200);
+        GAManager.Instance.LogResourceEvent(false,"Coin", 200, "Coin","Coin");
+        GameManager.Instance.AddCoins(200);
         UserPrefs.Save();
 
         // The game state is pointed back at player selection only when that menu was open.
         if (GameObject.FindWithTag("PlayerSelectionMenu"))
         {
             MonoBehaviour.Destroy(GameObject.FindWithTag("PlayerSelectionMenu"));
-            SingeltonBase<GameManager>.Instance.currentGameState = GameManager.GameState.PLAYERSELECTIONMENU;
+            GameManager.Instance.currentGameState = GameManager.GameState.PLAYERSELECTIONMENU;
         }
-        SingeltonBase<MenuManager>.Instance.StartMenu();
+        MenuManager.Instance.StartMenu();
 
         Debug.Log("Command for Coin is rewarding");
     }

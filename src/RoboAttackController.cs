@@ -99,7 +99,7 @@ public class RoboAttackController : MonoBehaviour
     /// </summary>
     public void SimpleStomp()
     {
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELUPSOUND);
+        GameManager.Instance.ChangeState(GameManager.SoundState.LEVELUPSOUND);
         if (!RootParent.GetComponent<PlayerController>().IsMainMenu)
         {
             AttackTarget();
@@ -131,7 +131,7 @@ public class RoboAttackController : MonoBehaviour
     {
         if (UserPrefs.isSound)
         {
-            SingeltonBase<SoundManager>.Instance.playPlayerSound(0);
+            SoundManager.Instance.playPlayerSound(0);
         }
         // Footprint particles are suppressed in water; Stop before Play restarts the burst even if
         // the previous one is still running.
@@ -145,7 +145,7 @@ public class RoboAttackController : MonoBehaviour
     {
         if (UserPrefs.isSound)
         {
-            SingeltonBase<SoundManager>.Instance.playPlayerSound(0);
+            SoundManager.Instance.playPlayerSound(0);
         }
         if (!Variables.isInWater)
         {
@@ -207,7 +207,7 @@ public class RoboAttackController : MonoBehaviour
             Instantiate(Resources.Load("Effects/FireExplosion"), car.transform.position, Quaternion.identity);
             Destroy(car, 2);
             car = null;
-            SingeltonBase<SoundManager>.Instance.playOtherSound(5);
+            SoundManager.Instance.playOtherSound(5);
         }
     }
 

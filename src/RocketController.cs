@@ -52,11 +52,11 @@ public class RocketController : MonoBehaviour {
 		// least one child.
 		playerTransform 	= playerObject.transform.GetChild(0);	
 
-		if(SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
+		if(GameManager.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
         { 
 		    if(UserPrefs.isSound)
             {
-                SingeltonBase<SoundManager>.Instance.playOtherSound(7);
+                SoundManager.Instance.playOtherSound(7);
             }         
         }
 	}
@@ -96,11 +96,11 @@ public class RocketController : MonoBehaviour {
 			Instantiate(rocketExplosionEffect, transform.transform.position, Quaternion.identity);            
 
             //Play Sound on the basis of Current Game state
-            if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
+            if (GameManager.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
             {
                 if (UserPrefs.isSound)
                 {
-                    SingeltonBase<SoundManager>.Instance.playOtherSound(6);
+                    SoundManager.Instance.playOtherSound(6);
                 }
             }
             //Play the player's hit animation

@@ -31,7 +31,7 @@ public class RunAwayAI : MonoBehaviour
         {
             if (gameObject.transform.parent.CompareTag("Enemy"))
             {
-                SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.ROARSOUND);
+                SoundManager.Instance.PlaySound(GameManager.SoundState.ROARSOUND);
             }
             // LastPoint is the target before the current one, so the NPC heads back where it came
             // from.
@@ -47,7 +47,7 @@ public class RunAwayAI : MonoBehaviour
         {
             if (gameObject.transform.parent.CompareTag("Enemy"))
             {
-                SingeltonBase<SoundManager>.Instance.PlaySound(GameManager.SoundState.ROARSOUND);
+                SoundManager.Instance.PlaySound(GameManager.SoundState.ROARSOUND);
             }
             sm.target = sm.LastPoint;
             transform.parent.Rotate(Vector3.up * 180f);

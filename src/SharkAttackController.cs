@@ -157,7 +157,7 @@ public class SharkAttackController : MonoBehaviour
     [ContextMenu("Fire")]
     public void Fire()
     {
-        SingeltonBase<SoundManager>.Instance.playPlayerSound(1);
+        SoundManager.Instance.playPlayerSound(1);
         Instantiate(Resources.Load("Effects/BulletEffect"), FirePosition1.transform.position, FirePosition1.transform.rotation);
         Instantiate(Resources.Load("Effects/MouthBlast"), FirePosition1.transform.position, FirePosition1.transform.rotation);
         // The second blast follows the first by 0.5 seconds.
@@ -173,7 +173,7 @@ public class SharkAttackController : MonoBehaviour
     [ContextMenu("FireNew")]
     public void FireNew()
     {
-        SingeltonBase<SoundManager>.Instance.playPlayerSound(1);
+        SoundManager.Instance.playPlayerSound(1);
         Instantiate(Resources.Load("Effects/BulletEffect"), ShoulderPosition1.transform.position, ShoulderPosition1.transform.rotation);
         Instantiate(Resources.Load("Effects/ShoulderBlast"), ShoulderPosition1.transform.position, ShoulderPosition1.transform.rotation);
         Instantiate(Resources.Load("Effects/BulletEffect"), ShoulderPosition2.transform.position, ShoulderPosition2.transform.rotation);
@@ -187,7 +187,7 @@ public class SharkAttackController : MonoBehaviour
         Instantiate(Resources.Load("Effects/ShoulderFire"), CrawlPosition1.transform.position, CrawlPosition1.transform.rotation);
         Instantiate(Resources.Load("Effects/BulletEffect"), CrawlPosition2.transform.position, CrawlPosition2.transform.rotation);
         Instantiate(Resources.Load("Effects/ShoulderFire"), CrawlPosition2.transform.position, CrawlPosition2.transform.rotation);
-        SingeltonBase<SoundManager>.Instance.playPlayerSound(1);
+        SoundManager.Instance.playPlayerSound(1);
     }
 
 
@@ -232,7 +232,7 @@ public class SharkAttackController : MonoBehaviour
             Instantiate(Resources.Load("Effects/BulletEffect"), CrawlPosition2.transform.position, CrawlPosition2.transform.rotation);
             Instantiate(Resources.Load("Effects/AutoFire"), CrawlPosition2.transform.position, CrawlPosition2.transform.rotation);
         }
-        SingeltonBase<SoundManager>.Instance.playPlayerSound(1);
+        SoundManager.Instance.playPlayerSound(1);
     }
 
     /// <summary>
@@ -256,14 +256,14 @@ public class SharkAttackController : MonoBehaviour
     {
         if (UserPrefs.isSound)
         {
-            SingeltonBase<SoundManager>.Instance.playPlayerSound(0);
+            SoundManager.Instance.playPlayerSound(0);
         }
     }
     public void LeaveLeftFootPrint()
     {
         if (UserPrefs.isSound)
         {
-            SingeltonBase<SoundManager>.Instance.playPlayerSound(0);
+            SoundManager.Instance.playPlayerSound(0);
         }
         LeftFootPrint.Stop();
         LeftFootPrint.Play();
@@ -291,7 +291,7 @@ public class SharkAttackController : MonoBehaviour
     /// </summary>
     public void SimpleStomp()
     {
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELUPSOUND);
+        GameManager.Instance.ChangeState(GameManager.SoundState.LEVELUPSOUND);
         AttackTarget(5);
         CameraShakeOnStompAttack();
         TailEffect(); ;
@@ -366,16 +366,16 @@ public class SharkAttackController : MonoBehaviour
         // mute marks whether it is playing, so Play is not restarted every frame.
         if (!Variables.isLevelComplete && !UserPrefs.isRobo && Mathf.Abs(GetComponent<Animator>().GetFloat("motion")) > 0.2f && Variables.isInWater)
         {
-            if (UserPrefs.isSound && SingeltonBase<SoundManager>.Instance.runSoundSource.mute)
+            if (UserPrefs.isSound && SoundManager.Instance.runSoundSource.mute)
             {
-                SingeltonBase<SoundManager>.Instance.runSoundSource.mute = false;
-                SingeltonBase<SoundManager>.Instance.runSoundSource.Play();
+                SoundManager.Instance.runSoundSource.mute = false;
+                SoundManager.Instance.runSoundSource.Play();
             }
         }
-        else if (!SingeltonBase<SoundManager>.Instance.runSoundSource.mute)
+        else if (!SoundManager.Instance.runSoundSource.mute)
         {
-            SingeltonBase<SoundManager>.Instance.runSoundSource.Stop();
-            SingeltonBase<SoundManager>.Instance.runSoundSource.mute = true;
+            SoundManager.Instance.runSoundSource.Stop();
+            SoundManager.Instance.runSoundSource.mute = true;
         }
     }
 
@@ -422,9 +422,9 @@ public class SharkAttackController : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
-        if (SingeltonBase<SoundManager>.Instance.runSoundSource)
+        if (SoundManager.Instance.runSoundSource)
         {
-            SingeltonBase<SoundManager>.Instance.runSoundSource.mute = false;
+            SoundManager.Instance.runSoundSource.mute = false;
         }
     }
 }

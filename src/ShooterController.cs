@@ -78,11 +78,11 @@ public class ShooterController : MonoBehaviour
     {
         GameObject tempBullet = (GameObject)Instantiate(bullet, bulletPosition.position, bulletPosition.transform.rotation);
         tempBullet.GetComponent<Bullet>().setAngle(transform.forward);
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
+        if (GameManager.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
         {
             if (UserPrefs.isSound)
             {
-                SingeltonBase<SoundManager>.Instance.playOtherSound(2);
+                SoundManager.Instance.playOtherSound(2);
             }
             // Stopping before Play restarts the muzzle effect even if the last one is still
             // running.
@@ -96,7 +96,7 @@ public class ShooterController : MonoBehaviour
         isDead = true;
         if (UserPrefs.isSound)
         {
-            SingeltonBase<SoundManager>.Instance.playNPCSound(0);
+            SoundManager.Instance.playNPCSound(0);
         }
     }
 

@@ -58,7 +58,7 @@ public class ThunderRotation : MonoBehaviour {
 
     void playThunderSound()
     {
-        SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.THUNDERSOUND);
+        GameManager.Instance.ChangeState(GameManager.SoundState.THUNDERSOUND);
     }
 
 }

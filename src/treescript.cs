@@ -34,7 +34,7 @@ public class treescript : MonoBehaviour {
 
                 if(UserPrefs.isSound)
                 {
-                    SingeltonBase<SoundManager>.Instance.playOtherSound(8);
+                    SoundManager.Instance.playOtherSound(8);
                 }
 			}
 

@@ -34,7 +34,7 @@ namespace Game.Tests
 			return run;
 		}
 
-		internal static GameState State () { return SingeltonBase<GameManager>.Instance.GetCurrentGameState (); }
+		internal static GameState State () { return GameManager.Instance.GetCurrentGameState (); }
 		internal static T Get<T> (string name) where T : Component { return GameRun.Find (name).GetComponent<T> (); }
 		/// <summary>Whether an object of that name is active (GameRun.Find sees only those).</summary>
 		internal static bool On (string name) { return GameRun.Find (name) != null; }
@@ -68,7 +68,7 @@ namespace Game.Tests
 		public void TheHudAppliesTheSoundSettingsAndThePauseMutesOnlyWhatTheyAllow ()
 		{
 			var run = Level (4);
-			var sound = SingeltonBase<SoundManager>.Instance;
+			var sound = SoundManager.Instance;
 			run.Run ("seconds 3", "call Hud OnPauseClick", "frames 2");
 			Assert.True (sound.BackgroundSoundSource.mute && sound.effectSoundSource.mute);
 			run.Run ("call PauseMenu OnResumeClick", "frames 1");

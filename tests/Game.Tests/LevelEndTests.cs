@@ -207,7 +207,7 @@ namespace Game.Tests
 			UserPrefs.isMusic = false;
 			Press (run, "LEVELCOMPLETE", "onCloseBtnClick");
 			UserPrefs.isMusic = true;
-			var sound = SingeltonBase<SoundManager>.Instance;
+			var sound = SoundManager.Instance;
 			Assert.True (sound.BackgroundSoundSource.mute && !sound.runSoundSource.mute);
 			Assert.Equal (1, Time.timeScale);
 			run.Run ("seconds 2");

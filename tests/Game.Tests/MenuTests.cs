@@ -7,7 +7,7 @@ namespace Game.Tests
 	/// <summary>The menus: navigation, the back key per state, the store and popups (J1), and the main-menu show (J25).</summary>
 	public class MenuTests
 	{
-		static GameState State () { return SingeltonBase<GameManager>.Instance.GetCurrentGameState (); }
+		static GameState State () { return GameManager.Instance.GetCurrentGameState (); }
 
 		[Fact]
 		public void MainMenuOpensAndMenusStepForwardAndBackUnderTheFade ()

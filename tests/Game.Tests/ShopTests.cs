@@ -52,7 +52,7 @@ namespace Game.Tests
 			UserPrefs.playerUnlockArray [3] = false;
 			var run = AtPlayerSelection (3, 149);
 			run.Run ("call BuyPopup onBtnClick btn_Yes", "frames 1");
-			Assert.Equal (GameState.OUTOFCOINS, SingeltonBase<GameManager>.Instance.GetCurrentGameState ());
+			Assert.Equal (GameState.OUTOFCOINS, GameManager.Instance.GetCurrentGameState ());
 			Assert.NotNull (GameObject.FindWithTag ("LevelOutOfCoins"));
 			Assert.Equal (149, UserPrefs.totalCoins);
 			Assert.False (UserPrefs.playerUnlockArray [3]);
