@@ -7,7 +7,7 @@ using UnityEngine;
 public class AttackerAI : MonoBehaviour
 {
 
-    Swimmer s;
+    Swimmer swimmer;
     SurfaceMove sm;
 
     public bool isAttack;
@@ -25,7 +25,7 @@ public class AttackerAI : MonoBehaviour
 
         if (gameObject.GetComponentInParent<Swimmer>())
         {
-            s = gameObject.GetComponentInParent<Swimmer>();
+            swimmer = gameObject.GetComponentInParent<Swimmer>();
         }
 
         // Starting at the full 3 seconds lets the first attack fire as soon as the swimmer is
@@ -37,14 +37,14 @@ public class AttackerAI : MonoBehaviour
 
     void OnTriggerEnter(Collider c)
     {
-        if (s && c.gameObject.CompareTag("Player") && !s.isPlayer)
+        if (swimmer && c.gameObject.CompareTag("Player") && !swimmer.isPlayer)
         {
-            s.target = c.gameObject.transform.position;
+            swimmer.target = c.gameObject.transform.position;
             transform.Rotate(Vector3.up * 180f);
             // Tripled here and divided by 3 in SReset, on the exit that matches this enter.
-            s.movementSpeed = s.movementSpeed * 3;
-            s.setAnimation(_ani.fastswim);
-            s.isPlayer = true;
+            swimmer.movementSpeed = swimmer.movementSpeed * 3;
+            swimmer.setAnimation(_ani.fastswim);
+            swimmer.isPlayer = true;
             target = c.gameObject;
             isAttack = true;
         }
@@ -64,10 +64,10 @@ public class AttackerAI : MonoBehaviour
 
     void SReset()
     {
-        s.isPlayer = false;
-        s.setAnimation(_ani.swim);
-        s.movementSpeed = s.movementSpeed / 3f;
-        s.target = s.SetRandomTarget();
+        swimmer.isPlayer = false;
+        swimmer.setAnimation(_ani.swim);
+        swimmer.movementSpeed = swimmer.movementSpeed / 3f;
+        swimmer.target = swimmer.SetRandomTarget();
     }
 
 
@@ -88,9 +88,9 @@ public class AttackerAI : MonoBehaviour
                         // Turns the player to face the attacker as well, so both look at each
                         // other during the attack animation.
                         GameObject.FindGameObjectWithTag("Player").transform.LookAt(gameObject.transform);
-                        s.gameObject.transform.LookAt(target.transform);
+                        swimmer.gameObject.transform.LookAt(target.transform);
                         attackTimeDealy = 0;
-                        s.setAnimation(_ani.Attack);
+                        swimmer.setAnimation(_ani.Attack);
                     }
                 }
             }
@@ -112,7 +112,7 @@ public class AttackerAI : MonoBehaviour
 
         // Once true, isClose stays set until the player leaves the trigger, so the swimmer stops
         // following even if the player moves away inside it.
-        if (Vector3.Distance(s.gameObject.transform.position, target.transform.position) < 6)
+        if (Vector3.Distance(swimmer.gameObject.transform.position, target.transform.position) < 6)
         {
             isClose = true;
         }

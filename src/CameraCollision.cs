@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class CameraCollision : MonoBehaviour {
     bool moveCamera;
-    float SetPosition;
+    float targetDistance;
     
     // Use this for initialization
     void Start () {
-        SetPosition = SingletonForScripts<References>.Instance.smooth_follow.distance;
+        targetDistance = SingletonForScripts<References>.Instance.smooth_follow.distance;
         moveCamera = false;
     }
 
@@ -17,7 +17,7 @@ public class CameraCollision : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
         if (other.gameObject.tag == "Building") {
-            SetPosition = 3f;
+            targetDistance = 3f;
             moveCamera = true;
             CancelInvoke("resetMoveCamera");
             Invoke("resetMoveCamera", 10f);
@@ -28,7 +28,7 @@ public class CameraCollision : MonoBehaviour {
     {
         if(other.gameObject.tag == "Building")
         {
-            SetPosition = 8f;
+            targetDistance = 8f;
             moveCamera = true;
             CancelInvoke("resetMoveCamera");
             Invoke("resetMoveCamera", 10f);
@@ -46,7 +46,7 @@ public class CameraCollision : MonoBehaviour {
         {
             // The factor is deltaTime, so at 60 fps each frame closes about 1/60 of the remaining
             // gap.
-            SingletonForScripts<References>.Instance.smooth_follow.distance = Mathf.Lerp(SingletonForScripts<References>.Instance.smooth_follow.distance, SetPosition, Time.deltaTime*1f);
+            SingletonForScripts<References>.Instance.smooth_follow.distance = Mathf.Lerp(SingletonForScripts<References>.Instance.smooth_follow.distance, targetDistance, Time.deltaTime*1f);
         }
     }
 }

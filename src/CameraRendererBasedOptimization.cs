@@ -20,7 +20,7 @@ public class CameraRendererBasedOptimization : MonoBehaviour
     {
         // Everything starts disabled and active starts false, so the first visible frame turns it
         // all on.
-        rend = GetComponent<Renderer>() as Renderer;       
+        rend = GetComponent<Renderer>();       
         // Jet ski and glass parents are never paused, so their components are left running.
         if (transform.parent.name == "Jet_Ski_Boat_Animation_final" || transform.parent.name.Contains("Glass_"))
         {

@@ -6,10 +6,10 @@ public class CarStopScript : MonoBehaviour {
     /// <summary>
     /// This stops a CarMove on the parent, not CarControllerTraffic.
     /// </summary>
-    CarMove obj;
+    CarMove carMove;
 	// Use this for initialization
 	void Start () {
-        obj = GetComponentInParent<CarMove>();
+        carMove = GetComponentInParent<CarMove>();
 	}
 
     void OnTriggerEnter(Collider collide)
@@ -17,14 +17,14 @@ public class CarStopScript : MonoBehaviour {
         // A player or enemy entering stops the car, and the player also takes CarHit.
         if (collide.CompareTag("Player"))
         {
-            obj.StopCar = true;
+            carMove.StopCar = true;
             collide.gameObject.GetComponent<PlayerController>().CarHit();
         }
 
         if (collide.CompareTag("Enemy"))
         {
             
-            obj.StopCar = true;
+            carMove.StopCar = true;
         }
     }
 
@@ -33,7 +33,7 @@ public class CarStopScript : MonoBehaviour {
         // A player or enemy still inside stops the car again after another one has left.
         if (collide.CompareTag("Player") || collide.CompareTag("Enemy"))
         {
-            obj.StopCar = true;
+            carMove.StopCar = true;
         }
     }
 
@@ -42,12 +42,12 @@ public class CarStopScript : MonoBehaviour {
         // Either tag leaving releases the car; one still inside stops it again in OnTriggerStay.
         if (collide.CompareTag("Player"))
         {
-            obj.StopCar = false;
+            carMove.StopCar = false;
         }
 
         if (collide.CompareTag("Enemy"))
         {
-            obj.StopCar = false;
+            carMove.StopCar = false;
         }
     }
 }

@@ -16,9 +16,9 @@ public class FlyCam : MonoBehaviour {
 
 			// Local-space position, so its magnitude is the distance to the waypoint.
 			Vector3 posWaypoint = transform.InverseTransformPoint(new Vector3(WaypointCam.waypoints[currentWaypoint].position.x,WaypointCam.waypoints[currentWaypoint].position.y,WaypointCam.waypoints[currentWaypoint].position.z));
-			Vector3 posWaypoint2 = new Vector3(WaypointCam.waypoints[currentWaypoint].position.x,WaypointCam.waypoints[currentWaypoint].position.y,WaypointCam.waypoints[currentWaypoint].position.z);
+			Vector3 waypointWorldPos = new Vector3(WaypointCam.waypoints[currentWaypoint].position.x,WaypointCam.waypoints[currentWaypoint].position.y,WaypointCam.waypoints[currentWaypoint].position.z);
 
-			Quaternion targetRotation = Quaternion.LookRotation (posWaypoint2 - transform.position);
+			Quaternion targetRotation = Quaternion.LookRotation (waypointWorldPos - transform.position);
 			transform.rotation = Quaternion.Slerp (transform.rotation, targetRotation, Time.deltaTime * rotateSpeed);
 
 			// Moves along the current facing, so the path curves as the Slerp turns toward the

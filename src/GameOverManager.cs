@@ -15,7 +15,7 @@ public class GameOverManager : MonoBehaviour
 	public bool crossPromotionLevelCompleteCheck;
 	bool showAdOnce;
 	/// <summary>
-	/// Never read by the shown code.
+	/// Never read.
 	/// </summary>
 	int rotationAngle = 250;
 
@@ -155,7 +155,7 @@ public class GameOverManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fires the robot five times, 0.5 s apart; nothing in the shown code starts it.
+	/// Fires the robot five times, 0.5 s apart; nothing starts it.
 	/// </summary>
 	IEnumerator delay(){
 

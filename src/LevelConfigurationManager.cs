@@ -84,8 +84,8 @@ public class LevelConfigurationManager : MonoBehaviour {
 		for (int i = 0; i  < number;i++ ) {
 			// The upper bound is exclusive, so only the first 23 entries (0 to 22) are picked; the
 			// list needs at least 23 points, and points can repeat.
-			int num = Random.Range(0,23);
-			Instantiate (obj,list[num].position, Quaternion.identity);
+			int pointIndex = Random.Range(0,23);
+			Instantiate (obj,list[pointIndex].position, Quaternion.identity);
 		}
 	}
 	void InstantiateMultipleObject (GameObject[] obj,List<Transform> list,int number){
@@ -97,11 +97,11 @@ public class LevelConfigurationManager : MonoBehaviour {
 
 		points_array = list.ToArray ();
 		for (int i = 0; i  < number;i++ ) {
-			int num = Random.Range(0,23);
+			int pointIndex = Random.Range(0,23);
 			if (obj.Length == 1) {
-				Instantiate (obj [0],list[num].position, Quaternion.identity);
+				Instantiate (obj [0],list[pointIndex].position, Quaternion.identity);
 			} else {
-				Instantiate (obj[(Random.Range(0,obj.Length))],list[num].position, Quaternion.identity);//Random Each Object
+				Instantiate (obj[Random.Range(0,obj.Length)],list[pointIndex].position, Quaternion.identity);//Random Each Object
 			}
 		}
 	}

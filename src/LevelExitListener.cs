@@ -66,7 +66,7 @@ public class LevelExitListener : MonoBehaviour {
 			SoundManager.Instance.UnMuteMusic ();
 		// This closes the menu found by the LevelExit tag rather than this object, so it works
 		// from a child button.
-		Destroy((GameObject.FindWithTag("LevelExit")));
+		Destroy(GameObject.FindWithTag("LevelExit"));
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 		manager.GetComponent<PauseResume>().UnFreeze();
 		manager.GetComponent<PauseResume>().resumeGame();
@@ -81,7 +81,7 @@ public class LevelExitListener : MonoBehaviour {
 		AdsManager.Instance.ShowAdOnLevelEnd ();
 		GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
 		manager.GetComponent<PauseResume>().UnFreeze();
-		Destroy((GameObject.FindWithTag("LevelExit")));
+		Destroy(GameObject.FindWithTag("LevelExit"));
 		// The loading overlay is shown first, and the scene then loads after a 1 second delay.
 		Instantiate(Resources.Load("uGUIMenus/Loading"));
 
@@ -125,7 +125,7 @@ public class LevelExitListener : MonoBehaviour {
 		if (gameObject.name.Equals ("btn_Resume") || gameObject.name.Equals ("btn_Cancel")) 
 		{
 			SoundManager.Instance.CarSoundHandling(true);
-			Destroy((GameObject.FindWithTag("LevelExit"))); 
+			Destroy(GameObject.FindWithTag("LevelExit")); 
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 			manager.GetComponent<PauseResume>().UnFreeze(); 
 			manager.GetComponent<PauseResume>().resumeGame(); 
@@ -142,7 +142,7 @@ public class LevelExitListener : MonoBehaviour {
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
 			manager.GetComponent<PauseResume>().UnFreeze();		
 			manager.GetComponent<PauseResume>().resumeGame();
-			Destroy((GameObject.FindWithTag("LevelExit"))); 
+			Destroy(GameObject.FindWithTag("LevelExit")); 
             Application.LoadLevel ("Ultimate Shark Attack 2017");
             GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 			setMissionType();
@@ -163,7 +163,7 @@ public class LevelExitListener : MonoBehaviour {
 			else
 				SoundManager.Instance.MuteMusic ();
 			SingletonForScripts<References>.Instance._eventHandlerHUD.StopEverything ();
-			Destroy((GameObject.FindWithTag("LevelExit"))); 
+			Destroy(GameObject.FindWithTag("LevelExit")); 
             Application.LoadLevel("MenuScene");
             GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.MAINMENU);
 		}

@@ -15,7 +15,7 @@ void Start () {
 	void Update () {
 		// The async load progress goes from 0 to 0.9 while loading, so the bar and text stop at
 		// 90% until activation.
-		foregroundImage.fillAmount = MenuManager.Instance.@async.progress;
-		loadingText.text = (int)(MenuManager.Instance.@async.progress*100) + "%";
+		foregroundImage.fillAmount = MenuManager.Instance.async.progress;
+		loadingText.text = (int)(MenuManager.Instance.async.progress*100) + "%";
 	}
 }

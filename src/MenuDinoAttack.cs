@@ -28,10 +28,10 @@ public class MenuDinoAttack : MonoBehaviour
 	public void Fire ()
 	{
         SoundManager.Instance.playPlayerSound(1);
-        var flame = Instantiate(Resources.Load("Effects/Flame"), FirePosition1.transform.position, FirePosition1.transform.rotation) as GameObject;
-        flame.transform.SetParent(FirePosition1.transform);
-        flame = Instantiate(Resources.Load("Effects/BulletEffect"), FirePosition1.transform.position, FirePosition1.transform.rotation) as GameObject;
-        flame.transform.SetParent(FirePosition1.transform);
+        var effect = Instantiate(Resources.Load("Effects/Flame"), FirePosition1.transform.position, FirePosition1.transform.rotation) as GameObject;
+        effect.transform.SetParent(FirePosition1.transform);
+        effect = Instantiate(Resources.Load("Effects/BulletEffect"), FirePosition1.transform.position, FirePosition1.transform.rotation) as GameObject;
+        effect.transform.SetParent(FirePosition1.transform);
 	}
 	public void TailEffect(){
 		GameManager.Instance.ChangeState (GameManager.SoundState.WINROARKONG);

@@ -265,11 +265,11 @@ public class MenuManager : SingeltonBase<MenuManager>
 	{
 		// A thank-you popup is always closed first, and the chain below still runs on the same
 		// press.
-		var levelThankyou = GameObject.FindWithTag ("LevelThankyou");
+		var popup = GameObject.FindWithTag ("LevelThankyou");
 
-		if (levelThankyou != null) 
+		if (popup != null) 
 		{
-			Destroy (levelThankyou);
+			Destroy (popup);
 		}
 
 		// Overlay popups close before any state-based handling. Only one of them closes per press.
@@ -297,20 +297,20 @@ public class MenuManager : SingeltonBase<MenuManager>
 			
 				
 				case GameManager.GameState.LEVELSETTINGS:
-				levelThankyou = GameObject.FindWithTag ("LevelSettings");
+				popup = GameObject.FindWithTag ("LevelSettings");
 
-				if (levelThankyou != null) 
+				if (popup != null) 
 				{
-					Destroy (levelThankyou);
+					Destroy (popup);
 				}
 				break;
 				
 				case GameManager.GameState.OUTOFCOINS:
 				
-					levelThankyou = GameObject.FindWithTag ("LevelOutOfCoins");
+					popup = GameObject.FindWithTag ("LevelOutOfCoins");
 
-					if (levelThankyou != null) {
-							Destroy (levelThankyou);
+					if (popup != null) {
+							Destroy (popup);
 							GameManager.Instance.ChangeState (GameManager.SoundState.BUTTONCLICKSOUND);
 							GameManager.Instance.ChangeState (GameManager.GameState.MAINMENU);
 					 }

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 /// </summary>
 public class MoverBullet : MonoBehaviour
 {
-    private static Dictionary<string, int> dq;
     public int Lifetime = 5;
     private Rigidbody rig;
     float Speed = 50;
@@ -22,7 +21,7 @@ public class MoverBullet : MonoBehaviour
         rig = GetComponent<Rigidbody>();
         // A bullet that hits nothing is still removed after Lifetime seconds, which is 5 by
         // default.
-        Destroy(gameObject, (float)Lifetime);
+        Destroy(gameObject, Lifetime);
     }
 
     // Update is called once per frame
@@ -46,7 +45,7 @@ public class MoverBullet : MonoBehaviour
     {
         // Prop effects run for every trigger before any tag check. Prop tags never reach the
         // self-destroy below, so the bullet flies on through props.
-        OnControllerColliderHit(c);
+        PropHitEvent(c);
         // A tube takes precedence over a cage. A Breakable with neither component is ignored.
         if (c.CompareTag("Breakable"))
         {
@@ -80,8 +79,7 @@ public class MoverBullet : MonoBehaviour
                 // vehicle, so a vehicle without one throws here.
                 if (c.gameObject.GetComponentInChildren<NormalHumanAI>())
                 {
-                    NormalHumanAI[] _ai = c.gameObject.GetComponentsInChildren<NormalHumanAI>();
-                    foreach (NormalHumanAI ai in _ai)
+                    foreach (NormalHumanAI ai in c.gameObject.GetComponentsInChildren<NormalHumanAI>())
                     {
                         ai.gameObject.AddComponent<SurfaceMove>();
                         ai.gameObject.GetComponent<SurfaceMove>().NavAreaParent = c.gameObject.GetComponent<SurfaceMove>().NavAreaParent;
@@ -132,8 +130,7 @@ public class MoverBullet : MonoBehaviour
 
                 if (c.gameObject.GetComponentInChildren<NormalHumanAI>())
                 {
-                    NormalHumanAI[] _ai = c.gameObject.GetComponentsInChildren<NormalHumanAI>();
-                    foreach (NormalHumanAI ai in _ai)
+                    foreach (NormalHumanAI ai in c.gameObject.GetComponentsInChildren<NormalHumanAI>())
                     {
                         ai.gameObject.AddComponent<SurfaceMove>();
                         ai.gameObject.GetComponent<SurfaceMove>().DoRun = true;
@@ -163,10 +160,9 @@ public class MoverBullet : MonoBehaviour
                 fireExplosion.transform.localPosition = Vector3.zero;
                 // The riders were unparented above, so only the boat's own colliders are turned
                 // off here. The collider that was hit is then switched back on.
-                Collider[] _col = c.gameObject.GetComponentsInChildren<Collider>();
-                foreach (Collider _c in _col)
+                foreach (Collider col in c.gameObject.GetComponentsInChildren<Collider>())
                 {
-                    _c.enabled = false;
+                    col.enabled = false;
                 }
                 c.enabled = true;
                 // Untagged so another bullet cannot score the same boat.
@@ -348,7 +344,7 @@ public class MoverBullet : MonoBehaviour
     /// Called directly from OnTriggerEnter with the trigger's collider. Maps prop tags to a hit
     /// effect plus a prop reaction; untagged or other tags do nothing.
     /// </summary>
-    void OnControllerColliderHit(Collider collide)
+    void PropHitEvent(Collider collide)
     {
         // The index is drawn before the switch but used only in the matched cases.
         int splash = Random.Range(0, References.Instance.hit_effects.Length);

@@ -7,10 +7,6 @@ using UnityEngine;
 public class NPCDisableEnableInSpecificRange : MonoBehaviour 
 {
 
-    public NPCDisableEnableInSpecificRange()
-    {
-    }
-
     void OnTriggerEnter(Collider collide)
     {
        if(collide.gameObject.GetComponent<Animation>())

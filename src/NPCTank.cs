@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine;
 /// <summary>
 /// Enemy tank that wakes when the player is within movementEyeRange, drives toward it on the
 /// NavMesh, and inside the smaller firingEyeRange turns its turret and fires every 3 seconds during

@@ -7,7 +7,7 @@ using UnityEngine;
 public class NpcDetection : MonoBehaviour
 {
     private Animator ani;
-    private PlayerController sc;
+    private PlayerController playerController;
     public Transform Jaw;
     private bool isAttack;
 
@@ -20,7 +20,7 @@ public class NpcDetection : MonoBehaviour
     private void Start()
     {
         ani = GetComponentInParent<Animator>();
-        sc = GetComponentInParent<PlayerController>();
+        playerController = GetComponentInParent<PlayerController>();
     }
 
     void AttackNpc()
@@ -220,13 +220,13 @@ public class NpcDetection : MonoBehaviour
             }
 
             c.gameObject.GetComponent<SurfaceMove>().enabled = false;
-            GameObject go = (GameObject)Instantiate(Resources.Load("Effects/Fire"), c.gameObject.transform.position, Quaternion.identity);
-            go.transform.SetParent(c.transform);
-            go.transform.localPosition = Vector3.zero;
+            GameObject fire = (GameObject)Instantiate(Resources.Load("Effects/Fire"), c.gameObject.transform.position, Quaternion.identity);
+            fire.transform.SetParent(c.transform);
+            fire.transform.localPosition = Vector3.zero;
 
-            GameObject go1 = (GameObject)Instantiate(Resources.Load("Effects/FireExplosion"), c.gameObject.transform.position, Quaternion.identity);
-            go1.transform.SetParent(c.transform);
-            go1.transform.localPosition = Vector3.zero;
+            GameObject fireExplosion = (GameObject)Instantiate(Resources.Load("Effects/FireExplosion"), c.gameObject.transform.position, Quaternion.identity);
+            fireExplosion.transform.SetParent(c.transform);
+            fireExplosion.transform.localPosition = Vector3.zero;
 
             // All child colliders, riders' included, go off so the wreck triggers nothing more.
             foreach(Collider col in c.gameObject.GetComponentsInChildren<Collider>())
@@ -321,7 +321,7 @@ public class NpcDetection : MonoBehaviour
 	/// </summary>
 	void Reset()
 	{
-		sc.isBusy = false;
+		playerController.isBusy = false;
 		isAttack = false;
 	}
 
