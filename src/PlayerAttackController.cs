@@ -67,8 +67,8 @@ public class PlayerAttackController : MonoBehaviour {
 			{
 				CurrrentCollider.gameObject.GetComponent<NPCSuperVillian>().ReduceHeath(50.0f);
 				CurrrentCollider.gameObject.GetComponent<Animator>().SetBool("GotHit", true);
-				var t = Random.Range (0, SingletonForScripts<References>.Instance._playerAttackController.hit_effects.Length);
-				Destroy (Instantiate (SingletonForScripts<References>.Instance._playerAttackController.hit_effects [t], SingletonForScripts<References>.Instance._playerAttackController.player_hit_Effect_position.position, Quaternion.identity),0.3f);
+				var effectIndex = Random.Range (0, SingletonForScripts<References>.Instance._playerAttackController.hit_effects.Length);
+				Destroy (Instantiate (SingletonForScripts<References>.Instance._playerAttackController.hit_effects [effectIndex], SingletonForScripts<References>.Instance._playerAttackController.player_hit_Effect_position.position, Quaternion.identity),0.3f);
 				return;
 			} else if (CurrrentCollider.gameObject.CompareTag ("Robot")) {
 				CurrrentCollider.gameObject.GetComponent<EnemyHealthController> ().ReduceHealthEnemy (50);
@@ -303,8 +303,7 @@ public class PlayerAttackController : MonoBehaviour {
 
 	public void AdvancedStomp(){
 		GameManager.Instance.ChangeState (GameManager.SoundState.STOMPSOUND);
-		GameObject Crack = null;
-		Crack = (GameObject)Instantiate(Resources.Load("Effects/Electric-Crack"),this.transform.position + this.transform.forward*4f, Quaternion.identity);
+		GameObject Crack = (GameObject)Instantiate(Resources.Load("Effects/Electric-Crack"),this.transform.position + this.transform.forward*4f, Quaternion.identity);
 		Destroy (Crack, 10f);
 	}
 
@@ -412,8 +411,8 @@ public class PlayerAttackController : MonoBehaviour {
 				}
 				// Random.Range with ints excludes the upper bound, so this gives 0 or 1, a 50/50
 				// choice between attacks 2 and 3.
-				var m = Random.Range (0, 2);
-				if (m == 0) {
+				var attackRoll = Random.Range (0, 2);
+				if (attackRoll == 0) {
 					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 2);
 				} else {
 					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 3);
@@ -424,8 +423,8 @@ public class PlayerAttackController : MonoBehaviour {
 				Variables.isAttack = true;
 				// Gives 0, 1 or 2: attack 3 one time in three, attack 2 otherwise. Branches 1 and
 				// 2 do the same thing.
-				var m = Random.Range (0, 3);
-				if (m == 0) {
+				var attackRoll = Random.Range (0, 3);
+				if (attackRoll == 0) {
 					CurrrentCollider = r;
 					if (CurrrentCollider.GetComponent<WanderingAI> ()) {
 						CurrrentCollider.GetComponent<WanderingAI> ().enabled = false;
@@ -434,7 +433,7 @@ public class PlayerAttackController : MonoBehaviour {
 						CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
 					}
 					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 3);
-				} else if (m == 1) {
+				} else if (attackRoll == 1) {
 					CurrrentCollider = r;
 					if (CurrrentCollider.GetComponent<WanderingAI> ()) {
 						CurrrentCollider.GetComponent<WanderingAI> ().enabled = false;

@@ -202,11 +202,11 @@ public class PlayerController : Player
         // sits at 8 otherwise.
         if (transforming)
         {
-            Object.FindObjectOfType<SmoothFollowNew>().distance = 10;
+            FindObjectOfType<SmoothFollowNew>().distance = 10;
         }
         else
         {
-            Object.FindObjectOfType<SmoothFollowNew>().distance = 8;
+            FindObjectOfType<SmoothFollowNew>().distance = 8;
         }
 
         if(Variables.isInWater && !GroundDetect.isGrounded)

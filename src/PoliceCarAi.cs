@@ -21,14 +21,14 @@ public class PoliceCarAi : MonoBehaviour {
     public GameObject bullet;
     private float FireTimer;
     private bool isPoliceManActive;
-    private Vector3 agentStartPosition;
+    private Vector3 policeManStartPosition;
 
     void Start()
     {
         isPoliceManActive = false;
         if (PoliceMan)
         {
-            agentStartPosition = PoliceMan.transform.localPosition;
+            policeManStartPosition = PoliceMan.transform.localPosition;
         }
         
         _agent = GetComponent<NavMeshAgent>();
@@ -100,9 +100,9 @@ public class PoliceCarAi : MonoBehaviour {
         {
             for (int i = 0; i < FirePosition.Length; i++)
             {
-                var k = (GameObject)Instantiate(bullet, FirePosition[i].position, FirePosition[i].rotation);
-                k.GetComponent<Bullet>().setAngle(FirePosition[i].forward);
-                StartCoroutine(disableBullet(k));
+                var firedBullet = (GameObject)Instantiate(bullet, FirePosition[i].position, FirePosition[i].rotation);
+                firedBullet.GetComponent<Bullet>().setAngle(FirePosition[i].forward);
+                StartCoroutine(disableBullet(firedBullet));
             }
             // The next volley comes 2 to 4.5 seconds later; with a float argument, Random.Range
             // returns a float.

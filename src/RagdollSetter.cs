@@ -50,7 +50,7 @@ public class RagdollSetter : MonoBehaviour
     void ActivateRagdoll()
     {
 
-        Transform playerCollider = GameObject.FindWithTag("Player").transform;
+        Transform playerTransform = GameObject.FindWithTag("Player").transform;
         Rigidbody rigi = pelvisRagdoll.GetComponent<Rigidbody>();
 
        
@@ -69,7 +69,7 @@ public class RagdollSetter : MonoBehaviour
         ToggleRagdoll(false); 
         // Int Random.Range excludes the maximum. The impulse is therefore 40–49 up plus 200–299
         // along the player's facing, throwing the body away from the player.
-        pelvisRagdoll.AddForce( Vector3.up * Random.Range(40,50) + playerCollider.transform.forward * Random.Range(200,300), ForceMode.Impulse);
+        pelvisRagdoll.AddForce( Vector3.up * Random.Range(40,50) + playerTransform.transform.forward * Random.Range(200,300), ForceMode.Impulse);
     }
 
     private Vector3 RandomizeThrow()
@@ -106,13 +106,13 @@ public class RagdollSetter : MonoBehaviour
     {
         Collider[] ragdollColliders = ragdollObject.GetComponentsInChildren<Collider>();
         Collider player = GameObject.FindWithTag("Player").GetComponent<Collider>();
-        Collider[] COl = GetComponents<Collider>();
+        Collider[] ownColliders = GetComponents<Collider>();
         Collider mainColl = null;
-        for (int i = 0; i < COl.Length; i++)
+        for (int i = 0; i < ownColliders.Length; i++)
         {
-            if (COl[i].isTrigger == false)
+            if (ownColliders[i].isTrigger == false)
             {
-                mainColl = COl[i];
+                mainColl = ownColliders[i];
             }
         }
 

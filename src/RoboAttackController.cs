@@ -90,7 +90,7 @@ public class RoboAttackController : MonoBehaviour
     public void StompEffect()
     {
         // The -90 degree X rotation turns the effect to lie flat on the ground.
-        GameObject EA = (GameObject)Instantiate(stompEffect, stompAttackTransform.position, Quaternion.Euler(-90, 0, 0));
+        GameObject stompEffectInstance = (GameObject)Instantiate(stompEffect, stompAttackTransform.position, Quaternion.Euler(-90, 0, 0));
     }
 
     /// <summary>
@@ -211,19 +211,19 @@ public class RoboAttackController : MonoBehaviour
         }
     }
 
-    GameObject x;
+    GameObject firedBullet;
     Vector3 angle;
     /// <summary>
     /// Fires one shot now and a second from the same spot 0.5 seconds later.
     /// </summary>
     public void LeftAttack()
     {
-        x = Instantiate(Resources.Load("Effects/BulletFire"), RoboCarPos.position, Quaternion.identity) as GameObject;
-        x.transform.forward = transform.forward;
-        angle = x.transform.eulerAngles;
+        firedBullet = Instantiate(Resources.Load("Effects/BulletFire"), RoboCarPos.position, Quaternion.identity) as GameObject;
+        firedBullet.transform.forward = transform.forward;
+        angle = firedBullet.transform.eulerAngles;
         // Tilts the shot 5 degrees upward.
         angle.x = -5;
-        x.transform.eulerAngles = angle;
+        firedBullet.transform.eulerAngles = angle;
         // The angle field is reused to carry the spawn position to shot().
         angle = RoboCarPos.position;
         Invoke("shot", 0.5f);
@@ -234,10 +234,10 @@ public class RoboAttackController : MonoBehaviour
     /// </summary>
     void shot()
     {
-        x = Instantiate(Resources.Load("Effects/BulletFire"), angle, Quaternion.identity) as GameObject;
-        x.transform.forward = transform.forward;
-        angle = x.transform.eulerAngles;
+        firedBullet = Instantiate(Resources.Load("Effects/BulletFire"), angle, Quaternion.identity) as GameObject;
+        firedBullet.transform.forward = transform.forward;
+        angle = firedBullet.transform.eulerAngles;
         angle.x = -5;
-        x.transform.eulerAngles = angle;
+        firedBullet.transform.eulerAngles = angle;
     }
 }

@@ -23,7 +23,7 @@ public class RoboMenu : MonoBehaviour {
             if (Vector3.Distance(transform.position, Point.position) > 3)
             {
                 GetComponent<PlayerController>().Robo.GetComponent<Animator>().SetFloat("motion", 1);
-                GetComponent<UnityEngine.NavMeshAgent>().SetDestination(Point.position);
+                GetComponent<NavMeshAgent>().SetDestination(Point.position);
             }
             else if(!isTransformed)
             {

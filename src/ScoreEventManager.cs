@@ -10,7 +10,7 @@ public class ScoreEventManager : SingletonForScripts<ScoreEventManager>
 	[SerializeField]private CanvasGroup eventCanvasGroup;
 	[SerializeField]private Text eventText;
 
-	// Use this for initi	alization
+	// Use this for initialization
 	void Start ()
 	{
 		// The panel is hidden by alpha only, so its objects stay active.

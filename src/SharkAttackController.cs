@@ -71,8 +71,8 @@ public class SharkAttackController : MonoBehaviour
                         CurrrentCollider.GetComponent<BehaviorTree>().enabled = false;
                     if (CurrrentCollider.GetComponent<NPCRobotMovement>())
                         CurrrentCollider.GetComponent<NPCRobotMovement>().enabled = false;
-                    if (CurrrentCollider.GetComponent<UnityEngine.NavMeshAgent>())
-                        CurrrentCollider.GetComponent<UnityEngine.NavMeshAgent>().enabled = false;
+                    if (CurrrentCollider.GetComponent<NavMeshAgent>())
+                        CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
                     if (CurrrentCollider.GetComponent<WanderingAI>())
                         CurrrentCollider.GetComponent<WanderingAI>().enabled = false;
                     if (CurrrentCollider.GetComponent<TrafficAI>())
@@ -108,18 +108,17 @@ public class SharkAttackController : MonoBehaviour
                         CurrrentCollider.GetComponent<BehaviorTree>().enabled = false;
                     if (CurrrentCollider.GetComponent<NPCRobotMovement>())
                         CurrrentCollider.GetComponent<NPCRobotMovement>().enabled = false;
-                    if (CurrrentCollider.GetComponent<UnityEngine.NavMeshAgent>())
-                        CurrrentCollider.GetComponent<UnityEngine.NavMeshAgent>().enabled = false;
+                    if (CurrrentCollider.GetComponent<NavMeshAgent>())
+                        CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
                     if (CurrrentCollider.GetComponent<WanderingAI>())
                         CurrrentCollider.GetComponent<WanderingAI>().enabled = false;
                     if (CurrrentCollider.GetComponent<TrafficAI>())
                         CurrrentCollider.GetComponent<TrafficAI>().active = false;
                     SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("attack", 5);
 
-                    Transform parent = headOfCroc;
-                    // Parenting to the head makes the victim follow the jaw animation until
+                                        // Parenting to the head makes the victim follow the jaw animation until
                     // ChewAndSpit releases it.
-                    col.transform.parent = parent;
+                    col.transform.parent = headOfCroc;
                     GameObject g = (GameObject)Instantiate(stompEffect2, col.transform.position, Quaternion.identity);
                     StartCoroutine(ChewAndSpit(col.transform));
                     return;
@@ -198,7 +197,7 @@ public class SharkAttackController : MonoBehaviour
     [ContextMenu("AutoFire")]
     public void AutoFire()
     {
-        bool canFire = false;
+        bool firedAtTarget = false;
         Vector3 FirePoint = transform.position + transform.forward * 10;
         // With no distance given the sweep is unbounded, so distant targets can be picked too.
         RaycastHit[] hits = Physics.SphereCastAll(FirePoint, 20f, transform.forward);
@@ -217,14 +216,14 @@ public class SharkAttackController : MonoBehaviour
                 {
                     Debug.Log("Fire on: " + hit.transform.tag);
                     TargetFire(hit.transform);
-                    canFire = true;
+                    firedAtTarget = true;
                     // Only the first matching hit is used; SphereCastAll results are not sorted by
                     // distance.
                     break;
                 }
             }
         }
-        if (!canFire)
+        if (!firedAtTarget)
         {
             Debug.Log("No object to Fire on! ");
             Instantiate(Resources.Load("Effects/BulletEffect"), CrawlPosition1.transform.position, CrawlPosition1.transform.rotation);
@@ -241,11 +240,11 @@ public class SharkAttackController : MonoBehaviour
     public void TargetFire(Transform target)
     {
         Instantiate(Resources.Load("Effects/BulletEffect"), CrawlPosition1.transform.position, Quaternion.identity);
-        GameObject x = Instantiate(Resources.Load("Effects/ShoulderFire"), CrawlPosition1.transform.position, Quaternion.identity) as GameObject;
-        x.transform.forward = target.transform.position - CrawlPosition1.transform.position;
+        GameObject blast1 = Instantiate(Resources.Load("Effects/ShoulderFire"), CrawlPosition1.transform.position, Quaternion.identity) as GameObject;
+        blast1.transform.forward = target.transform.position - CrawlPosition1.transform.position;
         Instantiate(Resources.Load("Effects/BulletEffect"), CrawlPosition2.transform.position, Quaternion.identity);
-        GameObject x1 = Instantiate(Resources.Load("Effects/ShoulderFire"), CrawlPosition2.transform.position, Quaternion.identity) as GameObject;
-        x1.transform.forward = target.transform.position - CrawlPosition2.transform.position;
+        GameObject blast2 = Instantiate(Resources.Load("Effects/ShoulderFire"), CrawlPosition2.transform.position, Quaternion.identity) as GameObject;
+        blast2.transform.forward = target.transform.position - CrawlPosition2.transform.position;
     }
 
     #region Footprints
@@ -294,7 +293,7 @@ public class SharkAttackController : MonoBehaviour
         GameManager.Instance.ChangeState(GameManager.SoundState.LEVELUPSOUND);
         AttackTarget(5);
         CameraShakeOnStompAttack();
-        TailEffect(); ;
+        TailEffect();
     }
 
     void AttackTarget(int attackRange)

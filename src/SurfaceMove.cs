@@ -277,12 +277,12 @@ public class SurfaceMove : MonoBehaviour
 
     void Eye()
     {
-        Collider[] c = Physics.OverlapSphere(transform.position, 10f);
+        Collider[] cols = Physics.OverlapSphere(transform.position, 10f);
 
-        foreach (Collider cc in c)
+        foreach (Collider col in cols)
         {
 
-            if (cc.gameObject.CompareTag("Player") && !isPlayer)
+            if (col.gameObject.CompareTag("Player") && !isPlayer)
             {
                 target = LastPoint;
                 transform.Rotate(Vector3.up * 180f);
@@ -340,14 +340,14 @@ public class SurfaceMove : MonoBehaviour
     void AddEatTriggerCollider()
     {
 
-        GameObject eye = new GameObject();
-        eye.transform.SetParent(transform);
-        eye.name = "Eat";
-        eye.transform.localPosition = Vector3.zero;
-        sc = eye.AddComponent<SphereCollider>();
+        GameObject eat = new GameObject();
+        eat.transform.SetParent(transform);
+        eat.name = "Eat";
+        eat.transform.localPosition = Vector3.zero;
+        sc = eat.AddComponent<SphereCollider>();
         sc.isTrigger = true;
         sc.radius = Radius / 1.5f;
-        eye.transform.tag = "eat";
+        eat.transform.tag = "eat";
     }
 
 

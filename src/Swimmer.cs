@@ -145,10 +145,10 @@ public class Swimmer : MonoBehaviour
 
             if (Health <= 0)
             {
-                GameObject smoke = Instantiate(Resources.Load("Effects/BloodExplosionLoop"), Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject blood = Instantiate(Resources.Load("Effects/BloodExplosionLoop"), Vector3.zero, Quaternion.identity) as GameObject;
                 // Parented so the blood follows the body until the object is destroyed.
-                smoke.transform.SetParent(gameObject.transform);
-                smoke.transform.localPosition = Vector3.zero;
+                blood.transform.SetParent(gameObject.transform);
+                blood.transform.localPosition = Vector3.zero;
 
                 Death = true;
                 setAnimation(_ani.death);
@@ -229,18 +229,18 @@ public class Swimmer : MonoBehaviour
 	/// </summary>
 	public Vector3 SetRandomTarget ()
 	{
-		Vector3 center = Vector3.zero;
+		Vector3 newTarget = Vector3.zero;
 
 		LastPoint = target;
 
 		Bounds bounds = NavCube.GetComponent<MeshRenderer> ().bounds;
-		center = new Vector3 (UnityEngine.Random.Range (bounds.min.x, bounds.max.x), UnityEngine.Random.Range (bounds.min.y, bounds.max.y), UnityEngine.Random.Range (bounds.min.z, bounds.max.z));
+		newTarget = new Vector3 (Random.Range (bounds.min.x, bounds.max.x), Random.Range (bounds.min.y, bounds.max.y), Random.Range (bounds.min.z, bounds.max.z));
 
 		// The 2-unit lift is added after sampling inside the bounds, so the returned point can sit
 		// just above the cube.
-		center = new Vector3 (center.x, center.y + 2, center.z);
+		newTarget = new Vector3 (newTarget.x, newTarget.y + 2, newTarget.z);
 
-		return center;
+		return newTarget;
 	}
 
 	public void setAnimation (_ani ani)
@@ -320,7 +320,7 @@ public class Swimmer : MonoBehaviour
 			EYE.transform.SetParent (transform);
 			EYE.name = "Eye";
 			EYE.transform.localPosition = Vector3.zero;
-			sc = EYE.AddComponent<SphereCollider> () as SphereCollider;
+			sc = EYE.AddComponent<SphereCollider> ();
 			sc.isTrigger = true;
 			sc.radius = Radius;
 			sc.gameObject.AddComponent<RunAwayAI> ();
@@ -331,7 +331,7 @@ public class Swimmer : MonoBehaviour
 			Attack.transform.SetParent (transform);
 			Attack.name = "AttackEye";
 			Attack.transform.localPosition = Vector3.zero;
-			sc = Attack.AddComponent<SphereCollider> () as SphereCollider;
+			sc = Attack.AddComponent<SphereCollider> ();
 			sc.isTrigger = true;
 			sc.radius = Radius;
 			sc.gameObject.AddComponent<AttackerAI> ();

@@ -8,16 +8,16 @@ public class SwitchOnOff : MonoBehaviour {
 	/// </summary>
 	void Awake () {
 		
-		foreach(GameObject a in objects){
+		foreach(GameObject obj in objects){
 		
 			if(SwitchOn){
 			
 			
-				a.SetActive(true);
+				obj.SetActive(true);
 			
 			}else{
 			
-				a.SetActive(false);
+				obj.SetActive(false);
 				
 			}
 		

@@ -39,9 +39,9 @@ public class ThunderRotation : MonoBehaviour {
         change = true;
     }
 
-    public void setIsThunderActive(bool dec)
+    public void setIsThunderActive(bool active)
     {
-        isThunderActive = dec;
+        isThunderActive = active;
         if (isThunderActive)
         {
             InvokeRepeating("playThunderSound", 0, 4);

@@ -27,7 +27,7 @@ public class TriggerEnter : MonoBehaviour
     {
         if (obj.CompareTag("Player"))
         {
-            SC.isFire = false; ;
+            SC.isFire = false;
             SC.shooterAnimator.SetBool("IsIdle", true);
             SC.shooterAnimator.SetBool("IsShoot", false);
         }

@@ -155,10 +155,10 @@ namespace UnityStandardAssets.Utility
 		/// </summary>
 		private void MoveCameraFieldOfView(){
 			if((References.Instance.RoboAnimator &&References.Instance.RoboAnimator.gameObject.activeInHierarchy && References.Instance.RoboAnimator.GetFloat("motion")==0)||(References.Instance.SharkAnimator && References.Instance.SharkAnimator.gameObject.activeInHierarchy && References.Instance.SharkAnimator.GetFloat("motion")==0)){
-				this.GetComponent<Camera>().fieldOfView=Mathf.Lerp(this.GetComponent<Camera>().fieldOfView,idleFieldofView,Time.deltaTime*0.8f);
+				GetComponent<Camera>().fieldOfView=Mathf.Lerp(GetComponent<Camera>().fieldOfView,idleFieldofView,Time.deltaTime*0.8f);
 			}
 			if((References.Instance.RoboAnimator &&References.Instance.RoboAnimator.gameObject.activeInHierarchy && References.Instance.RoboAnimator.GetFloat("motion")!=0)||(References.Instance.SharkAnimator && References.Instance.SharkAnimator.gameObject.activeInHierarchy && References.Instance.SharkAnimator.GetFloat("motion")!=0)){
-				this.GetComponent<Camera>().fieldOfView=Mathf.Lerp(this.GetComponent<Camera>().fieldOfView,walkFiedlofView,Time.deltaTime*0.8f);
+				GetComponent<Camera>().fieldOfView=Mathf.Lerp(GetComponent<Camera>().fieldOfView,walkFiedlofView,Time.deltaTime*0.8f);
 			}
 		}
 	}
