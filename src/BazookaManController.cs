@@ -43,9 +43,9 @@ public class BazookaManController : MonoBehaviour
         
         // Inside 40 units the shooter chases the player. Once the level has ended it only faces
         // the player and falls back to idle.
-        if (Vector3.Distance(SingletonForScripts<References>.Instance.player.position, shooterTransform.position) < 40f)
+        if (Vector3.Distance(References.Instance.player.position, shooterTransform.position) < 40f)
         {
-            transform.LookAt(SingletonForScripts<References>.Instance.player);
+            transform.LookAt(References.Instance.player);
 
             if (!Variables.isLevelEnd) {
                 chasePlayer();
@@ -80,9 +80,9 @@ public class BazookaManController : MonoBehaviour
 
         // Under 20 units the shooter switches to the crouched firing pose, and chasePlayer then
         // counts toward the shot.
-        if (Vector3.Distance(SingletonForScripts<References>.Instance.player.position, shooterTransform.position) < 20f)
+        if (Vector3.Distance(References.Instance.player.position, shooterTransform.position) < 20f)
         {
-            transform.LookAt(SingletonForScripts<References>.Instance.player);
+            transform.LookAt(References.Instance.player);
             if (!isFire && !isDead)
             {
                 
@@ -132,7 +132,7 @@ public class BazookaManController : MonoBehaviour
         // Death is cleared 0.1 s later so the flag acts as a one-off pulse rather than a held
         // state.
         Invoke("ResetDeathState", 0.1f);
-        SingletonForScripts<References>.Instance._eventHandlerHUD.setPreyCount();
+        References.Instance._eventHandlerHUD.setPreyCount();
 
     }
 
@@ -152,7 +152,7 @@ public class BazookaManController : MonoBehaviour
         // The collider is enabled but ignored against the player and the shooter, so the falling
         // launcher pushes neither. Unparenting and turning off kinematic hand it to physics.
         rocketLauncher.GetComponent<BoxCollider>().enabled = true;
-        Physics.IgnoreCollision(rocketLauncher.GetComponent<BoxCollider>(), SingletonForScripts<References>.Instance.player.GetComponent<BoxCollider>());
+        Physics.IgnoreCollision(rocketLauncher.GetComponent<BoxCollider>(), References.Instance.player.GetComponent<BoxCollider>());
         Physics.IgnoreCollision(rocketLauncher.GetComponent<BoxCollider>(), transform.GetComponent<BoxCollider>());
         rocketLauncher.transform.parent = null;
         rocketLauncher.GetComponent<Rigidbody>().isKinematic = false;

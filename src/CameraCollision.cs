@@ -6,7 +6,7 @@ public class CameraCollision : MonoBehaviour {
     
     // Use this for initialization
     void Start () {
-        targetDistance = SingletonForScripts<References>.Instance.smooth_follow.distance;
+        targetDistance = References.Instance.smooth_follow.distance;
         moveCamera = false;
     }
 
@@ -46,7 +46,7 @@ public class CameraCollision : MonoBehaviour {
         {
             // The factor is deltaTime, so at 60 fps each frame closes about 1/60 of the remaining
             // gap.
-            SingletonForScripts<References>.Instance.smooth_follow.distance = Mathf.Lerp(SingletonForScripts<References>.Instance.smooth_follow.distance, targetDistance, Time.deltaTime*1f);
+            References.Instance.smooth_follow.distance = Mathf.Lerp(References.Instance.smooth_follow.distance, targetDistance, Time.deltaTime*1f);
         }
     }
 }

@@ -49,7 +49,7 @@ public class ElectricAttakMarkTarget : MonoBehaviour
         Debug.Log("Target Selected");
 
         // Passes the target to the player controller held by the References singleton.
-        SingletonForScripts<References>.Instance._playerController.TargetButtonPressed(Target);
+        References.Instance._playerController.TargetButtonPressed(Target);
 
     
     }

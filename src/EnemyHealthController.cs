@@ -25,7 +25,7 @@ public class EnemyHealthController : MonoBehaviour {
             {
                 Destroy(gameObject);
             }
-            SingletonForScripts<References>.Instance._pointsmanager.updateScoreTagBased(transform.tag);
+            References.Instance._pointsmanager.updateScoreTagBased(transform.tag);
         }
     }
 }

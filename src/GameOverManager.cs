@@ -79,9 +79,9 @@ public class GameOverManager : MonoBehaviour
 				
 					// The null check matters because GetComponent returns null when the player has
 					// no Animator.
-					if (SingletonForScripts<References>.Instance.player.GetComponent<Animator> ()) {
-						SingletonForScripts<References>.Instance.player.GetComponent<Animator> ().SetFloat ("motion", 0.0f);
-						SingletonForScripts<References>.Instance.player.GetComponent<Animator> ().SetTrigger ("death");
+					if (References.Instance.player.GetComponent<Animator> ()) {
+						References.Instance.player.GetComponent<Animator> ().SetFloat ("motion", 0.0f);
+						References.Instance.player.GetComponent<Animator> ().SetTrigger ("death");
 					}
 					// The HUD is destroyed before the fail screen is shown 2.5 s later.
 					Destroy (GameObject.FindWithTag ("Hud"));
@@ -110,7 +110,7 @@ public class GameOverManager : MonoBehaviour
 	/// </summary>
 	public void LevelComplete ()
 	{
-		SingletonForScripts<References>.Instance._eventHandlerHUD.DisableEnemy();
+		References.Instance._eventHandlerHUD.DisableEnemy();
 		LevelComplete2();
 	}
 
@@ -137,15 +137,15 @@ public class GameOverManager : MonoBehaviour
 			// the celebration effect.
 			if (FindObjectOfType<PlayerController>().Robo.activeInHierarchy) {
 				FindObjectOfType<PlayerController>().Robo.GetComponent<Animator>().SetTrigger("win");
-				Instantiate(Resources.Load("Effects/Effect21"),SingletonForScripts<References>.Instance.player.position,Quaternion.identity);
+				Instantiate(Resources.Load("Effects/Effect21"),References.Instance.player.position,Quaternion.identity);
 			}
 			if (FindObjectOfType<PlayerController>().Shark.activeInHierarchy) {
 				FindObjectOfType<PlayerController>().Shark.GetComponent<Animator>().SetInteger("attack",1);
-				Instantiate(Resources.Load("Effects/Effect21"),SingletonForScripts<References>.Instance.player.position,Quaternion.identity);
+				Instantiate(Resources.Load("Effects/Effect21"),References.Instance.player.position,Quaternion.identity);
 			}
 
 			// Disabling the controller stops player input during the victory camera.
-			SingletonForScripts<References>.Instance._playerController.enabled = false;
+			References.Instance._playerController.enabled = false;
 			SoundManager.Instance.StopLoopingSound();
 			SoundManager.Instance.GetComponent<AudioSource>().mute = true;
 			SoundManager.Instance.runSoundSource.mute = true;
@@ -180,11 +180,11 @@ public class GameOverManager : MonoBehaviour
 	/// </summary>
 	public void LevelFail ()
 	{//when level is failed
-		SingletonForScripts<References>.Instance.isLevelEnded = true;
-		SingletonForScripts<References>.Instance._eventHandlerHUD.DisableEnemy();
-		SingletonForScripts<References>.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().alpha = 0;
-		SingletonForScripts<References>.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().interactable = false;
-		SingletonForScripts<References>.Instance._tutorialManager.GetComponent<CanvasGroup>().alpha = 0;
+		References.Instance.isLevelEnded = true;
+		References.Instance._eventHandlerHUD.DisableEnemy();
+		References.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().alpha = 0;
+		References.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().interactable = false;
+		References.Instance._tutorialManager.GetComponent<CanvasGroup>().alpha = 0;
 		// FindWithTag returns null when no joystick exists, so it is checked before SetActive.
 		if (GameObject.FindWithTag("Joystick")) {
 			GameObject.FindWithTag("Joystick").SetActive(false);
@@ -200,18 +200,18 @@ public class GameOverManager : MonoBehaviour
 		// Like LevelComplete2, this acts only during GAMEPLAY, so repeated death calls do not
 		// restart the fail sequence.
 		if (GameManager.Instance.GetCurrentGameState () == GameManager.GameState.GAMEPLAY) {
-			if (SingletonForScripts<References>.Instance.player.GetComponent<Animator> () && SingletonForScripts<References>.Instance.player.GetComponent<Animator> ()) {
+			if (References.Instance.player.GetComponent<Animator> () && References.Instance.player.GetComponent<Animator> ()) {
 				// The die flags are skipped if the creature is already in its death state, so the
 				// animation is not set again.
-				if (!SingletonForScripts<References>.Instance.player.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("creature1Die")) {
-					SingletonForScripts<References>.Instance.player.GetComponent<Animator> ().SetBool ("isIdle", false);
-					SingletonForScripts<References>.Instance.player.GetComponent<Animator> ().SetBool ("isDie", true);
+				if (!References.Instance.player.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("creature1Die")) {
+					References.Instance.player.GetComponent<Animator> ().SetBool ("isIdle", false);
+					References.Instance.player.GetComponent<Animator> ().SetBool ("isDie", true);
 				}
 			}
 			GameManager.Instance.ChangeState (GameManager.SoundState.NONE, GameManager.GameState.CAMERAROTATION);
-			if (SingletonForScripts<References>.Instance._playerController) {
+			if (References.Instance._playerController) {
 				
-				SingletonForScripts<References>.Instance._playerController.enabled = false;
+				References.Instance._playerController.enabled = false;
 			}
 	
 			reviveFailed = true;
@@ -233,14 +233,14 @@ public class GameOverManager : MonoBehaviour
 	{
 		// Ad first, then the HUD object is turned off.
 		AdsManager.Instance.ShowLevelEndOrCategoryAdOnFail();
-		SingletonForScripts<References>.Instance._eventHandlerHUD.gameObject.SetActive (false);
+		References.Instance._eventHandlerHUD.gameObject.SetActive (false);
 	}
 
 	void Death ()
 	{
-		if (SingletonForScripts<References>.Instance.player.GetComponent<Animator> ()) {
-			SingletonForScripts<References>.Instance.player.GetComponent<Animator> ().SetBool ("isIdle", false);
-			SingletonForScripts<References>.Instance.player.GetComponent<Animator> ().SetBool ("isDie", false);
+		if (References.Instance.player.GetComponent<Animator> ()) {
+			References.Instance.player.GetComponent<Animator> ().SetBool ("isIdle", false);
+			References.Instance.player.GetComponent<Animator> ().SetBool ("isDie", false);
 		}
 	}
 

@@ -17,10 +17,10 @@ public class HealthController : MonoBehaviour {
 
 		// The animator follows the chosen character: Robo if UserPrefs.isRobo, otherwise Shark.
 		if (UserPrefs.isRobo) {
-			animator = SingletonForScripts<References>.Instance.RoboAnimator;
+			animator = References.Instance.RoboAnimator;
 		}
 		else {
-			animator = SingletonForScripts<References>.Instance.SharkAnimator;
+			animator = References.Instance.SharkAnimator;
 		}
     }
 
@@ -41,7 +41,7 @@ public class HealthController : MonoBehaviour {
                 health -= 1.8f;
 				} else
 					Death ();
-			SingletonForScripts<References>.Instance._eventHandlerHUD.UpdateHealth (health,maxHealth);
+			References.Instance._eventHandlerHUD.UpdateHealth (health,maxHealth);
 			if (collision.gameObject.name.Contains ("Laser")) {
 				GameObject spark = (GameObject)Instantiate (Resources.Load ("Effects/Sparks"), collision.transform.position, Quaternion.identity);
 				Destroy (spark, 2.0f);
@@ -90,7 +90,7 @@ public class HealthController : MonoBehaviour {
 						Death ();
 					GameObject spark = (GameObject)Instantiate (Resources.Load ("Effects/Sparks"), transform.position, Quaternion.identity);
 					Destroy (spark, 2.0f);
-					SingletonForScripts<References>.Instance._eventHandlerHUD.UpdateHealth(health,maxHealth);
+					References.Instance._eventHandlerHUD.UpdateHealth(health,maxHealth);
 					Destroy (collide.gameObject);
 			
 		}
@@ -117,7 +117,7 @@ public class HealthController : MonoBehaviour {
         else
             Death();
 
-        SingletonForScripts<References>.Instance._eventHandlerHUD.UpdateHealth(health, maxHealth);
+        References.Instance._eventHandlerHUD.UpdateHealth(health, maxHealth);
     }
     public void ReducePlayerHealth(float decrement)
     {
@@ -127,7 +127,7 @@ public class HealthController : MonoBehaviour {
             health -= decrement;
 			// The hit flag goes up only when the idle robot is not attacking, and clears after 2 s
 			// so hits within that time are ignored.
-			if (!Variables.isAttack && SingletonForScripts<References>.Instance.RoboAnimator.gameObject.activeInHierarchy && (SingletonForScripts<References>.Instance.RoboAnimator.GetFloat("motion") == 0.0f) && !hit) {
+			if (!Variables.isAttack && References.Instance.RoboAnimator.gameObject.activeInHierarchy && (References.Instance.RoboAnimator.GetFloat("motion") == 0.0f) && !hit) {
 				hit = true;
 				Invoke ("ResetHit",2.0f);
 			}
@@ -135,7 +135,7 @@ public class HealthController : MonoBehaviour {
         else
             Death();
 
-        SingletonForScripts<References>.Instance._eventHandlerHUD.UpdateHealth(health, maxHealth);
+        References.Instance._eventHandlerHUD.UpdateHealth(health, maxHealth);
     }
 
 	void ResetHit (){

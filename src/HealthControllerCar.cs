@@ -40,7 +40,7 @@ public class HealthControllerCar : MonoBehaviour {
                     health -= 1.8f;
 				} else
 					Death ();
-            SingletonForScripts<References>.Instance._eventHandlerHUD.UpdateHealth(health,maxHealth);
+            References.Instance._eventHandlerHUD.UpdateHealth(health,maxHealth);
 			if (collision.gameObject.name.Contains ("Laser")) {
 				GameObject spark = (GameObject)Instantiate (Resources.Load ("Effects/Sparks"), collision.transform.position, Quaternion.identity);
 				Destroy (spark, 2.0f);
@@ -89,7 +89,7 @@ public class HealthControllerCar : MonoBehaviour {
 
        
         // Updates the enemy bar, not the player health bar.
-        SingletonForScripts<References>.Instance._eventHandlerHUD.UpdateHealthEnemy(health,maxHealth);
+        References.Instance._eventHandlerHUD.UpdateHealthEnemy(health,maxHealth);
     }
     /// <summary>
     /// LevelFail is called only when this object is tagged Player.
@@ -123,7 +123,7 @@ public class HealthControllerCar : MonoBehaviour {
 						Death ();
 					GameObject spark = (GameObject)Instantiate (Resources.Load ("Effects/Sparks"), transform.position, Quaternion.identity);
 					Destroy (spark, 2.0f);
-					SingletonForScripts<References>.Instance._eventHandlerHUD.UpdateHealth(health,maxHealth);
+					References.Instance._eventHandlerHUD.UpdateHealth(health,maxHealth);
 					Destroy (collide.gameObject);
 			
 		}
@@ -156,6 +156,6 @@ public class HealthControllerCar : MonoBehaviour {
 			health -= amount;
 		} else
 			Death ();
-        SingletonForScripts<References>.Instance._eventHandlerHUD.UpdateHealthEnemy(health, maxHealth);
+        References.Instance._eventHandlerHUD.UpdateHealthEnemy(health, maxHealth);
     }
 }

@@ -12,8 +12,8 @@ public class LevelCompleteListener : MonoBehaviour {
 
 	void Start () 
 	{
-		if(SingletonForScripts<References>.Instance.player.GetComponent<Animator>())
-		SingletonForScripts<References>.Instance.player.GetComponent<Animator>().SetFloat("RunSpeed",0);
+		if(References.Instance.player.GetComponent<Animator>())
+		References.Instance.player.GetComponent<Animator>().SetFloat("RunSpeed",0);
 		manager = GameObject.FindWithTag ("Manager");
         Variables.isLevelComplete=true;
 		SoundManager.Instance.CarSoundHandling(false);

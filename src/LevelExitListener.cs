@@ -14,12 +14,12 @@ public class LevelExitListener : MonoBehaviour {
 		// the HUD, the tutorial panel and the joystick.
 		if(gameObject.name == "PauseMenu(Clone)")
 		{
-			SingletonForScripts<References>.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().alpha = 0;
-			SingletonForScripts<References>.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().interactable = false;
+			References.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().alpha = 0;
+			References.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().interactable = false;
 
 			FindObjectOfType<TutorialManager>().GetComponent<CanvasGroup>().alpha = 0;
 			
-			SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(false);
+			References.Instance._eventHandlerHUD.ShowHideJoystick(false);
 		}
 		manager = GameObject.FindWithTag ("Manager");
 		if(gameObject.name.Equals("btnCancel"))
@@ -47,11 +47,11 @@ public class LevelExitListener : MonoBehaviour {
 		manager.GetComponent<PauseResume>().resumeGame();
 		// Destroy is deferred to the end of the frame, so the HUD restore below still runs.
 		Destroy(gameObject);
-		SingletonForScripts<References>.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().alpha = 1;
-		SingletonForScripts<References>.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().interactable = true;
+		References.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().alpha = 1;
+		References.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().interactable = true;
 		FindObjectOfType<TutorialManager>().GetComponent<CanvasGroup>().alpha = 1;
 		
-		SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(true);
+		References.Instance._eventHandlerHUD.ShowHideJoystick(true);
 	}
 	private void SetGameplayState()
 	{
@@ -103,7 +103,7 @@ public class LevelExitListener : MonoBehaviour {
 		AdsManager.Instance.ShowAdOnLevelEnd ();
 		manager.GetComponent<PauseResume>().UnFreeze();
 		GameManager.Instance.ChangeState(GameManager.SoundState.NONE);
-		SingletonForScripts<References>.Instance._eventHandlerHUD.StopEverything ();
+		References.Instance._eventHandlerHUD.StopEverything ();
 		// The load does not take effect until the frame ends, so the state change after it still
 		// runs.
 		Application.LoadLevel("Plugins");
@@ -129,12 +129,12 @@ public class LevelExitListener : MonoBehaviour {
 			GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.GAMEPLAY);
 			manager.GetComponent<PauseResume>().UnFreeze(); 
 			manager.GetComponent<PauseResume>().resumeGame(); 
-			SingletonForScripts<References>.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().alpha = 1;
-			SingletonForScripts<References>.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().interactable = true;
+			References.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().alpha = 1;
+			References.Instance._eventHandlerHUD.GetComponent<CanvasGroup>().interactable = true;
 
 			FindObjectOfType<TutorialManager>().GetComponent<CanvasGroup>().alpha = 1;
 			
-			SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(true);
+			References.Instance._eventHandlerHUD.ShowHideJoystick(true);
 		}
 		else if (gameObject.name.Equals ("btn_Restart")) 
 		{
@@ -162,7 +162,7 @@ public class LevelExitListener : MonoBehaviour {
 				SoundManager.Instance.UnMuteMusic ();
 			else
 				SoundManager.Instance.MuteMusic ();
-			SingletonForScripts<References>.Instance._eventHandlerHUD.StopEverything ();
+			References.Instance._eventHandlerHUD.StopEverything ();
 			Destroy(GameObject.FindWithTag("LevelExit")); 
             Application.LoadLevel("MenuScene");
             GameManager.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND,GameManager.GameState.MAINMENU);

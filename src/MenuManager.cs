@@ -329,7 +329,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 						// The menu switch is delayed by the fade time so it happens under the fade
 						// effect.
 						Invoke ("SwitchPreviousMenuInvoke", Variables.fadding_time);
-						SingletonForScripts<FaddingMenu>.Instance.FadeInOutEffect ();
+						FaddingMenu.Instance.FadeInOutEffect ();
 					}
 				break;
 				
@@ -339,7 +339,7 @@ public class MenuManager : SingeltonBase<MenuManager>
 				
 				case GameManager.GameState.LEVELSELECTIONMENU:
 					Invoke ("SwitchPreviousMenuInvoke", Variables.fadding_time);
-					SingletonForScripts<FaddingMenu>.Instance.FadeInOutEffect ();
+					FaddingMenu.Instance.FadeInOutEffect ();
 				break;
 
 				

@@ -33,13 +33,13 @@ public class NPCTank : MonoBehaviour {
         // Range is measured every frame against the live player position. Outside movementEyeRange
         // the tank does nothing, not even stop its agent, so an already set destination is still
         // followed.
-        if(Vector3.Distance(transform.position,SingletonForScripts<References>.Instance.player.position)< movementEyeRange)
+        if(Vector3.Distance(transform.position,References.Instance.player.position)< movementEyeRange)
         { 
             // The target is set once and never cleared, so the tank keeps chasing the same
             // transform after the player leaves range and comes back.
             if (target == null)
             {
-                target = SingletonForScripts<References>.Instance.player;
+                target = References.Instance.player;
             }
             Movement();
             FiringEye();            
@@ -81,7 +81,7 @@ public class NPCTank : MonoBehaviour {
 
     void FiringEye()
     {
-        if(Vector3.Distance(transform.position,SingletonForScripts<References>.Instance.player.position)< firingEyeRange)
+        if(Vector3.Distance(transform.position,References.Instance.player.position)< firingEyeRange)
         {
             // Firing and turret tracking are paused outside GAMEPLAY, but the tank keeps driving.
             if(GameManager.Instance.GetCurrentGameState() == GameManager.GameState.GAMEPLAY)
@@ -99,7 +99,7 @@ public class NPCTank : MonoBehaviour {
 
     void TurretRotation()
     {
-        difference =SingletonForScripts<References>.Instance.player.position - tankTurret.position;
+        difference =References.Instance.player.position - tankTurret.position;
         lookAt = Quaternion.LookRotation(difference);
         // Zeroing x and z keeps only yaw so the turret never tilts up or down. The quaternion is
         // not renormalised after this, and Slerp works from these raw components.

@@ -110,17 +110,17 @@ public class Player : MonoBehaviour {
         {
             // During the joystick tutorial turning is locked, and any forward or back input moves
             // the tutorial on to the killing step.
-            if (SingletonForScripts<References>.Instance._tutorialManager.currentTutorialState.Equals(TutorialManager.TutorialState.JOYSTICK_TUTORIAL))
+            if (References.Instance._tutorialManager.currentTutorialState.Equals(TutorialManager.TutorialState.JOYSTICK_TUTORIAL))
             {
                 x = 0;
                 if(y!=0)
                 {
-                    SingletonForScripts<References>.Instance._tutorialManager.ManageTutorials(TutorialManager.TutorialState.KILLINGTUTORIAL);
+                    References.Instance._tutorialManager.ManageTutorials(TutorialManager.TutorialState.KILLINGTUTORIAL);
                 }
             }
 
             // The simple attack tutorial freezes all movement.
-            if (SingletonForScripts<References>.Instance._tutorialManager.currentTutorialState.Equals(TutorialManager.TutorialState.SIMPLE_ATTACK_TUTORIAL))
+            if (References.Instance._tutorialManager.currentTutorialState.Equals(TutorialManager.TutorialState.SIMPLE_ATTACK_TUTORIAL))
             {
                 x = y = 0;     
             }
@@ -130,7 +130,7 @@ public class Player : MonoBehaviour {
         // Player Motion-Related Logic
         if (y != 0.0f)
         {
-            SingletonForScripts<References>.Instance.smooth_follow.isFightSequence = false;
+            References.Instance.smooth_follow.isFightSequence = false;
         }
 
         if (y > 0.2f)
@@ -144,7 +144,7 @@ public class Player : MonoBehaviour {
             }
             else if (y >= 0.4f && y < 0.8f)
             {
-                if (SingletonForScripts<References>.Instance.RoboAnimator.GetCurrentAnimatorStateInfo(0).IsName("MovementBlendTree"))
+                if (References.Instance.RoboAnimator.GetCurrentAnimatorStateInfo(0).IsName("MovementBlendTree"))
                 {
                     SoundManager.Instance.BackgroundSoundSource.volume = 0.45f;
                 }
@@ -152,7 +152,7 @@ public class Player : MonoBehaviour {
             }
             else
             {
-                if (SingletonForScripts<References>.Instance.RoboAnimator.GetCurrentAnimatorStateInfo(0).IsName("MovementBlendTree"))
+                if (References.Instance.RoboAnimator.GetCurrentAnimatorStateInfo(0).IsName("MovementBlendTree"))
                 {
                     SoundManager.Instance.BackgroundSoundSource.volume = 0.45f;
                 }
@@ -222,11 +222,11 @@ public class Player : MonoBehaviour {
 
         if (UserPrefs.currentLevel.Equals(3))
         {
-            if (SingletonForScripts<References>.Instance._tutorialManager.currentTutorialState == TutorialManager.TutorialState.SWIP)
+            if (References.Instance._tutorialManager.currentTutorialState == TutorialManager.TutorialState.SWIP)
             {
                 if (ETCInput.GetAxis("Mouse X") != 0 || ETCInput.GetAxis("Mouse Y") != 0)
                 {                    
-                    SingletonForScripts<References>.Instance._tutorialManager.ManageTutorials(TutorialManager.TutorialState.NONE);                    
+                    References.Instance._tutorialManager.ManageTutorials(TutorialManager.TutorialState.NONE);                    
                 }
             }
         }
@@ -289,19 +289,19 @@ public class Player : MonoBehaviour {
     void UpdateMotionAnimation(float value)
     {
         // The robot takes priority; the shark animator is updated only when the robot is inactive.
-        if (SingletonForScripts<References>.Instance.RoboAnimator.gameObject.activeInHierarchy)
+        if (References.Instance.RoboAnimator.gameObject.activeInHierarchy)
         {
             // runToggle scales the robot's motion value, so a value of 0 holds it in the idle
             // blend.
             value *= Variables.runToggle;
-            SingletonForScripts<References>.Instance.RoboAnimator.SetFloat("motion", value);
+            References.Instance.RoboAnimator.SetFloat("motion", value);
             if(EventHandlerHUD.isJetEnabled)
                 JetAnimator.SetFloat("motion", value);
         }
-        else if (SingletonForScripts<References>.Instance.SharkAnimator.gameObject.activeInHierarchy)
+        else if (References.Instance.SharkAnimator.gameObject.activeInHierarchy)
         {
-            SingletonForScripts<References>.Instance.SharkAnimator.SetFloat("motion", value);
-            SingletonForScripts<References>.Instance.SharkAnimator.SetFloat("direction", Variables.Y_Input);
+            References.Instance.SharkAnimator.SetFloat("motion", value);
+            References.Instance.SharkAnimator.SetFloat("direction", Variables.Y_Input);
         }
     }
 
@@ -332,35 +332,35 @@ public class Player : MonoBehaviour {
         randomIdle = UnityEngine.Random.Range(0, 3);
         if (randomIdle == 0)
         {
-            if (SingletonForScripts<References>.Instance.RoboAnimator.gameObject.activeInHierarchy)
+            if (References.Instance.RoboAnimator.gameObject.activeInHierarchy)
             {
-                SingletonForScripts<References>.Instance.RoboAnimator.SetInteger("Idle", 0);
+                References.Instance.RoboAnimator.SetInteger("Idle", 0);
             }
-            else if (SingletonForScripts<References>.Instance.SharkAnimator.gameObject.activeInHierarchy)
+            else if (References.Instance.SharkAnimator.gameObject.activeInHierarchy)
             {
-                SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("Idle", 0);
+                References.Instance.SharkAnimator.SetInteger("Idle", 0);
             }
         }
         if (randomIdle == 1)
         {
-            if (SingletonForScripts<References>.Instance.RoboAnimator.gameObject.activeInHierarchy)
+            if (References.Instance.RoboAnimator.gameObject.activeInHierarchy)
             {
-                SingletonForScripts<References>.Instance.RoboAnimator.SetInteger("Idle", 1);
+                References.Instance.RoboAnimator.SetInteger("Idle", 1);
             }
-            else if (SingletonForScripts<References>.Instance.SharkAnimator.gameObject.activeInHierarchy)
+            else if (References.Instance.SharkAnimator.gameObject.activeInHierarchy)
             {
-                SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("Idle", 1);
+                References.Instance.SharkAnimator.SetInteger("Idle", 1);
             }
         }
         if (randomIdle == 2)
         {
-            if (SingletonForScripts<References>.Instance.RoboAnimator.gameObject.activeInHierarchy)
+            if (References.Instance.RoboAnimator.gameObject.activeInHierarchy)
             {
-                SingletonForScripts<References>.Instance.RoboAnimator.SetInteger("Idle", 2);
+                References.Instance.RoboAnimator.SetInteger("Idle", 2);
             }
-            else if (SingletonForScripts<References>.Instance.SharkAnimator.gameObject.activeInHierarchy)
+            else if (References.Instance.SharkAnimator.gameObject.activeInHierarchy)
             {
-                SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("Idle", 2);
+                References.Instance.SharkAnimator.SetInteger("Idle", 2);
             }
         }
     }

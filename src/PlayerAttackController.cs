@@ -60,26 +60,26 @@ public class PlayerAttackController : MonoBehaviour {
     /// CheckAttack set CurrrentCollider, which is null after it when nothing tagged is near.
     /// </summary>
     public void KillEnemy(){
-		if (SingletonForScripts<References>.Instance.RoboAnimator.GetInteger("attack") == 2) {
+		if (References.Instance.RoboAnimator.GetInteger("attack") == 2) {
 			// Each tagged branch returns early, so AttackEffect plays only for untagged targets or
 			// the "attack" 3 path.
 			if (CurrrentCollider.gameObject.CompareTag("SuperVillian")) // For Supervillian
 			{
 				CurrrentCollider.gameObject.GetComponent<NPCSuperVillian>().ReduceHeath(50.0f);
 				CurrrentCollider.gameObject.GetComponent<Animator>().SetBool("GotHit", true);
-				var effectIndex = Random.Range (0, SingletonForScripts<References>.Instance._playerAttackController.hit_effects.Length);
-				Destroy (Instantiate (SingletonForScripts<References>.Instance._playerAttackController.hit_effects [effectIndex], SingletonForScripts<References>.Instance._playerAttackController.player_hit_Effect_position.position, Quaternion.identity),0.3f);
+				var effectIndex = Random.Range (0, References.Instance._playerAttackController.hit_effects.Length);
+				Destroy (Instantiate (References.Instance._playerAttackController.hit_effects [effectIndex], References.Instance._playerAttackController.player_hit_Effect_position.position, Quaternion.identity),0.3f);
 				return;
 			} else if (CurrrentCollider.gameObject.CompareTag ("Robot")) {
 				CurrrentCollider.gameObject.GetComponent<EnemyHealthController> ().ReduceHealthEnemy (50);
 				return;
 			} else if (CurrrentCollider.CompareTag ("TrafficCar")) {
 				AttackTarget ();
-				Instantiate(Resources.Load ("Effects/Effect7"), SingletonForScripts<References>.Instance.player.position, Quaternion.identity );
+				Instantiate(Resources.Load ("Effects/Effect7"), References.Instance.player.position, Quaternion.identity );
 				return;
 			} else if (CurrrentCollider.CompareTag ("Enemy")) {
 				AttackTarget ();
-				Instantiate(Resources.Load ("Effects/Effect7"), SingletonForScripts<References>.Instance.player.position, Quaternion.identity );
+				Instantiate(Resources.Load ("Effects/Effect7"), References.Instance.player.position, Quaternion.identity );
 				return;
 			} 
 			else {
@@ -87,10 +87,10 @@ public class PlayerAttackController : MonoBehaviour {
 				// stay marked as attacking.
 				Variables.isAttack = false;
 			}
-		} else if (SingletonForScripts<References>.Instance.RoboAnimator.GetInteger("attack") == 3) {
+		} else if (References.Instance.RoboAnimator.GetInteger("attack") == 3) {
 			// The 3 branch damages through the detection manager, so it works even when
 			// CurrrentCollider is null.
-			SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget(Constants.AttackType.KILL, 15);
+			References.Instance._npcDetectionManager.AttackTarget(Constants.AttackType.KILL, 15);
 			GameManager.Instance.ChangeState(GameManager.SoundState.PUNCHSOUND);
 		
 		}
@@ -133,12 +133,12 @@ public class PlayerAttackController : MonoBehaviour {
     }
 
 	public void HitEnemy(){
-		SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget (Constants.AttackType.HIT, 15);
+		References.Instance._npcDetectionManager.AttackTarget (Constants.AttackType.HIT, 15);
 		GameManager.Instance.ChangeState (GameManager.SoundState.PUNCHSOUND);
 	}
 
 	public void GrabEnemy(){
-		SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget (Constants.AttackType.Grab, 15);
+		References.Instance._npcDetectionManager.AttackTarget (Constants.AttackType.Grab, 15);
 		GameManager.Instance.ChangeState (GameManager.SoundState.PUNCHSOUND);
 	}
 
@@ -166,8 +166,8 @@ public class PlayerAttackController : MonoBehaviour {
 	void ThunderStormEffect()
 	{
 		GameManager.Instance.ChangeState (GameManager.SoundState.THUNDERSOUND);
-		Vector3 pos = new Vector3(SingletonForScripts<References>.Instance.player.position.x, SingletonForScripts<References>.Instance.player.position.y, SingletonForScripts<References>.Instance.player.transform.position.z);
-		Instantiate(SingletonForScripts<References>.Instance.lightningEffect, pos, SingletonForScripts<References>.Instance.lightningEffect.transform.rotation);
+		Vector3 pos = new Vector3(References.Instance.player.position.x, References.Instance.player.position.y, References.Instance.player.transform.position.z);
+		Instantiate(References.Instance.lightningEffect, pos, References.Instance.lightningEffect.transform.rotation);
 	}
 	void FireRainEffect(){
 	}
@@ -183,7 +183,7 @@ public class PlayerAttackController : MonoBehaviour {
 			return;
 		}
 		if (CurrrentCollider.CompareTag("TrafficCar") && CurrrentCollider.GetComponent<TrafficAI> ()) {
-			SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("superattack", 3);
+			References.Instance.RoboAnimator.SetInteger ("superattack", 3);
 			CurrrentCollider.GetComponent<TrafficAI> ().active = false;
 		}
 		if (CurrrentCollider.CompareTag("Enemy")) {
@@ -197,12 +197,12 @@ public class PlayerAttackController : MonoBehaviour {
 			if (grabObject.GetComponent<NavMeshAgent>()) {
 				grabObject.GetComponent<NavMeshAgent>().enabled = false;
 			}
-			SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("superattack", 2);
+			References.Instance.RoboAnimator.SetInteger ("superattack", 2);
 		}
 	}
 		
 	void SelectAttack(){
-		SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("superattack", 2);
+		References.Instance.RoboAnimator.SetInteger ("superattack", 2);
 	}
     void playLaughSound()
     {
@@ -218,7 +218,7 @@ public class PlayerAttackController : MonoBehaviour {
     /// </summary>
     public void GrabAttackAnimationEvent(){
 		if (grabObject) {
-			SingletonForScripts<References>.Instance.ApplyGrabEffect (grabObject.GetComponent<Collider> (), Mouth, true);
+			References.Instance.ApplyGrabEffect (grabObject.GetComponent<Collider> (), Mouth, true);
             grabObject.tag = "Untagged";
 		}
 	}
@@ -234,7 +234,7 @@ public class PlayerAttackController : MonoBehaviour {
 	}
 
 	void grabCalloutInvoke(){
-		SingletonForScripts<References>.Instance._eventHandlerHUD.GrabCallOut.SetActive (false);
+		References.Instance._eventHandlerHUD.GrabCallOut.SetActive (false);
 	}
 
 	public void CameraShakeOnStompAttack(){
@@ -281,7 +281,7 @@ public class PlayerAttackController : MonoBehaviour {
 		// game stays at half speed.
 		Time.timeScale = 1f;
 		Invoke ("DisableJumpPunchEffect",5f);
-		SingletonForScripts<References>.Instance._eventHandlerHUD.jumpPunchStompAttack = false;
+		References.Instance._eventHandlerHUD.jumpPunchStompAttack = false;
 	}
 
 	void DisableJumpPunchEffect(){
@@ -298,7 +298,7 @@ public class PlayerAttackController : MonoBehaviour {
 	/// Shared damage call for stomps: STOMP type at 15 through the detection manager.
 	/// </summary>
 	void AttackTarget(){
-		SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget (Constants.AttackType.STOMP, 15);
+		References.Instance._npcDetectionManager.AttackTarget (Constants.AttackType.STOMP, 15);
 	}
 
 	public void AdvancedStomp(){
@@ -394,13 +394,13 @@ public class PlayerAttackController : MonoBehaviour {
 			if (r.gameObject.CompareTag ("SuperVillian")) {
 				Variables.isAttack = true;
 				CurrrentCollider = r;
-				SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 3);
+				References.Instance.RoboAnimator.SetInteger ("attack", 3);
 				break;
 			} 
 			else if(r.gameObject.CompareTag("Robot")) {
 				Variables.isAttack = true;
 				CurrrentCollider = r;
-				SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 3);
+				References.Instance.RoboAnimator.SetInteger ("attack", 3);
 				break;
 			}
 			else if(r.CompareTag ("TrafficCar")){
@@ -413,9 +413,9 @@ public class PlayerAttackController : MonoBehaviour {
 				// choice between attacks 2 and 3.
 				var attackRoll = Random.Range (0, 2);
 				if (attackRoll == 0) {
-					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 2);
+					References.Instance.RoboAnimator.SetInteger ("attack", 2);
 				} else {
-					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 3);
+					References.Instance.RoboAnimator.SetInteger ("attack", 3);
 				}
 				break;
 			}
@@ -432,7 +432,7 @@ public class PlayerAttackController : MonoBehaviour {
 					if (CurrrentCollider.GetComponent<NavMeshAgent>()) {
 						CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
 					}
-					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 3);
+					References.Instance.RoboAnimator.SetInteger ("attack", 3);
 				} else if (attackRoll == 1) {
 					CurrrentCollider = r;
 					if (CurrrentCollider.GetComponent<WanderingAI> ()) {
@@ -441,7 +441,7 @@ public class PlayerAttackController : MonoBehaviour {
 					if (CurrrentCollider.GetComponent<NavMeshAgent>()) {
 						CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
 					}
-					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 2);
+					References.Instance.RoboAnimator.SetInteger ("attack", 2);
 				}
 				else {
 					CurrrentCollider = r;
@@ -451,7 +451,7 @@ public class PlayerAttackController : MonoBehaviour {
 					if (CurrrentCollider.GetComponent<NavMeshAgent>()) {
 						CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
 					}
-					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 2);
+					References.Instance.RoboAnimator.SetInteger ("attack", 2);
 				}
 				break;
 			} 
@@ -488,13 +488,13 @@ public class PlayerAttackController : MonoBehaviour {
 						CurrrentCollider.GetComponent<TrafficAI> ().active = false;
 					}
 
-					SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 1);
+					References.Instance.RoboAnimator.SetInteger ("attack", 1);
 					return;
 				}
 			}
 			// With no target anywhere, attack 3 still plays; KillEnemy then relies on the
 			// detection manager, not CurrrentCollider.
-			SingletonForScripts<References>.Instance.RoboAnimator.SetInteger ("attack", 3);
+			References.Instance.RoboAnimator.SetInteger ("attack", 3);
 		}
 		return;
 	}

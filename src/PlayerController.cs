@@ -118,7 +118,7 @@ public class PlayerController : Player
 
                 camTarget.localPosition = camOriginalPos;
                 if (!UserPrefs.isTutorialFinished)
-                    SingletonForScripts<References>.Instance.TutorialsButtonSettings();
+                    References.Instance.TutorialsButtonSettings();
             }
         }
 
@@ -148,10 +148,10 @@ public class PlayerController : Player
     /// </summary>
     void DisableJumpCamera()
     {
-        SingletonForScripts<References>.Instance.smooth_follow.enabled = true;
+        References.Instance.smooth_follow.enabled = true;
         if (isjumpLanding)
         {
-            SingletonForScripts<References>.Instance.smooth_follow.distance = 5.5f;
+            References.Instance.smooth_follow.distance = 5.5f;
         }
     }
 
@@ -163,7 +163,7 @@ public class PlayerController : Player
         }
         else
         {
-            SingletonForScripts<References>.Instance._SharkAttackController.TargetFire(target);
+            References.Instance._SharkAttackController.TargetFire(target);
         }
     }
 
@@ -194,8 +194,8 @@ public class PlayerController : Player
 
         else if (Variables.isLevelComplete || Variables.isLevelFail)
         {
-            SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isRun", false);
-            SingletonForScripts<References>.Instance.RoboAnimator.SetFloat("RunSpeed", 0f);
+            References.Instance.RoboAnimator.SetBool("isRun", false);
+            References.Instance.RoboAnimator.SetFloat("RunSpeed", 0f);
         }
 
         // The camera pulls back to 10 during the transformingTime window started by ShowShift, and
@@ -223,7 +223,7 @@ public class PlayerController : Player
         // the HUD.
         if(Variables.isInWater && GroundDetect.isGrounded)
         {
-            if(transform.position.y > 46 && SingletonForScripts<References>.Instance.SharkAnimator.gameObject.activeInHierarchy)
+            if(transform.position.y > 46 && References.Instance.SharkAnimator.gameObject.activeInHierarchy)
             {
                 FindObjectOfType<EventHandlerHUD>().Transform();
             }
@@ -259,19 +259,19 @@ public class PlayerController : Player
 
     void ResetAllStates()
     {
-        SingletonForScripts<References>.Instance.RoboAnimator.SetBool("getHit", false);
-        SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isWalkBack", false);
-        SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isRun", false);
-        SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isDie", false);
-        SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isAttack", false);
-        SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isIdle", false);
-        SingletonForScripts<References>.Instance.RoboAnimator.ResetTrigger("isJumpAndLand");
-        SingletonForScripts<References>.Instance.RoboAnimator.ResetTrigger("onGround");
+        References.Instance.RoboAnimator.SetBool("getHit", false);
+        References.Instance.RoboAnimator.SetBool("isWalkBack", false);
+        References.Instance.RoboAnimator.SetBool("isRun", false);
+        References.Instance.RoboAnimator.SetBool("isDie", false);
+        References.Instance.RoboAnimator.SetBool("isAttack", false);
+        References.Instance.RoboAnimator.SetBool("isIdle", false);
+        References.Instance.RoboAnimator.ResetTrigger("isJumpAndLand");
+        References.Instance.RoboAnimator.ResetTrigger("onGround");
     }
 
     void ResetHit()
     {
-        SingletonForScripts<References>.Instance.RoboAnimator.ResetTrigger("hit");
+        References.Instance.RoboAnimator.ResetTrigger("hit");
     }
 
     /// <summary>
@@ -301,9 +301,9 @@ public class PlayerController : Player
                 ResetAllStates();
                 if (!Variables.isAttack)
                 {
-                    if (SingletonForScripts<References>.Instance.RoboAnimator.GetFloat("motion") == 0)
+                    if (References.Instance.RoboAnimator.GetFloat("motion") == 0)
                     {
-                        SingletonForScripts<References>.Instance.RoboAnimator.SetTrigger("hit");
+                        References.Instance.RoboAnimator.SetTrigger("hit");
                     }
 
                 }
@@ -316,7 +316,7 @@ public class PlayerController : Player
         else
         {
             healthBar.GetComponent<Image>().fillAmount = 0;
-            SingletonForScripts<References>.Instance.RoboAnimator.SetTrigger("death");
+            References.Instance.RoboAnimator.SetTrigger("death");
 
             Camera.main.GetComponent<GameOverManager>().LevelFail();
         }
@@ -422,8 +422,8 @@ public class PlayerController : Player
         {
             ResetUpdate();
             isJump = false;
-            SingletonForScripts<References>.Instance.RoboAnimator.SetTrigger("onGround");
-            SingletonForScripts<References>.Instance.RoboAnimator.SetBool("isIdle", true);
+            References.Instance.RoboAnimator.SetTrigger("onGround");
+            References.Instance.RoboAnimator.SetBool("isIdle", true);
             controller.enabled = true;
             print("hi");
             SoundManager.Instance.playOtherSound(8);
@@ -445,12 +445,12 @@ public class PlayerController : Player
        if (other.CompareTag("Tutorial") && UserPrefs.currentLevel.Equals(0))
        {
                other.gameObject.SetActive(false);
-               SingletonForScripts<References>.Instance._tutorialManager.ManageTutorials(TutorialManager.TutorialState.SIMPLE_ATTACK_TUTORIAL);
+               References.Instance._tutorialManager.ManageTutorials(TutorialManager.TutorialState.SIMPLE_ATTACK_TUTORIAL);
        }
        if (other.CompareTag("Water"))
        {
                Variables.isInWater = true;
-               SingletonForScripts<References>.Instance.PlayerInWater();
+               References.Instance.PlayerInWater();
        }
    }
 
@@ -459,7 +459,7 @@ public class PlayerController : Player
         if (other.CompareTag("Water"))
         {
             Variables.isInWater = false;
-            SingletonForScripts<References>.Instance.PlayerOnLand();
+            References.Instance.PlayerOnLand();
         }
     }
     public void MonsterRoarSound()
@@ -473,7 +473,7 @@ public class PlayerController : Player
     /// </summary>
     public void ShowRobo()
     {
-        SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(true);
+        References.Instance._eventHandlerHUD.ShowHideJoystick(true);
         SoundManager.Instance.runSoundSource.loop = false;
         SoundManager.Instance.StopLoopingSound();
         Variables.isAttack = false;
@@ -495,11 +495,11 @@ public class PlayerController : Player
             UserPrefs.Save();
             if(Variables.isInWater)
             {
-                SingletonForScripts<References>.Instance.PlayerInWater();
+                References.Instance.PlayerInWater();
             }
             else
             {
-                SingletonForScripts<References>.Instance.PlayerOnLand();
+                References.Instance.PlayerOnLand();
             }
         }
     }
@@ -538,7 +538,7 @@ public class PlayerController : Player
 
         if (!IsMainMenu)
         {
-            SingletonForScripts<References>.Instance.Disablecontrols();
+            References.Instance.Disablecontrols();
         }
     }
 
@@ -551,7 +551,7 @@ public class PlayerController : Player
     {
         SoundManager.Instance.runSoundSource.loop = true;
         SoundManager.Instance.StopLoopingSound(); // Because looping sound is for running Robot
-        SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(true);
+        References.Instance._eventHandlerHUD.ShowHideJoystick(true);
 
         Variables.isAttack = false;
         isBusy = false;
@@ -570,11 +570,11 @@ public class PlayerController : Player
             UserPrefs.Save();
             if (Variables.isInWater)
             {
-                SingletonForScripts<References>.Instance.PlayerInWater();
+                References.Instance.PlayerInWater();
             }
             else
             {
-                SingletonForScripts<References>.Instance.PlayerOnLand();
+                References.Instance.PlayerOnLand();
             }
         }
     }

@@ -36,7 +36,7 @@ public class RagdollSetter : MonoBehaviour
         {
             c[i].enabled = false;
         }
-        SingletonForScripts<References>.Instance._eventHandlerHUD.setPreyCount();
+        References.Instance._eventHandlerHUD.setPreyCount();
         if (GetComponent<Rigidbody>())
         {
             // Destroy is deferred to the end of the frame, so ActivateRagdoll can still edit this

@@ -171,7 +171,7 @@ public class References : SingletonForScripts<References> {
         player.GetComponent<PlayerController>().isBusy = false;
 
         if (addScore)
-            SingletonForScripts<References>.Instance._pointsmanager.updateScore("human");
+            References.Instance._pointsmanager.updateScore("human");
 
         // Any object whose name contains "Female" gets the female death sound; all others get the
         // male one.
@@ -195,7 +195,7 @@ public class References : SingletonForScripts<References> {
             if (collide.gameObject.GetComponent<Rigidbody>()) {
                 collide.gameObject.GetComponent<Rigidbody>().isKinematic = false;
                 collide.gameObject.GetComponent<Rigidbody>().AddForce(direction * 15, ForceMode.Impulse);
-                collide.gameObject.GetComponent<Rigidbody>().AddTorque(SingletonForScripts<References>.Instance.player.right * 15, ForceMode.Impulse);
+                collide.gameObject.GetComponent<Rigidbody>().AddTorque(References.Instance.player.right * 15, ForceMode.Impulse);
 
             }
             if (collide.gameObject.GetComponentInChildren<ParticleSystem>())
@@ -242,7 +242,7 @@ public class References : SingletonForScripts<References> {
     /// </summary>
     public void ApplyGrabEffect(Collider collide, GameObject parent, bool addScore) {
         if (addScore)
-            SingletonForScripts<References>.Instance._pointsmanager.updateScore("human");//score added for male and female both
+            References.Instance._pointsmanager.updateScore("human");//score added for male and female both
 
         if (collide.gameObject.name.Contains("Female")) // Male Female sounds
         {
@@ -479,21 +479,21 @@ public class References : SingletonForScripts<References> {
     /// </summary>
     public void PlayerInWater() {
         if (UserPrefs.isRobo) {
-            SingletonForScripts<References>.Instance.EnableControlls(References.Controls.RobotWater);
+            References.Instance.EnableControlls(References.Controls.RobotWater);
             player.GetComponent<PlayerController>().SetPlayersSettings(PlayerController.PlayerSettingsMode.RoboWater);
         }
         else {
-            SingletonForScripts<References>.Instance.EnableControlls(References.Controls.SharkWater);
+            References.Instance.EnableControlls(References.Controls.SharkWater);
             player.GetComponent<PlayerController>().SetPlayersSettings(PlayerController.PlayerSettingsMode.SharkWater);
         }
     }
     public void PlayerOnLand() {
         if (UserPrefs.isRobo) {
-            SingletonForScripts<References>.Instance.EnableControlls(References.Controls.RobotLand);
+            References.Instance.EnableControlls(References.Controls.RobotLand);
             player.GetComponent<PlayerController>().SetPlayersSettings(PlayerController.PlayerSettingsMode.RoboLand);
         }
         else {
-            SingletonForScripts<References>.Instance.EnableControlls(References.Controls.SharkLand);
+            References.Instance.EnableControlls(References.Controls.SharkLand);
             player.GetComponent<PlayerController>().SetPlayersSettings(PlayerController.PlayerSettingsMode.SharkLand);
         }
     }

@@ -113,7 +113,7 @@ public class RoboAttackController : MonoBehaviour
 
     void AttackTarget()
     {
-        SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget(Constants.AttackType.STOMP, 15);
+        References.Instance._npcDetectionManager.AttackTarget(Constants.AttackType.STOMP, 15);
     }
 
     public void CameraShakeOnStompAttack()
@@ -189,10 +189,10 @@ public class RoboAttackController : MonoBehaviour
         {
             car.transform.SetParent(null);
             car.GetComponent<Rigidbody>().isKinematic = false;
-            SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(car.GetComponent<BoxCollider>(), "TrafficCar", 8, 15, transform, "Effects/Sparks", true);
+            References.Instance.ApplyCollisionEffectProps(car.GetComponent<BoxCollider>(), "TrafficCar", 8, 15, transform, "Effects/Sparks", true);
             Invoke("FireEffect", 3);
             // Frees the player for new actions as soon as the car leaves the hand.
-            SingletonForScripts<References>.Instance._playerController.isBusy = false;
+            References.Instance._playerController.isBusy = false;
         }
     }
 

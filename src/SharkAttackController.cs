@@ -77,12 +77,12 @@ public class SharkAttackController : MonoBehaviour
                         CurrrentCollider.GetComponent<WanderingAI>().enabled = false;
                     if (CurrrentCollider.GetComponent<TrafficAI>())
                         CurrrentCollider.GetComponent<TrafficAI>().active = false;
-                    SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("Idle", 1);
+                    References.Instance.SharkAnimator.SetInteger("Idle", 1);
                     return;
                 }
             }
         }
-        SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("Idle", 1);
+        References.Instance.SharkAnimator.SetInteger("Idle", 1);
         return;
     }
 
@@ -114,7 +114,7 @@ public class SharkAttackController : MonoBehaviour
                         CurrrentCollider.GetComponent<WanderingAI>().enabled = false;
                     if (CurrrentCollider.GetComponent<TrafficAI>())
                         CurrrentCollider.GetComponent<TrafficAI>().active = false;
-                    SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("attack", 5);
+                    References.Instance.SharkAnimator.SetInteger("attack", 5);
 
                                         // Parenting to the head makes the victim follow the jaw animation until
                     // ChewAndSpit releases it.
@@ -125,7 +125,7 @@ public class SharkAttackController : MonoBehaviour
                 }
             }
         }
-        SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("attack", 5);
+        References.Instance.SharkAnimator.SetInteger("attack", 5);
         return;
     }
 
@@ -146,11 +146,11 @@ public class SharkAttackController : MonoBehaviour
 
     public void tailAttack()
     {
-        SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("attack", 3);
+        References.Instance.SharkAnimator.SetInteger("attack", 3);
     }
     public void SimpleAttack()
     {
-        SingletonForScripts<References>.Instance.SharkAnimator.SetInteger("attack", 2);
+        References.Instance.SharkAnimator.SetInteger("attack", 2);
     }
 
     [ContextMenu("Fire")]
@@ -298,7 +298,7 @@ public class SharkAttackController : MonoBehaviour
 
     void AttackTarget(int attackRange)
     {
-        SingletonForScripts<References>.Instance._npcDetectionManager.AttackTarget(Constants.AttackType.STOMP, attackRange);
+        References.Instance._npcDetectionManager.AttackTarget(Constants.AttackType.STOMP, attackRange);
     }
 
     public void CameraShakeOnStompAttack()
@@ -392,8 +392,8 @@ public class SharkAttackController : MonoBehaviour
         {
             CurrrentCollider.gameObject.GetComponent<NPCSuperVillian>().ReduceHeath(50);
             CurrrentCollider.gameObject.GetComponent<Animator>().SetBool("GotHit", true);
-            int index = Random.Range(0, SingletonForScripts<References>.Instance._playerAttackController.hit_effects.Length);
-            Destroy(Instantiate(SingletonForScripts<References>.Instance._playerAttackController.hit_effects[index], SingletonForScripts<References>.Instance._playerAttackController.player_hit_Effect_position.position, Quaternion.identity), 0.3f);
+            int index = Random.Range(0, References.Instance._playerAttackController.hit_effects.Length);
+            Destroy(Instantiate(References.Instance._playerAttackController.hit_effects[index], References.Instance._playerAttackController.player_hit_Effect_position.position, Quaternion.identity), 0.3f);
         }
         else if (CurrrentCollider.gameObject.CompareTag("Robot"))
         {
@@ -402,12 +402,12 @@ public class SharkAttackController : MonoBehaviour
         else if (CurrrentCollider.CompareTag("TrafficCar"))
         {
             AttackTarget(15);
-            Instantiate(Resources.Load("Effects/Effect7"), SingletonForScripts<References>.Instance.player.position, Quaternion.identity);
+            Instantiate(Resources.Load("Effects/Effect7"), References.Instance.player.position, Quaternion.identity);
         }
         else if (CurrrentCollider.CompareTag("Enemy"))
         {
             AttackTarget(15);
-            Instantiate(Resources.Load("Effects/Effect7"), SingletonForScripts<References>.Instance.player.position, Quaternion.identity);
+            Instantiate(Resources.Load("Effects/Effect7"), References.Instance.player.position, Quaternion.identity);
         }
         else
         {

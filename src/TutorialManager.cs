@@ -106,7 +106,7 @@ public class TutorialManager : MonoBehaviour
         switch (state)
         {
             case TutorialState.JOYSTICK_TUTORIAL:
-                SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(true);
+                References.Instance._eventHandlerHUD.ShowHideJoystick(true);
                 JoystickPopup.SetActive(true);
                 break;
             case TutorialState.KILLINGTUTORIAL:
@@ -122,14 +122,14 @@ public class TutorialManager : MonoBehaviour
                 break;
             case TutorialState.STOMP_ATTACK_TUTORIAL:
                 // The joystick is shown and hidden again within this step, so it ends hidden.
-                SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(true);
+                References.Instance._eventHandlerHUD.ShowHideJoystick(true);
                 EnableButtonAndPopup(StompAttackButton, StompAttackButtonPopup, true);
-                SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(false);
+                References.Instance._eventHandlerHUD.ShowHideJoystick(false);
 
                 break;
             case TutorialState.SPECISL_ATTACK:
 
-                SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(true);
+                References.Instance._eventHandlerHUD.ShowHideJoystick(true);
                 // Earlier attack buttons stay enabled so they remain usable in later steps.
                 EnableButtons(SimpleAttackButton);
                 EnableButtons(StompAttackButton);
@@ -142,7 +142,7 @@ public class TutorialManager : MonoBehaviour
                 break;
             case TutorialState.TRANSFORM:
                 JetsPopup.SetActive(false);
-                SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(true);
+                References.Instance._eventHandlerHUD.ShowHideJoystick(true);
                 EnableButtons(SimpleAttackButton);
                 EnableButtons(StompAttackButton);
                 EnableButtons(SpecialAttackButton);
@@ -210,7 +210,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public void EnableAllButtons(bool value)
     {
-        SingletonForScripts<References>.Instance._eventHandlerHUD.ShowHideJoystick(value);
+        References.Instance._eventHandlerHUD.ShowHideJoystick(value);
         SimpleAttackButton.SetActive(value);
         StompAttackButton.SetActive(value);
         SpecialAttackButton.SetActive(value);
